@@ -1,0 +1,15 @@
+namespace CadLayerSelection
+{
+    internal delegate void FilesExistHandler(bool bFilesExist);
+
+    public delegate void StoppedHandler(string informationAboutRunForDiagnostic);
+
+    /// <summary>
+    /// Off is zero, so a default LayoutDirection value is Off.
+    /// </summary>
+    public enum LayoutDirection
+    {
+        Off = 0,
+        On = 1
+    }
+}

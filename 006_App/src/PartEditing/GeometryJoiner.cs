@@ -1,0 +1,724 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using AtlasManaged;
+using App.PartExport;
+using App.Editing;
+using AngleDialogs;
+
+namespace PartEditing
+{
+	/// <summary>
+	/// Joins loose lines and arcs whose ends lie within a tolerance into closed polygons or open
+	/// paths, then groups closed outlines that lie inside others into shapes.
+	/// </summary>
+	internal sealed class GeometryJoiner
+	{
+		/// <summary>
+		/// Inputs are cloned before use, so the caller's geometries are never reversed or reshaped.
+		/// Results are appended to closedShapes and openShapes without clearing them first.
+		/// </summary>
+		public static void JoinGeometries(List<ManagedGeometry> geometries, double tolerance, List<ManagedGeometry> closedShapes, List<ManagedGeometry> openShapes)
+		{
+			List<ManagedGeometry> segments = new List<ManagedGeometry>();
+			List<ManagedGeometry> shapes = new List<ManagedGeometry>();
+			int count = geometries.Count;
+			for (int i = 0; i < count; i++)
+			{
+				// Geometry with a perimeter under 1E-07 is dropped entirely and appears in neither
+				// output list.
+				if (!(geometries[i].PerimeterLength < 1E-07))
+				{
+					ManagedGeometry managedGeometry = geometries[i].Clone();
+					ManagedRectangle managedRectangle = managedGeometry as ManagedRectangle;
+					if (managedRectangle != null)
+					{
+						shapes.Add(managedGeometry);
+					}
+					else
+					{
+						ManagedCircle managedCircle = managedGeometry as ManagedCircle;
+						if (managedCircle != null)
+						{
+							shapes.Add(managedGeometry);
+						}
+						else
+						{
+							ManagedPolygon managedPolygon = managedGeometry as ManagedPolygon;
+							if (managedPolygon != null)
+							{
+								shapes.Add(managedGeometry);
+							}
+							else
+							{
+								ManagedShape managedShape = managedGeometry as ManagedShape;
+								if (managedShape != null)
+								{
+									shapes.Add(managedGeometry);
+								}
+								else
+								{
+									// Anything not already closed (rectangle, circle, polygon or
+									// shape) is treated as a segment that may be joined.
+									segments.Add(managedGeometry);
+								}
+							}
+						}
+					}
+				}
+			}
+			List<GeometryNode> nodes = new List<GeometryNode>();
+			// With includeTouching false, only end-to-end matches become links, so no link carries
+			// IsOption6 here.
+			GeometryJoiner.BuildConnections(segments, nodes, tolerance, false);
+			List<GeometryChain> chains = new List<GeometryChain>();
+			count = nodes.Count;
+			for (int j = 0; j < count; j++)
+			{
+				GeometryNode node = nodes[j];
+				if (!node.bool_0)
+				{
+					node.bool_0 = true;
+					// A segment with no link at its start or its end is passed through as open on
+					// its own and never starts a chain.
+					if (node.int_0 == 0 && node.int_1 == 0)
+					{
+						openShapes.Add(node.managedGeometry_0);
+					}
+					else
+					{
+						GeometryChain chain = new GeometryChain();
+						chain.int_0 = j;
+						chain.int_1 = j;
+						chain.bool_0 = true;
+						chain.bool_1 = true;
+						chain.list_0.Add(node);
+						chain.bool_2 = false;
+						int linkCount;
+						// Walks forward from the chain's current tail. bool_1 says which end of
+						// the last node is free: list_1 holds links from its end, list_0 from its
+						// start.
+						while ((linkCount = chain.bool_1 ? chain.list_0.Last<GeometryNode>().list_1.Count : chain.list_0.Last<GeometryNode>().list_0.Count) != 0)
+						{
+							double bestDistance = 1E+13;
+							ExportOptions bestLink = null;
+							for (int k = 0; k < linkCount; k++)
+							{
+								ExportOptions link;
+								if (chain.bool_1)
+								{
+									link = chain.list_0.Last<GeometryNode>().list_1[k];
+								}
+								else
+								{
+									link = chain.list_0.Last<GeometryNode>().list_0[k];
+								}
+								// A link back to the chain's head, on the head's free end, closes
+								// the loop at once, even when a nearer unvisited candidate exists.
+								if (link.SecondIndex == chain.int_0 && ((chain.bool_0 && link.IsOption4) || (!chain.bool_0 && link.IsOption5)))
+								{
+									bestLink = link;
+									break;
+								}
+								// Otherwise the nearest unvisited neighbour wins. Tolerance holds
+								// a squared distance, so comparing it still orders by true
+								// distance.
+								if (!nodes[link.SecondIndex].bool_0 && !link.IsOption6 && link.Tolerance < bestDistance)
+								{
+									bestDistance = link.Tolerance;
+									bestLink = link;
+								}
+							}
+							if (bestLink == null)
+							{
+								break;
+							}
+							chain.list_1.Add(bestLink);
+							if (bestLink.SecondIndex == chain.int_0)
+							{
+								chain.bool_2 = true;
+								break;
+							}
+							GeometryNode nextNode = nodes[bestLink.SecondIndex];
+							nextNode.bool_0 = true;
+							chain.list_0.Add(nextNode);
+							// Joining to the neighbour's start (IsOption4) leaves its end free, so
+							// the walk continues from list_1. Joining to its end continues from
+							// list_0.
+							if (bestLink.IsOption4)
+							{
+								chain.bool_1 = true;
+							}
+							else if (bestLink.IsOption5)
+							{
+								chain.bool_1 = false;
+							}
+							chain.int_1 = bestLink.SecondIndex;
+						}
+						// An open chain is also grown backwards from its head, so a walk that
+						// starts mid-way still covers every reachable segment.
+						if (!chain.bool_2)
+						{
+							while ((linkCount = chain.bool_0 ? chain.list_0.First<GeometryNode>().list_0.Count : chain.list_0.First<GeometryNode>().list_1.Count) != 0)
+							{
+								double bestDistance = 1E+13;
+								ExportOptions bestLink = null;
+								for (int l = 0; l < linkCount; l++)
+								{
+									ExportOptions link;
+									if (chain.bool_0)
+									{
+										link = chain.list_0.First<GeometryNode>().list_0[l];
+									}
+									else
+									{
+										link = chain.list_0.First<GeometryNode>().list_1[l];
+									}
+									if (link.SecondIndex == chain.int_1 && ((chain.bool_1 && link.IsOption5) || (!chain.bool_1 && link.IsOption4)))
+									{
+										bestLink = link;
+										break;
+									}
+									if (!nodes[link.SecondIndex].bool_0 && !link.IsOption6 && link.Tolerance < bestDistance)
+									{
+										bestDistance = link.Tolerance;
+										bestLink = link;
+									}
+								}
+								if (bestLink == null)
+								{
+									break;
+								}
+								// Links are inserted at the front so list_1[i-1] keeps joining
+								// list_0[i-1] to list_0[i].
+								chain.list_1.Insert(0, bestLink);
+								if (bestLink.SecondIndex == chain.int_1)
+								{
+									chain.bool_2 = true;
+									break;
+								}
+								GeometryNode previousNode = nodes[bestLink.SecondIndex];
+								previousNode.bool_0 = true;
+								chain.list_0.Insert(0, previousNode);
+								// Reached at the neighbour's start, the neighbour's end now faces
+								// the chain, so its start becomes the new free head end (bool_0
+								// false).
+								if (bestLink.IsOption4)
+								{
+									chain.bool_0 = false;
+								}
+								else if (bestLink.IsOption5)
+								{
+									chain.bool_0 = true;
+								}
+								chain.int_0 = bestLink.SecondIndex;
+							}
+						}
+						chains.Add(chain);
+					}
+				}
+			}
+			count = chains.Count;
+			for (int m = 0; m < count; m++)
+			{
+				GeometryChain chain = chains[m];
+				if (!chain.bool_2)
+				{
+					if (chain.list_0.Count == 1)
+					{
+						openShapes.Add(chain.list_0[0].managedGeometry_0);
+					}
+					else if (chain.list_0.Count > 0)
+					{
+						ManagedGeometry path = GeometryJoiner.BuildPath(chain);
+						openShapes.Add(path);
+					}
+				}
+				else
+				{
+					ManagedGeometry polygon = GeometryJoiner.BuildPolygon(chain);
+					shapes.Add(polygon);
+				}
+			}
+			// Must run before grouping, because polygons get nested into shapes there.
+			GeometryJoiner.ApplyCommonPolygonAttributes(shapes);
+			GeometryJoiner.GroupContainedGeometries(shapes);
+			count = shapes.Count;
+			for (int n = 0; n < count; n++)
+			{
+				closedShapes.Add(shapes[n]);
+			}
+		}
+
+		/// <summary>
+		/// Gives a polygon the DXF layer and colour of its members only when all members agree.
+		/// Mixed values leave the polygon's own values untouched.
+		/// </summary>
+		private static void ApplyCommonPolygonAttributes(List<ManagedGeometry> shapes)
+		{
+			foreach (ManagedGeometry managedGeometry in shapes)
+			{
+				ManagedPolygon managedPolygon = managedGeometry as ManagedPolygon;
+				if (managedPolygon != null)
+				{
+					// Assumes each polygon has at least one member, which BuildPolygon always
+					// adds.
+					string dxfLayerName = managedPolygon.Members[0].DxfLayerName;
+					Color lineColour = managedPolygon.Members[0].LineColour;
+					bool sameLayer = true;
+					bool sameColour = true;
+					foreach (ManagedGeometry member in managedPolygon.Members)
+					{
+						if (member.DxfLayerName != dxfLayerName)
+						{
+							sameLayer = false;
+						}
+						if (member.LineColour != lineColour)
+						{
+							sameColour = false;
+						}
+					}
+					if (sameLayer)
+					{
+						managedPolygon.DxfLayerName = dxfLayerName;
+					}
+					if (sameColour)
+					{
+						managedPolygon.LineColour = lineColour;
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// Turns closed outlines that contain others into shapes. The first member is the outer
+		/// outline and later members are inner ones. Absorbed entries are set to null and removed
+		/// at the end.
+		/// </summary>
+		private static void GroupContainedGeometries(List<ManagedGeometry> shapes)
+		{
+			int count = shapes.Count;
+			for (int i = 0; i < count; i++)
+			{
+				ManagedGeometry outer = shapes[i];
+				if (outer != null)
+				{
+					for (int j = 0; j < count; j++)
+					{
+						if (i != j)
+						{
+							ManagedGeometry inner = shapes[j];
+							// Containment is tested with the inner outline's start point only.
+							// Existing shapes are never absorbed into others.
+							if (!(inner == null) && !(inner is ManagedShape) && outer.PointInside(inner.StartPoint))
+							{
+								ManagedCircle managedCircle = outer as ManagedCircle;
+								ManagedRectangle managedRectangle = outer as ManagedRectangle;
+								ManagedPolygon managedPolygon = outer as ManagedPolygon;
+								if (managedCircle != null || managedRectangle != null || managedPolygon != null)
+								{
+									ManagedShape managedShape = new ManagedShape();
+									managedShape.LineColour = outer.LineColour;
+									managedShape.AddMember(outer);
+									managedShape.AddMember(inner);
+									// Keeps nesting further inner outlines into the same new shape
+									// as the loop over j continues.
+									outer = managedShape;
+									shapes[i] = managedShape;
+									shapes[j] = null;
+								}
+								else
+								{
+									ManagedShape existingShape = outer as ManagedShape;
+									if (existingShape != null)
+									{
+										bool insideHole = false;
+										int memberCount = existingShape.Members.Count;
+										// Member 0 is the outer outline, so the check starts at 1.
+										// An outline lying inside an existing hole is not added.
+										int k = 1;
+										while (k < memberCount)
+										{
+											if (existingShape.Members[k].PointInside(inner.StartPoint))
+											{
+												insideHole = true;
+												break;
+											}
+											k++;
+										}
+										if (!insideHole)
+										{
+											existingShape.AddMember(inner);
+											shapes[j] = null;
+										}
+									}
+								}
+							}
+						}
+					}
+				}
+			}
+			for (int l = 0; l < count; l++)
+			{
+				if (shapes[l] == null)
+				{
+					// Removes the nulls in place. The index and count step back so the element
+					// shifted into slot l is still checked.
+					shapes.RemoveAt(l);
+					l--;
+					count--;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Creates one node per geometry, in the same order, and records a directed link for every
+		/// pair of ends closer than tolerance. Each pair is visited both ways, so every match is
+		/// stored from both sides.
+		/// </summary>
+		private static void BuildConnections(List<ManagedGeometry> geometries, List<GeometryNode> nodes, double tolerance, bool includeTouching)
+		{
+			// Compared against squared point distances to avoid square roots. For example, a
+			// tolerance of 0.1 gives 0.01.
+			double toleranceSqr = tolerance * tolerance;
+			int count = geometries.Count;
+			for (int i = 0; i < count; i++)
+			{
+				GeometryNode node = new GeometryNode
+				{
+					int_0 = 0,
+					int_1 = 0,
+					int_2 = 0,
+					bool_0 = false,
+					managedGeometry_0 = geometries[i]
+				};
+				nodes.Add(node);
+			}
+			for (int j = 0; j < count; j++)
+			{
+				ManagedGeometry first = geometries[j];
+				for (int k = 0; k < count; k++)
+				{
+					if (j != k)
+					{
+						ManagedGeometry second = geometries[k];
+						bool startToStart = false;
+						bool startToEnd = false;
+						bool endToStart = false;
+						bool endToEnd = false;
+						// Strict less-than: ends exactly at the tolerance distance are not joined.
+						double distance = first.StartPoint.DistToPointSqr(second.StartPoint);
+						if (distance < toleranceSqr)
+						{
+							startToStart = true;
+							nodes[j].list_0.Add(new ExportOptions
+							{
+								FirstIndex = j,
+								SecondIndex = k,
+								Tolerance = distance,
+								IsOption1 = true,
+								IsOption4 = true
+							});
+							nodes[j].int_0++;
+						}
+						distance = first.StartPoint.DistToPointSqr(second.EndPoint);
+						if (distance < toleranceSqr)
+						{
+							startToEnd = true;
+							nodes[j].list_0.Add(new ExportOptions
+							{
+								FirstIndex = j,
+								SecondIndex = k,
+								Tolerance = distance,
+								IsOption1 = true,
+								IsOption5 = true
+							});
+							nodes[j].int_0++;
+						}
+						// Endpoint-to-body links are only added when no endpoint match exists at
+						// that end.
+						if (includeTouching && !startToStart && !startToEnd)
+						{
+							distance = second.PointDistToGeometry(first.StartPoint);
+							// PointDistToGeometry gives a plain distance. Squaring it keeps
+							// Tolerance comparable with the other links.
+							distance *= distance;
+							if (distance < toleranceSqr)
+							{
+								ExportOptions link = new ExportOptions
+								{
+									FirstIndex = j,
+									SecondIndex = k,
+									Tolerance = distance,
+									IsOption1 = true,
+									IsOption6 = true
+								};
+								nodes[j].list_0.Add(link);
+								nodes[j].int_0++;
+								// Same link seen from the other geometry, with the from-end and
+								// to-end flags swapped.
+								ExportOptions reverseLink = new ExportOptions
+								{
+									FirstIndex = link.SecondIndex,
+									SecondIndex = link.FirstIndex,
+									Tolerance = link.Tolerance,
+									IsOption1 = link.IsOption4,
+									IsOption2 = link.IsOption5,
+									IsOption3 = link.IsOption6,
+									IsOption4 = link.IsOption1,
+									IsOption5 = link.IsOption2,
+									IsOption6 = link.IsOption3
+								};
+								nodes[k].list_2.Add(reverseLink);
+								nodes[k].int_2++;
+							}
+						}
+						distance = first.EndPoint.DistToPointSqr(second.StartPoint);
+						if (distance < toleranceSqr)
+						{
+							endToStart = true;
+							nodes[j].list_1.Add(new ExportOptions
+							{
+								FirstIndex = j,
+								SecondIndex = k,
+								Tolerance = distance,
+								IsOption2 = true,
+								IsOption4 = true
+							});
+							nodes[j].int_1++;
+						}
+						distance = first.EndPoint.DistToPointSqr(second.EndPoint);
+						if (distance < toleranceSqr)
+						{
+							endToEnd = true;
+							nodes[j].list_1.Add(new ExportOptions
+							{
+								FirstIndex = j,
+								SecondIndex = k,
+								Tolerance = distance,
+								IsOption2 = true,
+								IsOption5 = true
+							});
+							nodes[j].int_1++;
+						}
+						if (includeTouching && !endToStart && !endToEnd)
+						{
+							distance = second.PointDistToGeometry(first.EndPoint);
+							distance *= distance;
+							if (distance < toleranceSqr)
+							{
+								ExportOptions link = new ExportOptions
+								{
+									FirstIndex = j,
+									SecondIndex = k,
+									Tolerance = 0.0,
+									IsOption2 = true,
+									IsOption6 = true
+								};
+								nodes[j].list_1.Add(link);
+								nodes[j].int_1++;
+								ExportOptions reverseLink = new ExportOptions
+								{
+									FirstIndex = link.SecondIndex,
+									SecondIndex = link.FirstIndex,
+									Tolerance = link.Tolerance,
+									IsOption1 = link.IsOption4,
+									IsOption2 = link.IsOption5,
+									IsOption3 = link.IsOption6,
+									IsOption4 = link.IsOption1,
+									IsOption5 = link.IsOption2,
+									IsOption6 = link.IsOption3
+								};
+								nodes[k].list_2.Add(reverseLink);
+								nodes[k].int_2++;
+							}
+						}
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// Chains the members into a closed polygon. Each member is reversed where needed so it
+		/// runs on from the previous member's end. Its start is snapped onto that end to remove the
+		/// gap within tolerance.
+		/// </summary>
+		private static ManagedGeometry BuildPolygon(GeometryChain chain)
+		{
+			ManagedPolygon managedPolygon = new ManagedPolygon();
+			int count = chain.list_0.Count;
+			int current = chain.int_0;
+			ManagedGeometry previous = chain.list_0[0].managedGeometry_0;
+			if (previous is ManagedLine)
+			{
+				managedPolygon.AddMember(previous as ManagedLine);
+			}
+			else if (previous is ManagedArc)
+			{
+				managedPolygon.AddMember(previous as ManagedArc);
+			}
+			managedPolygon.LineColour = previous.LineColour;
+			for (int i = 1; i < count; i++)
+			{
+				ManagedGeometry next = chain.list_0[i].managedGeometry_0;
+				// The link may be stored from either side, so whichever index equals the current
+				// node decides which flags describe the next member's joined end.
+				if (chain.list_1[i - 1].FirstIndex == current)
+				{
+					if (chain.list_1[i - 1].IsOption5)
+					{
+						next.Reverse();
+					}
+					current = chain.list_1[i - 1].SecondIndex;
+				}
+				else
+				{
+					if (chain.list_1[i - 1].IsOption2)
+					{
+						next.Reverse();
+					}
+					current = chain.list_1[i - 1].FirstIndex;
+				}
+				if (next is ManagedLine)
+				{
+					((ManagedLine)next).SetStart(previous.EndPoint);
+					managedPolygon.AddMember(next as ManagedLine);
+				}
+				else if (next is ManagedArc)
+				{
+					((ManagedArc)next).SetStart(previous.EndPoint);
+					managedPolygon.AddMember(next as ManagedArc);
+				}
+				previous = next;
+			}
+			// Snaps the last end onto the first start, which closes the polygon exactly.
+			if (managedPolygon.Members.Last<ManagedGeometry>() is ManagedLine)
+			{
+				((ManagedLine)managedPolygon.Members.Last<ManagedGeometry>()).SetEnd(managedPolygon.Members.First<ManagedGeometry>().StartPoint);
+			}
+			else if (managedPolygon.Members.Last<ManagedGeometry>() is ManagedArc)
+			{
+				((ManagedArc)managedPolygon.Members.Last<ManagedGeometry>()).SetEnd(managedPolygon.Members.First<ManagedGeometry>().StartPoint);
+			}
+			managedPolygon.Verify();
+			return managedPolygon;
+		}
+
+		/// <summary>
+		/// Like BuildPolygon, but for an open chain. When the head's free end is its start (bool_0
+		/// false), members are linked end-to-start in the reverse direction and flipped afterwards.
+		/// </summary>
+		private static ManagedGeometry BuildPath(GeometryChain chain)
+		{
+			ManagedPath managedPath = new ManagedPath();
+			int count = chain.list_0.Count;
+			int current = chain.int_0;
+			ManagedGeometry previous = chain.list_0[0].managedGeometry_0;
+			if (previous is ManagedLine)
+			{
+				managedPath.AddMember(previous as ManagedLine);
+			}
+			else if (previous is ManagedArc)
+			{
+				managedPath.AddMember(previous as ManagedArc);
+			}
+			for (int i = 1; i < count; i++)
+			{
+				ManagedGeometry next = chain.list_0[i].managedGeometry_0;
+				if (chain.bool_0)
+				{
+					if (chain.list_1[i - 1].FirstIndex == current)
+					{
+						if (chain.list_1[i - 1].IsOption5)
+						{
+							next.Reverse();
+						}
+						current = chain.list_1[i - 1].SecondIndex;
+					}
+					else
+					{
+						if (chain.list_1[i - 1].IsOption2)
+						{
+							next.Reverse();
+						}
+						current = chain.list_1[i - 1].FirstIndex;
+					}
+					if (next is ManagedLine)
+					{
+						((ManagedLine)next).SetStart(previous.EndPoint);
+						managedPath.AddMember(next as ManagedLine);
+					}
+					else if (next is ManagedArc)
+					{
+						((ManagedArc)next).SetStart(previous.EndPoint);
+						managedPath.AddMember(next as ManagedArc);
+					}
+				}
+				else
+				{
+					if (chain.list_1[i - 1].FirstIndex == current)
+					{
+						if (chain.list_1[i - 1].IsOption4)
+						{
+							next.Reverse();
+						}
+						current = chain.list_1[i - 1].SecondIndex;
+					}
+					else
+					{
+						if (chain.list_1[i - 1].IsOption1)
+						{
+							next.Reverse();
+						}
+						current = chain.list_1[i - 1].FirstIndex;
+					}
+					if (next is ManagedLine)
+					{
+						((ManagedLine)next).SetEnd(previous.StartPoint);
+						managedPath.AddMember(next as ManagedLine);
+					}
+					else if (next is ManagedArc)
+					{
+						((ManagedArc)next).SetEnd(previous.StartPoint);
+						managedPath.AddMember(next as ManagedArc);
+					}
+				}
+				previous = next;
+			}
+			// Flips every member so the path runs forward again after being built backwards.
+			if (!chain.bool_0)
+			{
+				for (int j = 0; j < managedPath.Members.Count; j++)
+				{
+					managedPath.Members[j].Reverse();
+				}
+			}
+			string dxfLayerName = managedPath.Members[0].DxfLayerName;
+			Color lineColour = managedPath.Members[0].LineColour;
+			bool sameLayer = true;
+			bool sameColour = true;
+			foreach (ManagedGeometry member in managedPath.Members)
+			{
+				if (member.DxfLayerName != dxfLayerName)
+				{
+					sameLayer = false;
+				}
+				if (member.LineColour != lineColour)
+				{
+					sameColour = false;
+				}
+			}
+			if (sameLayer)
+			{
+				managedPath.DxfLayerName = dxfLayerName;
+			}
+			if (sameColour)
+			{
+				managedPath.LineColour = lineColour;
+			}
+			return managedPath;
+		}
+	}
+
+}

@@ -1,0 +1,19 @@
+using System.CodeDom.Compiler;
+using System.Configuration;
+
+namespace SolidEdge2DNesting.Properties
+{
+	[GeneratedCode("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "11.0.0.0")]
+	internal sealed class Settings : ApplicationSettingsBase
+	{
+		public static Settings Default
+		{
+			get
+			{
+				return Settings.defaultInstance;
+			}
+		}
+
+		private static Settings defaultInstance = (Settings)SettingsBase.Synchronized(new Settings());
+	}
+}
