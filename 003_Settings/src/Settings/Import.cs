@@ -1,5 +1,5 @@
 using System;
-using UnitsHelper.UnitSystem;
+using static UnitsHelper.UnitSystem;
 
 namespace Settings
 {
