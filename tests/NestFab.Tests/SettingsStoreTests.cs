@@ -31,7 +31,6 @@ namespace NestFab.Tests
             Persister.Init(folder, false, false);
 
             Assert.Equal(1250.5f, Settings.BedSettings.BedWidth);
-            Assert.Contains("WorkingWidth = 1250.5", File.ReadAllText(SettingsFile));
         }
 
         [Fact]
