@@ -1,4 +1,3 @@
-using System.Globalization;
 using System.Resources;
 
 namespace UnitsHelper.Properties
@@ -10,16 +9,14 @@ namespace UnitsHelper.Properties
     {
         static readonly ResourceManager resourceManager = new ResourceManager(typeof(Resources));
 
-        internal static CultureInfo Culture { get; set; }
-
         internal static string UnitLabel_Str_MM
         {
-            get { return resourceManager.GetString("UnitLabel_Str_MM", Culture); }
+            get { return resourceManager.GetString("UnitLabel_Str_MM"); }
         }
 
         internal static string UnitLabel_Str_Inches
         {
-            get { return resourceManager.GetString("UnitLabel_Str_Inches", Culture); }
+            get { return resourceManager.GetString("UnitLabel_Str_Inches"); }
         }
     }
 }
