@@ -1442,16 +1442,16 @@ namespace SE2DNestingAdapter
                     // one blank.
                     if (aFlatPatternModel.Blanks.Count > 0)
                     {
-                        SolidEdge.Geometry.Interop.Body oFlatPatternBody = aFlatPatternModel.Body;
+                        SolidEdge.Geometry.Interop.Body oFlatPatternBody = (SolidEdge.Geometry.Interop.Body)aFlatPatternModel.Body;
                         // The first planar face whose normal is parallel to the Z axis within the
                         // tolerance becomes the reference face for the DXF export.
                         // ToleranceCompare compares absolute values, so a normal of (0, 0, -1)
                         // also matches.
-                        foreach (SolidEdge.Geometry.Interop.Face aFace in oFlatPatternBody.Faces[
+                        foreach (SolidEdge.Geometry.Interop.Face aFace in (SolidEdge.Geometry.Interop.Faces)oFlatPatternBody[
                                          SolidEdge.Geometry.Interop.FeatureTopologyQueryTypeConstants.igQueryPlane])
                         {
                             System.Array pArray = new double[3];
-                            aFace.Geometry.GetNormalVector(ref pArray);
+                            ((SolidEdge.Geometry.Interop.Plane)aFace.Geometry).GetNormalVector(ref pArray);
                             if (ToleranceCompare((double)pArray.GetValue(0), 0.0) &&
                                 ToleranceCompare((double)pArray.GetValue(1), 0.0) &&
                                 ToleranceCompare((double)pArray.GetValue(2), 1.0))
@@ -1463,7 +1463,7 @@ namespace SE2DNestingAdapter
                         if (outface != null)
                         {
                             SolidEdge.Geometry.Interop.Edge tempEdge = null;
-                            foreach (SolidEdge.Geometry.Interop.Edge anEdge in outface.Edges)
+                            foreach (SolidEdge.Geometry.Interop.Edge anEdge in (SolidEdge.Geometry.Interop.Edges)outface.Edges)
                             {
                                 // The first edge is remembered as a fallback, in case the face has
                                 // no straight edge.
@@ -1495,7 +1495,7 @@ namespace SE2DNestingAdapter
                         {
                             // The start vertex of the chosen edge fixes the reference point that
                             // SaveAsFlatDXFEx receives.
-                            outvertex = outedge.StartVertex;
+                            outvertex = (SolidEdge.Geometry.Interop.Vertex)outedge.StartVertex;
                         }
                     }
                 }

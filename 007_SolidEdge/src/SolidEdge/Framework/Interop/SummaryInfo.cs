@@ -8,7 +8,7 @@ namespace SolidEdge.Framework.Interop
 	/// </summary>
 	[System.Runtime.InteropServices.ComImport(), System.Runtime.InteropServices.Guid("95840DC0-6957-11CE-87E4-08003601BD52"),
 
-	System.Runtime.InteropServices.InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch), System.Runtime.InteropServices.TypeIdentifier]
+	System.Runtime.InteropServices.InterfaceType(System.Runtime.InteropServices.ComInterfaceType.InterfaceIsIDispatch)]
 	public interface SummaryInfo
 	{
 

@@ -11,7 +11,7 @@ namespace SolidEdge.Geometry.Interop
     /// The indexer is exposed under the name "Faces", so callers that bind late see Faces(type)
     /// rather than Item.
     /// </summary>
-    [ComImport(), Guid("09FCA073-DFBF-11D0-A275-080036C5ED02"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeIdentifier]
+    [ComImport(), Guid("09FCA073-DFBF-11D0-A275-080036C5ED02"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 	public interface Body
 	{
 
@@ -27,7 +27,7 @@ namespace SolidEdge.Geometry.Interop
 		}
 	}
 
-    [ComImport(), Guid("09FCA075-DFBF-11D0-A275-080036C5ED02"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeIdentifier]
+    [ComImport(), Guid("09FCA075-DFBF-11D0-A275-080036C5ED02"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 	public interface Edge
 	{
 
@@ -58,7 +58,7 @@ namespace SolidEdge.Geometry.Interop
     /// DispId -4 is the standard COM _NewEnum slot, and the custom marshaler wraps the returned
     /// IEnumVARIANT as an IEnumerator, which is what lets foreach work here.
     /// </summary>
-    [ComImport(), Guid("09FCA06C-DFBF-11D0-A275-080036C5ED02"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeIdentifier, DefaultMember("Item")]
+    [ComImport(), Guid("09FCA06C-DFBF-11D0-A275-080036C5ED02"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), DefaultMember("Item")]
 	public interface Edges : System.Collections.IEnumerable
 	{
 		// Methods:
@@ -80,7 +80,7 @@ namespace SolidEdge.Geometry.Interop
     /// A single face of a body. Edges and Geometry both come back as untyped dispatch objects that
     /// callers cast to Edges or Plane.
     /// </summary>
-    [ComImport(), Guid("09FCA063-DFBF-11D0-A275-080036C5ED02"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeIdentifier]
+    [ComImport(), Guid("09FCA063-DFBF-11D0-A275-080036C5ED02"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 	public interface Face
 	{
 
@@ -107,7 +107,7 @@ namespace SolidEdge.Geometry.Interop
     /// <summary>
     /// Enumerated in the same way as Edges, through DispId -4 and the IEnumVARIANT marshaler.
     /// </summary>
-    [ComImport(), Guid("09FCA061-DFBF-11D0-A275-080036C5ED02"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeIdentifier, DefaultMember("Item")]
+    [ComImport(), Guid("09FCA061-DFBF-11D0-A275-080036C5ED02"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), DefaultMember("Item")]
 	public interface Faces : System.Collections.IEnumerable
 	{
 		// Methods:
@@ -125,7 +125,6 @@ namespace SolidEdge.Geometry.Interop
 	/// The numeric values must match the server enum exactly, because they are sent as plain
 	/// integers.
 	/// </summary>
-	[TypeIdentifier("3E2B3BE1-F0B9-11D1-BDFD-080036B4D502", "SolidEdge.Geometry.Interop.FeatureTopologyQueryTypeConstants")]
 	public enum FeatureTopologyQueryTypeConstants
 	{
 		igQueryAll = 1,
@@ -142,7 +141,7 @@ namespace SolidEdge.Geometry.Interop
     /// <summary>
     /// Only the call used to orient flat pattern export is declared.
     /// </summary>
-    [ComImport(), Guid("8E2F94D1-EBA2-11D0-BC5E-0800360D1403"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeIdentifier]
+    [ComImport(), Guid("8E2F94D1-EBA2-11D0-BC5E-0800360D1403"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 	public interface Plane
 	{
 

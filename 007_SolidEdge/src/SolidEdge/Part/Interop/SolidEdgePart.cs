@@ -11,7 +11,7 @@ namespace SolidEdge.Part.Interop
     /// Count and the default Item (DispId 0) are enough to walk the blanks by index, without
     /// enumerating them.
     /// </summary>
-    [ComImport(), Guid("0ED448D8-9835-44BF-9FE3-0DB14B43304B"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeIdentifier, DefaultMember("Item")]
+    [ComImport(), Guid("0ED448D8-9835-44BF-9FE3-0DB14B43304B"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), DefaultMember("Item")]
 	public interface Blanks : System.Collections.IEnumerable
 	{
 
@@ -32,7 +32,6 @@ namespace SolidEdge.Part.Interop
 	/// <summary>
 	/// The values are sent as integers, so 1 and 2 must stay in line with the server enum.
 	/// </summary>
-	[TypeIdentifier("8A7EFA42-F000-11D1-BDFC-080036B4D502", "SolidEdge.Part.Interop.ModelingModeConstants")]
 	public enum ModelingModeConstants
 	{
 		seModelingModeSynchronous = 1,
@@ -42,7 +41,7 @@ namespace SolidEdge.Part.Interop
     /// <summary>
     /// Body is untyped and is cast to Body to reach the faces of the flat pattern.
     /// </summary>
-    [ComImport(), Guid("671F500A-8E11-40F2-A50F-AEB52D0A5E14"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeIdentifier]
+    [ComImport(), Guid("671F500A-8E11-40F2-A50F-AEB52D0A5E14"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 	public interface FlatPatternModel
 	{
 
@@ -68,7 +67,7 @@ namespace SolidEdge.Part.Interop
     /// Walked through Count and Item; a Count of 0 means the document has no flat pattern to
     /// export.
     /// </summary>
-    [ComImport(), Guid("2DFE01A2-B6B8-458A-B628-1B85F2178ABC"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeIdentifier, DefaultMember("Item")]
+    [ComImport(), Guid("2DFE01A2-B6B8-458A-B628-1B85F2178ABC"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), DefaultMember("Item")]
 	public interface FlatPatternModels : System.Collections.IEnumerable
 	{
 
@@ -86,7 +85,7 @@ namespace SolidEdge.Part.Interop
 		FlatPatternModel Item([System.Runtime.InteropServices.In, System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.Struct)] object Index);
 	}
 
-    [ComImport(), Guid("49852F8C-A403-11CE-818E-0800363A1E02"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeIdentifier, DefaultMember("Item")]
+    [ComImport(), Guid("49852F8C-A403-11CE-818E-0800363A1E02"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), DefaultMember("Item")]
 	public interface Models : System.Collections.IEnumerable
 	{
 
@@ -105,7 +104,7 @@ namespace SolidEdge.Part.Interop
 		void SaveAsFlatDXFEx([System.Runtime.InteropServices.In, System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)] string FileName, [System.Runtime.InteropServices.In, System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.IDispatch)] object Face, [System.Runtime.InteropServices.In, System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.IDispatch)] object Edge, [System.Runtime.InteropServices.In, System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.IDispatch)] object Vertex, [System.Runtime.InteropServices.In] bool UseFlatPatternModel);
 	}
 
-    [ComImport(), Guid("23C52E80-4698-11CE-B307-0800363A1E02"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeIdentifier]
+    [ComImport(), Guid("23C52E80-4698-11CE-B307-0800363A1E02"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 	public interface PartDocument
 	{
 
@@ -142,7 +141,7 @@ namespace SolidEdge.Part.Interop
 		}
 	}
 
-    [ComImport(), Guid("DD8522E0-2375-11D0-AC05-080036FD1802"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch), TypeIdentifier]
+    [ComImport(), Guid("DD8522E0-2375-11D0-AC05-080036FD1802"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
 	public interface SheetMetalDocument
 	{
 

@@ -10,7 +10,7 @@ namespace SolidEdge.PropAuto.Interop
     /// rather than pure IDispatch, and its calls do not use PreserveSig, which means failed
     /// HRESULTs are thrown as exceptions.
     /// </summary>
-    [ComImport(), Guid("AED8FE5F-3129-11D1-BC83-0800360E1E02"), TypeIdentifier]
+    [ComImport(), Guid("AED8FE5F-3129-11D1-BC83-0800360E1E02")]
 	public interface IJPropertySets : System.Collections.IEnumerable
 	{
 
