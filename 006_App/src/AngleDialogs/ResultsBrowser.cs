@@ -1,5 +1,6 @@
 using AtlasManaged;
 using Janus.Windows.EditControls;
+using FrameStyle = Janus.Windows.EditControls.FrameStyle;
 using Janus.Windows.GridEX;
 using System;
 using System.Collections.Generic;

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Janus.Windows.EditControls;
+using FrameStyle = Janus.Windows.EditControls.FrameStyle;
 
 namespace AngleSelection
 {
