@@ -15,6 +15,7 @@ using WW.Cad.IO;
 using WW.Cad.Model;
 using WW.Cad.Model.Entities;
 using WW.Cad.Model.Tables;
+using Color = System.Drawing.Color;
 
 namespace AngleSelection
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using WW.Cad.Drawing;
-using WW.Cad.Drawing.DrawContext;
+using static WW.Cad.Drawing.DrawContext;
 using WW.Cad.Model.Entities;
 using WW.Drawing;
 using WW.Math;
