@@ -342,6 +342,132 @@ namespace AtlasManaged
             return lGeom;
         }
         #endregion
+
+        #region Kernel
+
+        /// <summary>
+        /// Arc from a DXF polyline segment: bulge = tan(sweep / 4), positive counterclockwise when
+        /// positiveBulgeIsCounterclockwise (as in DXF), the other way round otherwise.
+        /// </summary>
+        public unsafe ManagedArc(double startX, double startY, double endX, double endY, double bulge, bool positiveBulgeIsCounterclockwise)
+        {
+            if (!positiveBulgeIsCounterclockwise)
+                bulge = -bulge;
+            double sweep = 4.0 * Math.Atan(bulge);
+            double dx = endX - startX, dy = endY - startY;
+            double chord = Math.Sqrt(dx * dx + dy * dy);
+            double h = chord > 0 && Math.Abs(Math.Tan(sweep / 2)) > 1e-300 ? (chord / 2) / Math.Tan(sweep / 2) : 0;
+            double cx = (startX + endX) / 2 - h * dy / Math.Max(chord, 1e-300);
+            double cy = (startY + endY) / 2 + h * dx / Math.Max(chord, 1e-300);
+            double radius = Math.Abs(chord / (2 * Math.Sin(sweep / 2)));
+            NativeArc* ua = (NativeArc*)ATLAS_API.new_atlas_Arc_();
+            m_pMember = (atlas.Geometry*)ATLAS_API.atlas_Arc__atlas_Arc(ua, startX, startY, endX, endY, cx, cy, radius, sweep > 0);
+        }
+
+        protected ManagedArc(System.Runtime.Serialization.SerializationInfo si, System.Runtime.Serialization.StreamingContext sc) : base(si, sc)
+        {
+        }
+
+        unsafe NativeArc* Native
+        {
+            get { return (NativeArc*)GetGeometry(); }
+        }
+
+        public unsafe double CentreX { get { return Native->Cx; } }
+        public unsafe double CentreY { get { return Native->Cy; } }
+        public double GetCentrePointX() { return CentreX; }
+        public double GetCentrePointY() { return CentreY; }
+
+        internal override void AddSegments(List<Seg> segments)
+        {
+            segments.Add(Seg.Arc(CentreX, CentreY, Radius, StartAngle, OffsetAngle));
+        }
+
+        internal override string[] XmlFieldNames
+        {
+            get { return new[] { "CentreX", "CentreY", "Radius", "StartAngle", "EndAngle", "Convex" }; }
+        }
+
+        internal override double[] GetFieldValues()
+        {
+            return new[] { CentreX, CentreY, Radius, StartAngle, EndAngle, IsConvex ? 1.0 : 0.0 };
+        }
+
+        internal override unsafe atlas.Geometry* NewNative(double[] v)
+        {
+            NativeArc* a = ATLAS_API.atlas_Arc__atlas_Arc((NativeArc*)ATLAS_API.new_atlas_Arc_(), v[3], v[4], v[0], v[1], v[2]);
+            a->Convex = v[5] != 0 ? 1 : 0;
+            return (atlas.Geometry*)a;
+        }
+
+        public override void ReadXml(XmlReader reader, CultureInfo readingCulture)
+        {
+            base.ReadXml(reader, readingCulture);
+            ReadXmlFields(reader, readingCulture);
+        }
+
+        public override void WriteXml(XmlWriter writer, bool writeACD, CultureInfo writingCulture)
+        {
+            base.WriteXml(writer, writeACD, writingCulture);
+        }
+
+        /// <summary>
+        /// Centre and end points are mapped, the angles re-read from them; a mirror reverses the
+        /// turning direction.
+        /// </summary>
+        internal override unsafe void TransformNative(Xform t, double angleDelta)
+        {
+            NativeArc* a = Native;
+            double sx = GetStartPointX(), sy = GetStartPointY(), ex = GetEndPointX(), ey = GetEndPointY();
+            double cx = a->Cx, cy = a->Cy;
+            t.Apply(ref sx, ref sy);
+            t.Apply(ref ex, ref ey);
+            t.Apply(ref cx, ref cy);
+            bool convex = t.Det < 0 ? a->Convex == 0 : a->Convex != 0;
+            ATLAS_API.atlas_Arc__atlas_Arc(a, sx, sy, ex, ey, cx, cy, a->R * t.LengthScale, convex);
+        }
+
+        public override int GetGeomID() { return GeomID; }
+        public override void Translate(double x, double y) { TranslateGeometry(x, y); }
+        public override void Rotate(double x, double y, double angle) { RotateGeometry(x, y, angle); }
+        public override void Flip(double x, double y, double mirrorAngleInRadians) { FlipGeometry(x, y, mirrorAngleInRadians); }
+        public override void Scale(double factor) { ScaleGeometry(factor); }
+
+        /// <summary>An open arc encloses nothing to dilate or erode.</summary>
+        public override void ApplyOverUnderCuts(double amount)
+        {
+        }
+
+        public override unsafe void Reverse()
+        {
+            NativeArc* a = Native;
+            double s = a->StartAngle;
+            a->StartAngle = a->EndAngle;
+            a->EndAngle = s;
+            a->Convex = a->Convex != 0 ? 0 : 1;
+        }
+
+        /// <summary>Moves the start point onto the circle through the same centre and keeps the end.</summary>
+        public override unsafe void SetStart(Point point)
+        {
+            Native->StartAngle = ATLAS_API.Normalise(Math.Atan2(point.Y - CentreY, point.X - CentreX));
+        }
+
+        public override unsafe void SetEnd(Point point)
+        {
+            Native->EndAngle = ATLAS_API.Normalise(Math.Atan2(point.Y - CentreY, point.X - CentreX));
+        }
+
+        public override System.Drawing.Drawing2D.GraphicsPath GetGraphicsPath()
+        {
+            System.Drawing.Drawing2D.GraphicsPath path = new System.Drawing.Drawing2D.GraphicsPath();
+            float r = (float)Radius;
+            path.AddArc((float)CentreX - r, (float)CentreY - r, 2 * r, 2 * r, (float)(StartAngle * 180 / Math.PI), (float)(OffsetAngle * 180 / Math.PI));
+            return path;
+        }
+
+        #endregion
+
     }
     #endregion
 }

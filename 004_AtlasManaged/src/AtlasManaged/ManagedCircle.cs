@@ -268,6 +268,95 @@ namespace AtlasManaged
             {
             }
         }
+
+        #region Kernel
+
+        protected ManagedCircle(System.Runtime.Serialization.SerializationInfo si, System.Runtime.Serialization.StreamingContext sc) : base(si, sc)
+        {
+            Filled = true;
+        }
+
+        unsafe atlas.Circle* Native
+        {
+            get { return (atlas.Circle*)GetGeometry(); }
+        }
+
+        public unsafe double CentreX { get { return Native->Cx; } }
+        public unsafe double CentreY { get { return Native->Cy; } }
+        public double GetCentrePointX() { return CentreX; }
+        public double GetCentrePointY() { return CentreY; }
+
+        /// <summary>One full turn starting at angle 0, clockwise when the circle is.</summary>
+        internal override void AddSegments(List<Seg> segments)
+        {
+            segments.Add(Seg.Arc(CentreX, CentreY, Radius, 0, Clockwise ? -2 * Math.PI : 2 * Math.PI));
+        }
+
+        internal override void AddLoops(List<List<Seg>> loops)
+        {
+            loops.Add(Segments());
+        }
+
+        public override double Area
+        {
+            get { return Math.PI * Radius * Radius; }
+        }
+
+        internal override string[] XmlFieldNames
+        {
+            get { return new[] { "CentreX", "CentreY", "Radius" }; }
+        }
+
+        internal override double[] GetFieldValues()
+        {
+            return new[] { CentreX, CentreY, Radius };
+        }
+
+        internal override unsafe atlas.Geometry* NewNative(double[] v)
+        {
+            return (atlas.Geometry*)ATLAS_API.atlas_Circle__atlas_Circle((atlas.Circle*)ATLAS_API.new_atlas_Circle_(), v[0], v[1], v[2]);
+        }
+
+        public override void WriteXml(XmlWriter writer, bool writeACD, CultureInfo writingCulture)
+        {
+            base.WriteXml(writer, writeACD, writingCulture);
+        }
+
+        internal override unsafe void TransformNative(Xform t, double angleDelta)
+        {
+            atlas.Circle* c = Native;
+            t.Apply(ref c->Cx, ref c->Cy);
+            c->R *= t.LengthScale;
+            if (t.Det < 0)
+                c->Clockwise = c->Clockwise != 0 ? 0 : 1;
+        }
+
+        public override int GetGeomID() { return GeomID; }
+        public override void Translate(double x, double y) { TranslateGeometry(x, y); }
+        public override void Rotate(double x, double y, double angle) { RotateGeometry(x, y, angle); }
+        public override void Flip(double x, double y, double mirrorAngleInRadians) { FlipGeometry(x, y, mirrorAngleInRadians); }
+        public override void Scale(double factor) { ScaleGeometry(factor); }
+
+        /// <summary>Dilating then eroding a circle by the same amount gives the circle back.</summary>
+        public override void ApplyOverUnderCuts(double amount)
+        {
+        }
+
+        public override unsafe void Reverse()
+        {
+            Native->Clockwise = Native->Clockwise != 0 ? 0 : 1;
+        }
+
+        public override System.Drawing.Drawing2D.GraphicsPath GetGraphicsPath()
+        {
+            System.Drawing.Drawing2D.GraphicsPath path = new System.Drawing.Drawing2D.GraphicsPath();
+            float r = (float)Radius;
+            path.AddEllipse((float)CentreX - r, (float)CentreY - r, 2 * r, 2 * r);
+            return path;
+        }
+
+        #endregion
+
     }
     #endregion
 }

@@ -335,6 +335,128 @@ namespace AtlasManaged
             {
             }
         }
+
+        #region Kernel
+
+        bool m_bCommonLined;
+
+        protected ManagedLine(System.Runtime.Serialization.SerializationInfo si, System.Runtime.Serialization.StreamingContext sc) : base(si, sc)
+        {
+        }
+
+        unsafe atlas.Line* Native
+        {
+            get { return (atlas.Line*)GetGeometry(); }
+        }
+
+        internal override unsafe void AddSegments(List<Seg> segments)
+        {
+            atlas.Line* l = Native;
+            segments.Add(Seg.Line(l->X1, l->Y1, l->X2, l->Y2));
+        }
+
+        public override unsafe double GetStartPointX() { return Native->X1; }
+        public override unsafe double GetStartPointY() { return Native->Y1; }
+        public override unsafe double GetEndPointX() { return Native->X2; }
+        public override unsafe double GetEndPointY() { return Native->Y2; }
+
+        public double GetLength()
+        {
+            double dx = GetEndPointX() - GetStartPointX(), dy = GetEndPointY() - GetStartPointY();
+            return Math.Sqrt(dx * dx + dy * dy);
+        }
+
+        /// <summary>Marks the line as lying on another part's edge (cut once for both).</summary>
+        public void SetAsCommonLined(bool commonLined)
+        {
+            m_bCommonLined = commonLined;
+        }
+
+        public bool IsFullyCommonLined()
+        {
+            return m_bCommonLined;
+        }
+
+        /// <summary>Moves the line sideways by distance to its right (left for a negative distance).</summary>
+        public unsafe void OffsetLineRight(double distance)
+        {
+            double angle = GetAngle();
+            double dx = Math.Sin(angle) * distance, dy = -Math.Cos(angle) * distance;
+            atlas.Line* l = Native;
+            l->X1 += dx;
+            l->Y1 += dy;
+            l->X2 += dx;
+            l->Y2 += dy;
+        }
+
+        internal override string[] XmlFieldNames
+        {
+            get { return new[] { "StartX", "StartY", "EndX", "EndY" }; }
+        }
+
+        internal override double[] GetFieldValues()
+        {
+            return new[] { GetStartPointX(), GetStartPointY(), GetEndPointX(), GetEndPointY() };
+        }
+
+        internal override unsafe atlas.Geometry* NewNative(double[] v)
+        {
+            return (atlas.Geometry*)ATLAS_API.atlas_Line__atlas_Line((atlas.Line*)ATLAS_API.new_atlas_Line_(), v[0], v[1], v[2], v[3]);
+        }
+
+        public override void ReadXml(XmlReader reader, CultureInfo readingCulture)
+        {
+            base.ReadXml(reader, readingCulture);
+            ReadXmlFields(reader, readingCulture);
+        }
+
+        public override void WriteXml(XmlWriter writer, bool writeACD, CultureInfo writingCulture)
+        {
+            base.WriteXml(writer, writeACD, writingCulture);
+        }
+
+        internal override unsafe void TransformNative(Xform t, double angleDelta)
+        {
+            atlas.Line* l = Native;
+            t.Apply(ref l->X1, ref l->Y1);
+            t.Apply(ref l->X2, ref l->Y2);
+        }
+
+        public override int GetGeomID() { return GeomID; }
+        public override void Translate(double x, double y) { TranslateGeometry(x, y); }
+        public override void Rotate(double x, double y, double angle) { RotateGeometry(x, y, angle); }
+        public override void Flip(double x, double y, double mirrorAngleInRadians) { FlipGeometry(x, y, mirrorAngleInRadians); }
+        public override void Scale(double factor) { ScaleGeometry(factor); }
+
+        /// <summary>An open line encloses nothing to dilate or erode.</summary>
+        public override void ApplyOverUnderCuts(double amount)
+        {
+        }
+
+        public override unsafe void Reverse()
+        {
+            atlas.Line* l = Native;
+            double x = l->X1, y = l->Y1;
+            l->X1 = l->X2;
+            l->Y1 = l->Y2;
+            l->X2 = x;
+            l->Y2 = y;
+        }
+
+        public override unsafe void SetStart(Point point)
+        {
+            Native->X1 = point.X;
+            Native->Y1 = point.Y;
+        }
+
+        public override unsafe void SetEnd(Point point)
+        {
+            Native->X2 = point.X;
+            Native->Y2 = point.Y;
+        }
+
+        #endregion
+
     }
     #endregion
 }

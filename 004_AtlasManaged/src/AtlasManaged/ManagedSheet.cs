@@ -253,5 +253,48 @@ namespace AtlasManaged
 		{
 			base.Dispose(disposing);
 		}
+
+        #region Kernel
+
+        public override int GetGeomID()
+        {
+            return GeomID;
+        }
+
+        /// <summary>The sheet's place, angle, boundary and area are its outline's.</summary>
+        public override Point GetReferencePoint()
+        {
+            return outline.GetReferencePoint();
+        }
+
+        public override double Angle
+        {
+            get { return outline.Angle; }
+            set { outline.Angle = value; }
+        }
+
+        internal override void AddSegments(List<Seg> segments)
+        {
+            outline.AddSegments(segments);
+        }
+
+        internal override void AddLoops(List<List<Seg>> loops)
+        {
+            outline.AddLoops(loops);
+        }
+
+        public override double Area
+        {
+            get { return outline.Area; }
+        }
+
+        internal override void TransformNative(Xform t, double angleDelta)
+        {
+            outline.ApplyXform(t, angleDelta);
+            TransformMembers(parts, t, angleDelta);
+        }
+
+        #endregion
+
     }
 }

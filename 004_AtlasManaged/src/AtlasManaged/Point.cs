@@ -130,6 +130,14 @@ namespace AtlasManaged
             double d = DistToPointSqr(pt);
             return Math.Sqrt(d);
         }
+        /// <summary>
+        /// Mirror in the line through (x, y) at angle (radians).
+        /// </summary>
+        public void Mirror(double x, double y, double angle)
+        {
+            Xform t = Xform.Mirror(x, y, angle);
+            t.Apply(ref m_x, ref m_y);
+        }
         #endregion
     }
 }

@@ -243,7 +243,7 @@ namespace AtlasManaged
             {
                 if (this._scene != null)
                 {
-                    PointF mousePos = ScreenToWorld(new Point(e.X, e.Y));
+                    PointF mousePos = ScreenToWorld(new System.Drawing.Point(e.X, e.Y));
                     _scene.SelectAtPoint(mousePos, use_control);
                 }
             }
@@ -258,7 +258,7 @@ namespace AtlasManaged
             {
                 if (this._scene != null)
                 {
-                    PointF mousePos = ScreenToWorld(new Point(e.X, e.Y));
+                    PointF mousePos = ScreenToWorld(new System.Drawing.Point(e.X, e.Y));
                     _scene.FillShapesLeftOf(mousePos);
                 }
             }
@@ -274,7 +274,7 @@ namespace AtlasManaged
             {
                 if (this._scene != null)
                 {
-                    PointF mousePos = ScreenToWorld(new Point(e.X, e.Y));
+                    PointF mousePos = ScreenToWorld(new System.Drawing.Point(e.X, e.Y));
                     _scene.UnfillShapesRightOf(mousePos);
                 }
             }
@@ -319,7 +319,7 @@ namespace AtlasManaged
 
         public void HandleMouseWheel(object sender, System.Windows.Forms.MouseEventArgs e)
         {
-            PointF mousePos = ScreenToWorld(new Point(e.X, e.Y));
+            PointF mousePos = ScreenToWorld(new System.Drawing.Point(e.X, e.Y));
             bool zoomOut = e.Delta < 0;
             ZoomByDirection(mousePos, zoomOut); 
         }
@@ -346,7 +346,7 @@ namespace AtlasManaged
             this._tool = tool;
         }
 
-        public PointF ScreenToWorld(Point point)
+        public PointF ScreenToWorld(System.Drawing.Point point)
         {
             // Inverts a copy so the render matrix stays unchanged; the result depends on the most
             // recent render.

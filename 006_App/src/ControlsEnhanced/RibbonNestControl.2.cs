@@ -26,6 +26,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
+using Point = System.Drawing.Point;
 using System.Drawing.Imaging;
 using System.Globalization;
 using System.IO;
