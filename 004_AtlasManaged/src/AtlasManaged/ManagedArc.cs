@@ -406,11 +406,6 @@ namespace AtlasManaged
             ReadXmlFields(reader, readingCulture);
         }
 
-        public override void WriteXml(XmlWriter writer, bool writeACD, CultureInfo writingCulture)
-        {
-            base.WriteXml(writer, writeACD, writingCulture);
-        }
-
         /// <summary>
         /// Centre and end points are mapped, the angles re-read from them; a mirror reverses the
         /// turning direction.

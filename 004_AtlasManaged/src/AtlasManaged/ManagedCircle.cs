@@ -317,11 +317,6 @@ namespace AtlasManaged
             return (atlas.Geometry*)ATLAS_API.atlas_Circle__atlas_Circle((atlas.Circle*)ATLAS_API.new_atlas_Circle_(), v[0], v[1], v[2]);
         }
 
-        public override void WriteXml(XmlWriter writer, bool writeACD, CultureInfo writingCulture)
-        {
-            base.WriteXml(writer, writeACD, writingCulture);
-        }
-
         internal override unsafe void TransformNative(Xform t, double angleDelta)
         {
             atlas.Circle* c = Native;

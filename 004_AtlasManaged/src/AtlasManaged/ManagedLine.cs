@@ -410,11 +410,6 @@ namespace AtlasManaged
             ReadXmlFields(reader, readingCulture);
         }
 
-        public override void WriteXml(XmlWriter writer, bool writeACD, CultureInfo writingCulture)
-        {
-            base.WriteXml(writer, writeACD, writingCulture);
-        }
-
         internal override unsafe void TransformNative(Xform t, double angleDelta)
         {
             atlas.Line* l = Native;

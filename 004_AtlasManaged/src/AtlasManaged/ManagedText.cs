@@ -288,11 +288,6 @@ namespace AtlasManaged
 			return path;
 		}
 
-		public override void WriteXml(XmlWriter writer, CultureInfo writingCulture)
-		{
-			this.WriteXml(writer, false, writingCulture);
-		}
-
 		public override void WriteXml(XmlWriter writer, bool writeACD, CultureInfo writingCulture)
 		{
 			base.WriteXml(writer, writeACD, writingCulture);
