@@ -424,20 +424,16 @@ namespace Telerik.WinControls.UI
 	{
 	}
 
-	/// <summary>A backstage item that shows a page.</summary>
-	public class BackstageTabItem : LightVisualElement
+	/// <summary>A flat button in the backstage's item column; clicking it tells the backstage.</summary>
+	public abstract class BackstageItemElement : LightVisualElement
 	{
-		public BackstageTabItem()
+		protected BackstageItemElement()
 		{
 			Button button = new Button();
 			button.FlatStyle = FlatStyle.Flat;
 			button.FlatAppearance.BorderSize = 0;
 			this.SetClickableControl(button);
 		}
-
-		public BackstageViewPage Page { get; set; }
-
-		public bool ShowHorizontalLine { get; set; }
 
 		protected override void OnClick(EventArgs e)
 		{
@@ -456,32 +452,20 @@ namespace Telerik.WinControls.UI
 		}
 	}
 
+	/// <summary>A backstage item that shows a page.</summary>
+	public class BackstageTabItem : BackstageItemElement
+	{
+		public BackstageViewPage Page { get; set; }
+
+		public bool ShowHorizontalLine { get; set; }
+	}
+
 	/// <summary>A backstage command: clicking it raises Click and closes the backstage.</summary>
-	public class BackstageButtonItem : LightVisualElement
+	public class BackstageButtonItem : BackstageItemElement
 	{
 		public BackstageButtonItem()
 		{
-			Button button = new Button();
-			button.FlatStyle = FlatStyle.Flat;
-			button.FlatAppearance.BorderSize = 0;
-			this.SetClickableControl(button);
 			this.TextImageRelation = TextImageRelation.ImageBeforeText;
-		}
-
-		protected override void OnClick(EventArgs e)
-		{
-			base.OnClick(e);
-			RadRibbonBarBackstageView view = RadRibbonBarBackstageView.Of(this);
-			if (view != null)
-			{
-				view.OnItemActivated(this);
-			}
-		}
-
-		internal override void UpdateControl()
-		{
-			base.UpdateControl();
-			RadRibbonBarBackstageView.SizeItemControl(this.ElementControl);
 		}
 	}
 
