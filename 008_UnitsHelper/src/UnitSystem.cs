@@ -14,6 +14,12 @@ namespace UnitsHelper
             MM = 0,
             INCHES,
             UNKNOWN,
+            Millimeters = MM,
+            Metric = MM,
+            eMillimeters = MM,
+            Inches = INCHES,
+            Imperial = INCHES,
+            None = UNKNOWN,
         }
 
 

@@ -216,9 +216,17 @@ namespace Janus.Windows.EditControls
 			this.items.AddRange(newItems);
 		}
 
-		public bool Contains(UIComboBoxItem item)
+		// An item, or the text of one.
+		public bool Contains(object item)
 		{
-			return this.items.Contains(item);
+			foreach (UIComboBoxItem each in this.items)
+			{
+				if (each == item || each.Text == item as string)
+				{
+					return true;
+				}
+			}
+			return false;
 		}
 
 		public IEnumerator GetEnumerator()

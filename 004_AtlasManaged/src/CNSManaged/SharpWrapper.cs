@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 using MercuryManaged;
 
 // The CNS engine's native interface as C#: the launching order records its settings (the
-// computation itself is the nesting engine's, next issue); and the memory helpers of the
+// computation is the managed packer's, MercuryManaged/Packer.cs); and the memory helpers of the
 // msclr.interop and Native.Interop wrappers.
 namespace CNSManaged
 {
@@ -100,7 +100,8 @@ namespace CNSManaged
 
 namespace mercury
 {
-	/// <summary>The engine's copy of a problem: filled by the nesting engine (next issue).</summary>
+	/// <summary>The native side of a problem definition: only the custom sort flag; the packer
+	/// takes its own snapshot of the parts and sheets.</summary>
 	[StructLayout(LayoutKind.Sequential)]
 	public struct ProblemDefinition
 	{

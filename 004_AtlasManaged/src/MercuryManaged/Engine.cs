@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Threading;
 using AtlasManaged;
 
-// The engine's managed surface that MercuryEnhanced calls. The engine itself (the packing, the
-// threads, the solutions) is the next issue; its entry points throw NotImplementedException.
+// The engine's managed surface that MercuryEnhanced calls; the packing is PackProblem's (Packer.cs).
 namespace MercuryManaged
 {
 	public delegate void NewSolutionDelegate(OutputMessageNET message);
@@ -47,6 +47,8 @@ namespace MercuryManaged
 		public void Dispose() { }
 	}
 
+	/// <summary>One engine: packs its registered problem on a background thread and forwards every
+	/// better solution. Stop and Dispose only raise the flag; they never wait for the thread.</summary>
 	public class MercuryNET : IDisposable
 	{
 		readonly int id;
@@ -54,6 +56,9 @@ namespace MercuryManaged
 		int processorCount = 1;
 		bool allowExactFits = true;
 		ProblemDefinitionNET problem;
+		PackProblem packProblem;
+		volatile bool stopped;
+		Thread worker;
 
 		public MercuryNET(int id, OutputForwarder forwarder)
 		{
@@ -63,10 +68,50 @@ namespace MercuryManaged
 
 		public void SetProcessorCount(int count) { this.processorCount = count; }
 		public void DisallowExactFits() { this.allowExactFits = false; }
-		public void RegisterProblem(ProblemDefinitionNET problem, ReplyPolicyNET policy) { this.problem = problem; }
-		public void Start() { throw new NotImplementedException("Mercury engine"); }
-		public void Stop() { }
-		public void Dispose() { }
+
+		/// <summary>Takes a snapshot of the parts and sheets now: the caller goes on changing its
+		/// problem on other threads.</summary>
+		public void RegisterProblem(ProblemDefinitionNET problem, ReplyPolicyNET policy)
+		{
+			this.problem = problem;
+			double edge = problem.SheetSpacing;
+			this.packProblem = new PackProblem(problem.Parts, problem.Sheets, problem.NestingAngleInDegrees, problem.ShapeSpacing, edge, edge, edge, edge,
+				problem.NestingAngleInDegrees * Math.PI / 180.0 + Math.PI / 2);
+		}
+
+		public void Start()
+		{
+			if (this.packProblem == null)
+				throw new InvalidOperationException("No problem registered");
+			this.stopped = false;
+			PackProblem pack = this.packProblem;
+			pack.ExactFits = this.allowExactFits;
+			this.worker = new Thread(() =>
+			{
+				// The placeholder tells the application that the engine is preparing. This path has
+				// no error event: a failure ends the search quietly.
+				try
+				{
+					this.Forward(new OutputMessageNET { MercuryID = this.id });
+					pack.Search(() => this.stopped, DateTime.MaxValue, this.id, solution => this.Forward(pack.ToMessage(solution, this.id, false)));
+				}
+				catch (Exception)
+				{
+				}
+			});
+			this.worker.IsBackground = true;
+			this.worker.Name = "Mercury engine " + this.id;
+			this.worker.Start();
+		}
+
+		void Forward(OutputMessageNET message)
+		{
+			if (!this.stopped)
+				this.forwarder.Forward(message);
+		}
+
+		public void Stop() { this.stopped = true; }
+		public void Dispose() { this.stopped = true; }
 	}
 
 	public partial class ProblemDefinitionNET
@@ -113,12 +158,51 @@ namespace MercuryManaged
 			this.m_bAllowCNSPopupsOnError = allowPopups;
 		}
 
-		public void StartLocal() { throw new NotImplementedException("CNS engine"); }
-		public void StartCloud() { throw new NotImplementedException("CNS engine"); }
+		PackProblem m_Pack;
+		double m_EdgeLeft, m_EdgeRight, m_EdgeTop, m_EdgeBottom;
+
+		/// <summary>Runs on the caller's thread until the run time is over, Stop, or the search stops
+		/// improving; raises NewSolution per better solution, Error on failure, then CNSStopped(true).</summary>
+		public void StartLocal()
+		{
+			this.Run();
+		}
+
+		/// <summary>Computed locally as well: no server is contacted.</summary>
+		public void StartCloud()
+		{
+			this.Run();
+		}
+
+		void Run()
+		{
+			try
+			{
+				if (this.m_Pack == null)
+					throw new InvalidOperationException("No problem registered");
+				DateTime deadline = this.m_RunTime > 0 ? DateTime.UtcNow.AddSeconds(this.m_RunTime) : DateTime.MaxValue;
+				this.m_Pack.Search(() => this.m_bStop, deadline, this.m_CpuCount + 1, solution =>
+				{
+					NewSolutionDelegate handler = this.NewSolution;
+					if (handler != null)
+						handler(this.m_Pack.ToMessage(solution, 0, true));
+				});
+			}
+			catch (Exception e)
+			{
+				this.m_bError = true;
+				CNSErrorHandler handler = this.Error;
+				if (handler != null)
+					handler(e.Message);
+			}
+			Stopped stopped = this.CNSStopped;
+			if (stopped != null)
+				stopped(true);
+		}
 
 		public PipeNestResult PipeNest(double length, double spacing, double margin, uint count, int timeLimit, List<PipeLengths> lengths)
 		{
-			throw new NotImplementedException("CNS pipe nesting");
+			throw new NotSupportedException("CNS pipe nesting");
 		}
 
 		unsafe Dictionary<int, int> GeneratePartCounts(mercury.ProblemDefinition* definition)
@@ -131,12 +215,18 @@ namespace MercuryManaged
 
 		unsafe void AddSheetsToOrder(mercury.ProblemDefinition* definition, double left, double right, double top, double bottom)
 		{
-			throw new NotImplementedException("CNS engine");
+			this.m_EdgeLeft = left;
+			this.m_EdgeRight = right;
+			this.m_EdgeTop = top;
+			this.m_EdgeBottom = bottom;
 		}
 
+		/// <summary>Takes the snapshot of the problem with the part spacing and the edge spacings
+		/// recorded just before; a mirrored part is mirrored about the vertical (IsCNS).</summary>
 		unsafe void AddPartsToOrder(mercury.ProblemDefinition* definition, double spacing)
 		{
-			throw new NotImplementedException("CNS engine");
+			this.m_Pack = new PackProblem(this.m_Problem.Parts, this.m_Problem.Sheets, this.m_Problem.NestingAngleInDegrees, spacing,
+				this.m_EdgeLeft, this.m_EdgeRight, this.m_EdgeTop, this.m_EdgeBottom, Math.PI / 2);
 		}
 	}
 }

@@ -62,7 +62,7 @@ namespace AngleChoices
 				using (MemoryStream fileStream = new MemoryStream(Convert.FromBase64String(fileBase64)))
 				{
 					importFile.FileStream = fileStream;
-					fileHandler.imethod_0(importFile);
+					fileHandler.Import(importFile);
 					if (importFile.LayerSettings.LayerColorItems.Count == 1)
 					{
 						List<LayerColorItem> list = new List<LayerColorItem>();
@@ -76,7 +76,7 @@ namespace AngleChoices
 						List<LayerColorItem> list = new List<LayerColorItem>();
 						foreach (LayerColorItem item in importFile.LayerSettings.LayerColorItems)
 						{
-							var layerType = userLayers.method_1(item);
+							var layerType = userLayers.SuggestLayerType(item);
 							if (layerType != null)
 							{
 								LayerColorItem layerColorItem = item.Clone();

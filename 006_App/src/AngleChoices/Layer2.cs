@@ -245,10 +245,10 @@ namespace AngleChoices
 				this.CollectCutItems(child, cutLayer, settings, true);
 				Layer2 attachLayer = new Layer2(null);
 				this.CollectAttachItems(child, attachLayer, settings, true);
-				item.class155_0 = cutLayer;
-				item.class155_1 = attachLayer;
-				item.bool_0 = true;
-				item.string_0 = child.Name;
+				item.Primary = cutLayer;
+				item.Secondary = attachLayer;
+				item.IsEnabled = true;
+				item.Label = child.Name;
 				list.Add(item);
 			}
 			return list;
@@ -258,9 +258,9 @@ namespace AngleChoices
 		{
 			return new CnsPartRotation.ImportBlock
 			{
-				class155_0 = this.BuildCutLayer(settings, true),
-				class155_1 = this.BuildAttachLayer(settings, true),
-				bool_0 = false
+				Primary = this.BuildCutLayer(settings, true),
+				Secondary = this.BuildAttachLayer(settings, true),
+				IsEnabled = false
 			};
 		}
 
@@ -271,9 +271,9 @@ namespace AngleChoices
 		{
 			return new CnsPartRotation.ImportBlock
 			{
-				class155_0 = this.BuildCutLayer(settings, false),
-				class155_1 = this.BuildAttachLayer(settings, false),
-				bool_0 = false
+				Primary = this.BuildCutLayer(settings, false),
+				Secondary = this.BuildAttachLayer(settings, false),
+				IsEnabled = false
 			};
 		}
 

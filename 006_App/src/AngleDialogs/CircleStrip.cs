@@ -56,7 +56,7 @@ namespace AngleDialogs
             this.Extent = 0.0;
             foreach (PartPlacement current in this.placements)
             {
-                double num = current.double_0 + this.radius;
+                double num = current.X + this.radius;
                 if (num > this.Extent)
                 {
                     this.Extent = num;

@@ -35,7 +35,7 @@ namespace AngleDialogs
 
 		public event UnplacedSelectedHandler UnplacedSelected;
 
-		public event RenderInfoTreeHandler RenderInfoTree;
+		public event ResultCallback RenderInfoTree;
 
 		public CadScene SelectedScene
 		{

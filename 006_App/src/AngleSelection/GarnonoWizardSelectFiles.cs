@@ -195,8 +195,8 @@ namespace AngleSelection
 					}
 					this.cadControl1.Visible = false;
 					this.viewControl1.Visible = true;
-					this.viewControl1.method_1(dxfModel);
-					this.viewControl1.method_3();
+					this.viewControl1.SetModel(dxfModel);
+					this.viewControl1.Rebuild();
 					return;
 				}
 				// This file type goes to the CAD scene, not the DXF view. On a parse error the
@@ -275,13 +275,13 @@ namespace AngleSelection
 
 		private void listViewSelectedDXFLayers_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			DxfEntityCollection entities = this.viewControl1.method_0().Entities;
+			DxfEntityCollection entities = this.viewControl1.GetModel().Entities;
 			// With no layer selected, every listed layer is shown again.
 			if (this.listViewSelectedDXFLayers.SelectedItems.Count == 0)
 			{
 				foreach (ListViewItem listViewItem in this.listViewSelectedDXFLayers.Items)
 				{
-					this.viewControl1.method_0().Layers[listViewItem.Text].Enabled = true;
+					this.viewControl1.GetModel().Layers[listViewItem.Text].Enabled = true;
 				}
 			}
 			else
@@ -290,14 +290,14 @@ namespace AngleSelection
 				// choices don't linger.
 				foreach (ListViewItem listViewItem2 in this.listViewSelectedDXFLayers.Items)
 				{
-					this.viewControl1.method_0().Layers[listViewItem2.Text].Enabled = false;
+					this.viewControl1.GetModel().Layers[listViewItem2.Text].Enabled = false;
 				}
 				foreach (ListViewItem listViewItem3 in this.listViewSelectedDXFLayers.SelectedItems)
 				{
-					this.viewControl1.method_0().Layers[listViewItem3.Text].Enabled = true;
+					this.viewControl1.GetModel().Layers[listViewItem3.Text].Enabled = true;
 				}
 			}
-			this.viewControl1.method_3();
+			this.viewControl1.Rebuild();
 		}
 
 		private void SetLayerEntitiesVisible(string layerName, ref DxfEntityCollection entities, bool visible)
@@ -520,7 +520,7 @@ namespace AngleSelection
 			this.cadControl1.SelectionMode = ControlsAdvanced.SelectionMode.Part;
 			this.viewControl1.BackColor = Color.Black;
 			componentResourceManager.ApplyResources(this.viewControl1, "viewControl1");
-			this.viewControl1.method_1(null);
+			this.viewControl1.SetModel(null);
 			this.viewControl1.Name = "viewControl1";
 			componentResourceManager.ApplyResources(this.labelDXFLayers, "labelDXFLayers");
 			this.labelDXFLayers.Name = "labelDXFLayers";

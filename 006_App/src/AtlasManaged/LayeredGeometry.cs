@@ -6,7 +6,6 @@ using System.Text;
 using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
-using Mercury.Managed;
 using UnitsHelper;
 using CadLayerSelection;
 using PartEditing;

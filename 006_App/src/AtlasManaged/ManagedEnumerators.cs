@@ -11,7 +11,8 @@ namespace AtlasManaged
         StraightLine,
         [Description("Covering Bounding Rect.")]
         CoveringBoundingRectangle,
-        None
+        None,
+        MaximisingArea
     }
 
     public enum ScrapAssignmentScheme

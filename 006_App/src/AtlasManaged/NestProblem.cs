@@ -349,7 +349,7 @@ namespace AtlasManaged
                     // The result gets its owner before ReadVersionedXml runs, so that reading can
                     // already refer back to this problem.
                     result.NestProblem = this;
-                    result.ReadVersionedXml(reader);
+                    ((IXmlSerializable)result).ReadXml(reader);
                     this.results.Add(result);
                     reader.Read();
                 }
@@ -404,7 +404,7 @@ namespace AtlasManaged
                 {
                     Result result = (Result)GeometryFactory.CreateByName(reader.LocalName);
                     result.NestProblem = this;
-                    result.ReadVersionedXml(reader);
+                    ((IXmlSerializable)result).ReadXml(reader);
                     this.results.Add(result);
                     reader.Read();
                 }
@@ -515,7 +515,7 @@ namespace AtlasManaged
                 {
                     Result result = (Result)GeometryFactory.CreateByName(reader.LocalName);
                     result.NestProblem = this;
-                    result.ReadVersionedXml(reader);
+                    ((IXmlSerializable)result).ReadXml(reader);
                     this.results.Add(result);
                     reader.Read();
                 }
@@ -833,7 +833,7 @@ namespace AtlasManaged
                 {
                     // Encryption wraps the compressed data, so a loader must decrypt first and
                     // then decompress.
-                    MemoryStream encryptedStream = cipher.Encrypt(memoryStream);
+                    MemoryStream encryptedStream = cipher.Encode(memoryStream);
                     memoryStream.Dispose();
                     memoryStream = new MemoryStream(encryptedStream.ToArray());
                     memoryStream.Position = 0L;
@@ -872,7 +872,7 @@ namespace AtlasManaged
                     // decryption fails. Because of this, the input stream must be seekable
                     // whenever a cipher is given.
                     stream.Position = 0L;
-                    MemoryStream decryptedStream = cipher.Decrypt(memoryStream);
+                    MemoryStream decryptedStream = cipher.Decode(memoryStream);
                     decryptedStream.Position = 0L;
                     stream.Dispose();
                     stream = decryptedStream;

@@ -526,11 +526,11 @@ namespace AtlasManaged
 			Quantity = quantity;
 			if (material != "" && thickness != "")
 			{
-				materialThickness = MaterialsStore.MaterialsModel.method_2(material, thickness);
+				materialThickness = MaterialsStore.MaterialsModel.GetOrAddMaterialThickness(material, thickness);
 			}
 			if (cuttingProcess != "")
 			{
-				this.cuttingProcess = MaterialsStore.MaterialsModel.method_3(material, thickness, cuttingProcess);
+				this.cuttingProcess = MaterialsStore.MaterialsModel.GetOrAddCuttingProcess(material, thickness, cuttingProcess);
 			}
 		}
 

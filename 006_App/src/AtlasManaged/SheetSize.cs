@@ -256,7 +256,7 @@ namespace AtlasManaged
         /// </summary>
         public SheetSize(string description, string material, string thickness, double topSpacing = -1.0, double bottomSpacing = -1.0, double leftSpacing = -1.0, double rightSpacing = -1.0)
         {
-            this.materialThickness = MaterialsStore.MaterialsModel.method_2(material, thickness);
+            this.materialThickness = MaterialsStore.MaterialsModel.GetOrAddMaterialThickness(material, thickness);
             this.topEdgeSpacing = topSpacing;
             this.bottomEdgeSpacing = bottomSpacing;
             this.leftEdgeSpacing = leftSpacing;

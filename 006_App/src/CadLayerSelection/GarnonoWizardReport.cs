@@ -134,22 +134,22 @@ namespace CadLayerSelection
 
             foreach (ImportResult result in results)
             {
-                if (result.Failed)
+                if (!result.IsValid)
                 {
                     // A failed file keeps its geometry and open paths in the Tag. This lets it be
                     // previewed and later moved to the succeeded tree unchanged.
-                    TreeNode treeNode = new TreeNode(Path.GetFileName(result.Geometry.Label));
-                    treeNode.ToolTipText = result.Geometry.Label;
+                    TreeNode treeNode = new TreeNode(Path.GetFileName(result.Source.Label));
+                    treeNode.ToolTipText = result.Source.Label;
                     ImportedGeometryResult clsFiles = new ImportedGeometryResult();
-                    clsFiles.PrimaryGeometries = result.Geometry.PrimaryGeometries;
-                    clsFiles.SecondaryGeometries = result.OpenPaths;
-                    clsFiles.Label = result.Geometry.Label;
+                    clsFiles.PrimaryGeometries = result.Source.PrimaryGeometries;
+                    clsFiles.SecondaryGeometries = result.Extras;
+                    clsFiles.Label = result.Source.Label;
                     treeNode.Tag = clsFiles;
-                    TreeNode treeNode2 = new TreeNode(result.Message);
+                    TreeNode treeNode2 = new TreeNode(result.Reason);
                     treeNode2.ForeColor = Color.Red;
                     treeNode2.ToolTipText = "";
                     treeNode.Nodes.Add(treeNode2);
-                    foreach (ImportedGeometryInfo current in result.OpenPaths)
+                    foreach (ImportedGeometryInfo current in result.Extras)
                     {
                         TreeNode treeNode3 = new TreeNode(string.Format(GeneralStrings.GarnonoWizardReport_Str_OpenPathsWarning, new object[]
                         {
@@ -174,7 +174,7 @@ namespace CadLayerSelection
                     bool flag = false;
                     if (!this.IsMillimetres)
                     {
-                        foreach (ImportedGeometryInfo current in result.Geometry.PrimaryGeometries)
+                        foreach (ImportedGeometryInfo current in result.Source.PrimaryGeometries)
                         {
                             if ((current.LayeredSheet != null && current.LayeredSheet.Sheet != null && (current.LayeredSheet.Sheet.Width > 60000.0 || current.LayeredSheet.Sheet.Height > 60000.0)) || (current.LayeredGeometry != null && current.LayeredGeometry.NestGeometry != null && (current.LayeredGeometry.NestGeometry.Width > 5000.0 || current.LayeredGeometry.NestGeometry.Height > 5000.0)))
                             {
@@ -182,12 +182,12 @@ namespace CadLayerSelection
                             }
                         }
                     }
-                    TreeNode treeNode = new TreeNode(Path.GetFileName(result.Geometry.Label));
-                    treeNode.ToolTipText = result.Geometry.Label;
+                    TreeNode treeNode = new TreeNode(Path.GetFileName(result.Source.Label));
+                    treeNode.ToolTipText = result.Source.Label;
                     ImportedGeometryResult clsFiles = new ImportedGeometryResult();
-                    clsFiles.PrimaryGeometries = result.Geometry.PrimaryGeometries;
-                    clsFiles.SecondaryGeometries = result.OpenPaths;
-                    clsFiles.Label = result.Geometry.Label;
+                    clsFiles.PrimaryGeometries = result.Source.PrimaryGeometries;
+                    clsFiles.SecondaryGeometries = result.Extras;
+                    clsFiles.Label = result.Source.Label;
                     treeNode.Tag = clsFiles;
                     if (flag)
                     {
@@ -198,7 +198,7 @@ namespace CadLayerSelection
                         treeNode4.ToolTipText = "";
                         treeNode.Nodes.Add(treeNode4);
                     }
-                    foreach (ImportedGeometryInfo current2 in result.OpenPaths)
+                    foreach (ImportedGeometryInfo current2 in result.Extras)
                     {
                         TreeNode treeNode5 = new TreeNode(string.Format(GeneralStrings.GarnonoWizardReport_Str_OpenPathsWarning, new object[]
                         {
@@ -237,22 +237,22 @@ namespace CadLayerSelection
 
             // The optional worker is passed straight to the importer along with the current
             // settings. Files, LayerMappings and the flags must be set before this call.
-            foreach(ImportResult result in Importer.LoadFiles(this.Files, this.LayerMappings, this.IsMillimetres, this.KeepPartsTogether, this.RemoveDuplicates, this.TrimLayers, worker, null))
+            foreach(ImportResult result in Importer.ImportFiles(this.Files, this.LayerMappings, this.IsMillimetres, this.KeepPartsTogether, this.RemoveDuplicates, this.TrimLayers, worker, null))
             {
-                if (result.Failed)
+                if (!result.IsValid)
                 {
-                    TreeNode treeNode = new TreeNode(Path.GetFileName(result.Geometry.Label));
-                    treeNode.ToolTipText = result.Geometry.Label;
+                    TreeNode treeNode = new TreeNode(Path.GetFileName(result.Source.Label));
+                    treeNode.ToolTipText = result.Source.Label;
                     ImportedGeometryResult clsFiles = new ImportedGeometryResult();
-                    clsFiles.PrimaryGeometries = result.Geometry.PrimaryGeometries;
-                    clsFiles.SecondaryGeometries = result.OpenPaths;
-                    clsFiles.Label = result.Geometry.Label;
+                    clsFiles.PrimaryGeometries = result.Source.PrimaryGeometries;
+                    clsFiles.SecondaryGeometries = result.Extras;
+                    clsFiles.Label = result.Source.Label;
                     treeNode.Tag = clsFiles;
-                    TreeNode treeNode2 = new TreeNode(result.Message);
+                    TreeNode treeNode2 = new TreeNode(result.Reason);
                     treeNode2.ForeColor = Color.Red;
                     treeNode2.ToolTipText = "";
                     treeNode.Nodes.Add(treeNode2);
-                    foreach (ImportedGeometryInfo current in result.OpenPaths)
+                    foreach (ImportedGeometryInfo current in result.Extras)
                     {
                         TreeNode treeNode3 = new TreeNode(string.Format(GeneralStrings.GarnonoWizardReport_Str_OpenPathsWarning, new object[]
                         {
@@ -272,7 +272,7 @@ namespace CadLayerSelection
                     bool flag = false;
                     if (!this.IsMillimetres)
                     {
-                        foreach (ImportedGeometryInfo current in result.Geometry.PrimaryGeometries)
+                        foreach (ImportedGeometryInfo current in result.Source.PrimaryGeometries)
                         {
                             if ((current.LayeredSheet != null && current.LayeredSheet.Sheet != null && (current.LayeredSheet.Sheet.Width > 60000.0 || current.LayeredSheet.Sheet.Height > 60000.0)) || (current.LayeredGeometry != null && current.LayeredGeometry.NestGeometry != null && (current.LayeredGeometry.NestGeometry.Width > 5000.0 || current.LayeredGeometry.NestGeometry.Height > 5000.0)))
                             {
@@ -280,12 +280,12 @@ namespace CadLayerSelection
                             }
                         }
                     }
-                    TreeNode treeNode = new TreeNode(Path.GetFileName(result.Geometry.Label));
-                    treeNode.ToolTipText = result.Geometry.Label;
+                    TreeNode treeNode = new TreeNode(Path.GetFileName(result.Source.Label));
+                    treeNode.ToolTipText = result.Source.Label;
                     ImportedGeometryResult clsFiles = new ImportedGeometryResult();
-                    clsFiles.PrimaryGeometries = result.Geometry.PrimaryGeometries;
-                    clsFiles.SecondaryGeometries = result.OpenPaths;
-                    clsFiles.Label = result.Geometry.Label;
+                    clsFiles.PrimaryGeometries = result.Source.PrimaryGeometries;
+                    clsFiles.SecondaryGeometries = result.Extras;
+                    clsFiles.Label = result.Source.Label;
                     treeNode.Tag = clsFiles;
                     if (flag)
                     {
@@ -294,7 +294,7 @@ namespace CadLayerSelection
                         treeNode4.ToolTipText = "";
                         treeNode.Nodes.Add(treeNode4);
                     }
-                    foreach (ImportedGeometryInfo current2 in result.OpenPaths)
+                    foreach (ImportedGeometryInfo current2 in result.Extras)
                     {
                         TreeNode treeNode5 = new TreeNode(string.Format(GeneralStrings.GarnonoWizardReport_Str_OpenPathsWarning, new object[]
                         {

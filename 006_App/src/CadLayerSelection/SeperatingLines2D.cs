@@ -5,9 +5,9 @@ namespace CadLayerSelection
     public delegate void StoppedHandler(string informationAboutRunForDiagnostic);
 
     /// <summary>
-    /// Off is zero, so a default LayoutDirection value is Off.
+    /// Off is zero, so a default SeparatingLinesState value is Off.
     /// </summary>
-    public enum LayoutDirection
+    public enum SeparatingLinesState
     {
         Off = 0,
         On = 1

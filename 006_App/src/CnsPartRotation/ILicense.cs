@@ -5,7 +5,8 @@ namespace CnsPartRotation
     internal enum StartupOption
     {
         Front = 0,
-        Back = 1
+        Back = 1,
+        Normal = Front
     }
 
     /// <summary>
@@ -16,6 +17,13 @@ namespace CnsPartRotation
         Standard = 0,
         Remnant = 1,
         Scrap = 2,
-        Custom = 3
+        Custom = 3,
+        const_0 = Standard,
+        const_1 = Remnant,
+        const_2 = Scrap,
+        const_3 = Custom,
+        Community = Standard,
+        Basic = Standard,
+        Advanced = Scrap
     }
 }

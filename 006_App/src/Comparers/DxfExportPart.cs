@@ -178,7 +178,7 @@ namespace Comparers
             // The preview model is not reset when options change, so it refreshes only when
             // another file is picked.
             viewControl1.SetModel(modelsByFile[listBoxFiles.SelectedItem.ToString()]);
-            viewControl1.ZoomExtents();
+            viewControl1.Rebuild();
         }
 
         private void uiButtonExport_Click(object sender, EventArgs e)

@@ -14,7 +14,15 @@ namespace Comparers
     {
         Unset = -1,
         Unselected = 0,
-        Selected = 1,
+        None = 0,
+        Ignore = 0,
+        Cut = 1,
+        Profile = 1,
+        Boundary = 1,
+        Normal = 1,
+        AdditionalLayer = 2,
+        Detail = 2,
+        Selected = 2,
         Partial = 2
     }
 }

@@ -140,7 +140,7 @@ namespace ControlsAdvanced
                 foreach (ManagedGeometry geom in _allSubGeometry[item])
                 {
                     geom.DxfLayerName = item.LayerAssignment.LayerName;
-                    geom.LineColour = Color.FromArgb(item.LayerAssignment.Color.A, item.LayerAssignment.Color.R, item.LayerAssignment.Color.G, item.LayerAssignment.Color.B);
+                    geom.LineColour = Color.FromArgb(item.LayerAssignment.Color.Alpha, item.LayerAssignment.Color.Red, item.LayerAssignment.Color.Green, item.LayerAssignment.Color.Blue);
                 }
             }
         }

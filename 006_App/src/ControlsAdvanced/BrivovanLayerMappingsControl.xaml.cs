@@ -208,7 +208,7 @@ namespace ControlsAdvanced
                 {
                     return result;
                 }
-                result = this._color.CompareTo(layerItem._color);
+                result = ((IComparable)this._color).CompareTo(layerItem._color);
                 if (result != 0)
                 {
                     return result;
@@ -227,7 +227,7 @@ namespace ControlsAdvanced
         public static int CompareByColorThenLayer(BrivovanLayerColorItem x, BrivovanLayerColorItem y)
         {
             int result;
-            result = x._color.CompareTo(y._color);
+            result = ((IComparable)x._color).CompareTo(y._color);
             if (result != 0)
             {
                 return result;
@@ -262,7 +262,7 @@ namespace ControlsAdvanced
             {
                 return result;
             }
-            result = x._color.CompareTo(y._color);
+            result = ((IComparable)x._color).CompareTo(y._color);
             if (result != 0)
             {
                 return result;

@@ -8,20 +8,10 @@ using ColourScheme;
 using Comparers;
 using ControlsEnhanced;
 using DxfConversion;
-using Flash;
 using GlobalStatic;
 using LorlaNia;
-using NestFab.Commands;
-using NestFab.Communications;
-using NestFab.Crosshairs;
-using NestFab.DataBinding;
-using NestFab.Enums;
-using NestFab.ExportImport.ExportOptions;
-using ns18;
 using PartEditing;
 using PersistSettings;
-using Raygun4Net;
-using SE2DNestingWrapper;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -44,8 +34,6 @@ using Telerik.WinControls.RenderingContexts;
 using Telerik.WinControls.Themes;
 using Telerik.WinControls.UI;
 using Telerik.WinControls.UI.Localization;
-using Thunderstruck;
-using ThunderstructData;
 using UnitsHelper;
 
 namespace ControlsEnhanced
@@ -116,7 +104,7 @@ namespace ControlsEnhanced
         {
             // Captures the UI thread's synchronization context. This must run in Load, on the UI
             // thread, so that later work can post back to the form.
-            RibbonNestControl.syncContext = SynchronizationContext.Current;
+            this.syncContext = SynchronizationContext.Current;
             this.ApplyTheme();
             this.ApplyLicenseState();
             this.UpdateExportButtonVisibility();
@@ -140,7 +128,7 @@ namespace ControlsEnhanced
             // Opens the backstage popup just below the application button. The location is worked
             // out by GetBackstagePopupLocation.
             this.radRibbonBar1.BackstageControl.ShowPopup(this.GetBackstagePopupLocation(), this.radRibbonBar1.RibbonBarElement);
-            this.shapeBrowser1.method_19(AnglePresetsForm.smethod_0(this.allowAngleEdit));
+            this.shapeBrowser1.SetAngleOptions(AnglePresetsForm.smethod_0(this.allowAngleEdit));
             this.BuildSettingsControls();
             if (Persister.GetSettingBoolean("NestFab", "SolidEdgeSupport", false))
             {
@@ -221,7 +209,7 @@ namespace ControlsEnhanced
                 this.radCheckBoxLowCPUPriority.Checked = false;
             }
             this.ApplyPartsGridMode(Settings.EditSettings.SimplifiedPartsGrid);
-            this.layout1.ResultsBrowser.method_11(this.allowAngleEdit);
+            this.layout1.ResultsBrowser.SetUniqueNestsVisible(this.allowAngleEdit);
             int duration = Settings.NestSettings.Duration;
             int num = duration / 3600;
             // Splits the stored duration in seconds into whole hours and leftover minutes; seconds
@@ -251,15 +239,11 @@ namespace ControlsEnhanced
             base.TopMost = false;
             this.BringToFront();
             base.Activate();
-            if (this.enum4_0 != Class35.Enum4.None)
-            {
-                string serial = Settings.RegInfo.Serial;
-            }
         }
 
         private void radButtonElementMultiplyQuantity_Click(object sender, EventArgs e)
         {
-            this.shapeBrowser1.method_23();
+            this.shapeBrowser1.MultiplyQuantity();
         }
 
         /// <summary>
@@ -384,9 +368,9 @@ namespace ControlsEnhanced
             // Units are set first because every spacing value below is converted into them.
             this.InitialiseUnits();
             this.minSpacingBox.Text = UnitSystem.MMValToUnitVal(Settings.NestSettings.MinSpacing).ToString(CultureInfo.InvariantCulture);
-            this.minSpacingBox.TextChanged += this.radMaskedEditBox_0_TextChanged;
+            this.minSpacingBox.TextChanged += this.minSpacingBox_TextChanged;
             this.radMaskedEditBoxSpacingTop.Text = UnitSystem.MMValToUnitVal(Settings.NestSettings.SheetSpacing).ToString(CultureInfo.InvariantCulture);
-            this.radMaskedEditBoxSpacingTop.TextChanged += this.radMaskedEditBox_1_TextChanged;
+            this.radMaskedEditBoxSpacingTop.TextChanged += this.radMaskedEditBoxSpacingTop_TextChanged;
             this.radMaskedEditBoxElementLeftEdgeSpacing.Text = UnitSystem.MMValToUnitVal(Settings.NestSettings.ExtendedSheetSpacingLeft).ToString(CultureInfo.InvariantCulture);
             this.radMaskedEditBoxElementLeftEdgeSpacing.TextChanged += this.radMaskedEditBoxElementLeftEdgeSpacing_TextChanged;
             this.radMaskedEditBoxElementRightEdgeSpacing.Text = UnitSystem.MMValToUnitVal(Settings.NestSettings.ExtendedSheetSpacingRight).ToString(CultureInfo.InvariantCulture);
@@ -406,11 +390,11 @@ namespace ControlsEnhanced
                 this.ribbonTabParts.IsSelected = true;
                 // The part and sheet CSV files load after the project file, so they add to or
                 // replace what the project file loaded.
-                this.method_16(this.automationOptions.CSVPartsFilePath);
+                this.ImportPartsFromCsv(this.automationOptions.CSVPartsFilePath);
             }
             if (this.automationOptions.CSVSheetsFilePath != null)
             {
-                this.method_19(this.automationOptions.CSVSheetsFilePath);
+                this.ImportSheetsFromCsv(this.automationOptions.CSVSheetsFilePath);
                 this.ribbonTabSheets.PerformClick();
                 this.ribbonTabSheets.IsSelected = true;
             }
@@ -469,7 +453,7 @@ namespace ControlsEnhanced
                 this.ImportRectangleGeometry();
                 if (this.automationOptions.DXFImportFiles != null)
                 {
-                    this.shapeBrowser1.method_4(this.automationOptions.DXFImportFiles, this.automationOptions.AutomaticImport, this.GetSolidEdgeConverters());
+                    this.shapeBrowser1.ImportParts(this.automationOptions.DXFImportFiles, this.automationOptions.AutomaticImport, this.GetSolidEdgeConverters());
                 }
                 if (this.currentProblem.Parts.Count > 0)
                 {
@@ -511,7 +495,7 @@ namespace ControlsEnhanced
                 this.currentEndpoint = this.endpointPool.TakeNextFile();
                 if (this.currentEndpoint != null)
                 {
-                    this.LoadNestingXml(this.currentEndpoint.string_0);
+                    this.LoadNestingXml(this.currentEndpoint.FilePath);
                     this.LoadNestingProblem();
                 }
                 else
@@ -557,7 +541,7 @@ namespace ControlsEnhanced
             // time, each with its own quantity.
             if (list.Count > 0)
             {
-                this.shapeBrowser1.method_5(list, true);
+                this.shapeBrowser1.AddParts(list, true);
             }
             foreach (RectanglePart current2 in this.automationOptions.RectangleSheets)
             {
@@ -585,7 +569,7 @@ namespace ControlsEnhanced
                 {
                     importedGeometryInfo2.LayeredSheet.Sheet.GeomID = SequenceCounter.Next();
                 }
-                this.sheetBrowser1.method_6(importedGeometryInfo2, current2.Quantity);
+                this.sheetBrowser1.AddSheet(importedGeometryInfo2, current2.Quantity);
             }
         }
 
@@ -603,7 +587,7 @@ namespace ControlsEnhanced
             }
             PartListExport.MakeNamesUnique(this.currentProblem.Parts);
             string value;
-            DxfExporter.ExportIndividualDxfs(this.currentProblem.Parts, text, out value);
+            App.Geometry.Proximity.DxfExporter.ExportIndividualDxfs(this.currentProblem.Parts, text, out value);
             PartListExport.WriteCsvReport(this.currentProblem.Parts, Path.Combine(text, "data.csv"));
             this.SaveProjectToFile(Path.Combine(text, "nestfab.nfb"));
         }
@@ -672,25 +656,25 @@ namespace ControlsEnhanced
                 this.minSpacingBox.Text = UnitSystem.MMValToUnitVal(this.nestingXml.Spacing).ToString(CultureInfo.InvariantCulture);
                 this.radMaskedEditBoxSpacingTop.Text = UnitSystem.MMValToUnitVal(this.nestingXml.SheetEdgeSpacing).ToString(CultureInfo.InvariantCulture);
 
-                if (this.nestingXml.NestRepeatsPreference == MyNestingXML.NestRepeatChoice.Repeat1)
+                if (this.nestingXml.NestRepeatsPreference == NorriTecXML.NestRepeatChoice.Repeat1)
                 {
                     this.radRadioButtonElementRepeatNone.ToggleState = ToggleState.On;
                 }
-                else if (this.nestingXml.NestRepeatsPreference == MyNestingXML.NestRepeatChoice.Repeat2)
+                else if (this.nestingXml.NestRepeatsPreference == NorriTecXML.NestRepeatChoice.Repeat2)
                 {
                     this.radRadioButtonElementRepeatBalanced.ToggleState = ToggleState.On;
                 }
-                else if (this.nestingXml.NestRepeatsPreference == MyNestingXML.NestRepeatChoice.Repeat3)
+                else if (this.nestingXml.NestRepeatsPreference == NorriTecXML.NestRepeatChoice.Repeat3)
                 {
                     this.radRadioButtonElementRepeatPreferred.ToggleState = ToggleState.On;
                 }
-                // The problem is replaced by the result of method_6 before both browsers are bound
+                // The problem is replaced by the result of CloneProblem before both browsers are bound
                 // to it. This way both browsers share the same instance.
-                this.currentProblem = this.currentProblem.method_6(false);
+                this.currentProblem = this.currentProblem.CloneProblem(false);
                 this.shapeBrowser1.NestProblem = this.currentProblem;
                 this.sheetBrowser1.NestProblem = this.currentProblem;
-                this.shapeBrowser1.method_15();
-                this.sheetBrowser1.method_10();
+                this.shapeBrowser1.RefreshBindings();
+                this.sheetBrowser1.RefreshBindings();
                 this.PopulateResults();
                 this.ribbonTabParts.PerformClick();
                 this.ribbonTabParts.IsSelected = true;

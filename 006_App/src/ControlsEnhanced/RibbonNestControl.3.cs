@@ -32,7 +32,7 @@ namespace ControlsEnhanced {
 
             // The trial suggestion is shown only at the Community level, when no comparison has
             // been opened and the window is not driven by a nesting XML job.
-            if (enum4_0 == LicenseLevel.Community && !compareOpen && nestingXml == null) {
+            if (licenseLevel == LicenseLevel.Community && !compareOpen && nestingXml == null) {
                 AtlasManaged.NestProblem nestProblem;
                 AtlasManaged.Result result;
                 // The suggestion is offered only when a standard nest result exists to compare
@@ -382,7 +382,7 @@ namespace ControlsEnhanced {
 
             if (openFileDialog.ShowDialog() == DialogResult.OK) {
                 string FileName = openFileDialog.FileName;
-                this.method_16(FileName);
+                this.ImportPartsFromCsv(FileName);
             }
         }
     }

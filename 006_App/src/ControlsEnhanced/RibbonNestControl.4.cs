@@ -413,7 +413,7 @@ namespace ControlsEnhanced
 						}
 					}
 					this.shapeBrowser1.AddParts(parts, false);
-					this.sheetBrowser1.AddSheets(sheets);
+					this.sheetBrowser1.AddSheetsWithQuantities(sheets);
 					// The grid mode is switched only if something was queued. Sheet-only files
 					// leave it unchanged.
 					if (filePaths.Count + parts.Count > 0)
@@ -827,7 +827,7 @@ namespace ControlsEnhanced
 
 		private void RefreshSheets()
 		{
-			this.sheetBrowser1.RefreshSheets();
+			this.sheetBrowser1.RefreshBindings();
 		}
 
 		private void radButtonElementEditAngles_Click(object sender, EventArgs e)

@@ -58,12 +58,6 @@ namespace ControlsEnhanced
             PartListExport.ShowDxfExportDialog(exportClones);
         }
 
-        private void MarkProjectChanged()
-        {
-            FileDetails.bProjectChanged = true;
-            UpdateWindowTitle();
-        }
-
         private void UpdateNestButtons(int partCount)
         {
             // While a search runs the buttons are left as they are, so a part change cannot
@@ -93,27 +87,27 @@ namespace ControlsEnhanced
 
         private void RefreshSheets(object sender, EventArgs e)
         {
-            sheetBrowser1.SheetSelectedMethod();
+            sheetBrowser1.RefreshBindings();
         }
 
         private void radButtonElementImportSheet_Click(object sender, EventArgs e)
         {
-            sheetBrowser1.ImportSheetClicked();
+            sheetBrowser1.ImportSheets();
         }
 
         private void radButtonElementCreateSheet_Click(object sender, EventArgs e)
         {
-            sheetBrowser1.CreateSheetClicked();
+            sheetBrowser1.CreateSheets();
         }
 
         private void radButtonElementEditSheet_Click(object sender, EventArgs e)
         {
-            sheetBrowser1.EditSheetClicked();
+            sheetBrowser1.EditSelectedSheet();
         }
 
         private void radButtonElementRemoveSheet_Click(object sender, EventArgs e)
         {
-            sheetBrowser1.RemoveSheetClicked();
+            sheetBrowser1.DeleteSelectedSheets();
         }
 
         public void ResetNestSession(bool createNewProblem)
@@ -142,8 +136,7 @@ namespace ControlsEnhanced
             radButtonElementCompareCNS.Enabled = true;
             layout1.CADControl.Scene = null;
             layout1.CADControl.View.ResetView();
-            layout1.ResultsBrowser.ClearResults();
-            layout1.ResultsBrowser.ClearSelection();
+            layout1.ResultsBrowser.ResetBrowser();
         }
 
         private void radButtonElementStart_Click(object sender, EventArgs e)
@@ -167,7 +160,7 @@ namespace ControlsEnhanced
             {
                 var form = new MaximumDifferentSheetSizesForm();
                 form.ShowDialog();
-                Settings.NestSettings.MaximumDifferentSheetSizes = form.GetMaximumDifferentSheetSizes();
+                Settings.NestSettings.MaximumDifferentSheetSizes = form.GetMaxDifferentSheets();
             }
 
             StartNesting();
@@ -237,15 +230,15 @@ namespace ControlsEnhanced
             // Single-part fill modes use a rotation batch runner instead of MercuryEnhanced. In
             // that case mercuryEnhanced keeps whatever instance it held before.
             if (nestingXml != null &&
-                (nestingXml.NestingMode == MyNestingXML.NestingModeChoice.SinglePartFillSheet ||
+                (nestingXml.NestingMode == NorriTecXML.NestingModeChoice.SinglePartFillSheet ||
                  nestingXml.NestingMode ==
-                 MyNestingXML.NestingModeChoice.SinglePartFillSheetWith180))
+                 NorriTecXML.NestingModeChoice.SinglePartFillSheetWith180))
             {
                 if (allowAngleEdit)
                 {
                     alternateFillRunner = new CnsRotationBatchRunner(latestNestProblem, NestSettings.MinSpacing, NestSettings.SheetSpacing,
                         nestingXml.NestingMode ==
-                        MyNestingXML.NestingModeChoice.SinglePartFillSheetWith180);
+                        NorriTecXML.NestingModeChoice.SinglePartFillSheetWith180);
                     alternateFillRunner.OnNewResult += OnNewResultFound;
                     alternateFillRunner.StartSequential();
                 }
@@ -253,7 +246,7 @@ namespace ControlsEnhanced
                 {
                     nestingOptions = new RotationBatchRunner(latestNestProblem, NestSettings.MinSpacing, NestSettings.SheetSpacing,
                         nestingXml.NestingMode ==
-                        MyNestingXML.NestingModeChoice.SinglePartFillSheetWith180);
+                        NorriTecXML.NestingModeChoice.SinglePartFillSheetWith180);
                     nestingOptions.OnNewResult += OnNewResultFound;
                     nestingOptions.StartSequential();
                 }
@@ -317,7 +310,7 @@ namespace ControlsEnhanced
                     }
                 };
             UsageTracker.TrackEvent("NestingSession", properties, null);
-            layout1.ResultsBrowser.BeginNest();
+            layout1.ResultsBrowser.StartTimer();
             radButtonElementStop.Enabled = true;
             radButtonElementStart.Enabled = false;
             // With a fixed time the label counts down from the limit. Without one it counts up
@@ -740,7 +733,7 @@ namespace ControlsEnhanced
 
                     var nestReport = new NestReport { DataSource = nestReportDataProvider.GetSheetReportsOrSample() };
                     ReportViewer.SetNestImageHeight(nestReport, nestReportDataProvider.NestImageHeightCm);
-                    ReportViewer.SetShowPartsList(nestReport,
+                    ReportViewer.SetPartsListVisible(nestReport,
                         PersistSettings.Persister.GetSettingBoolean("ReportSettings", "ShowPartsList", true));
                     ReportViewer.ExportReport(nestReport, nestReportDataProvider,
                         automationOptions.PDFReportOutputFilePath, ReportViewer.ReportType.PDF);

@@ -8,9 +8,6 @@ namespace ControlsEnhanced
     using CnsPartRotation;
     using App.Resources;
     using LorlaNia;
-    using MyNestingUserDialogs;
-    using MyNestingViewControls;
-    using NestFab2DInterfaces;
     using SE2DNestingAdapter;
     using System;
     using System.Collections.Generic;
@@ -33,9 +30,9 @@ namespace ControlsEnhanced
     {
         private void RefreshSpacingDisplays(UnitsHelper.UnitSystem.UnitType unitType_0, UnitsHelper.UnitSystem.UnitType unitType_1, UnitsHelper.UnitConverter unitConverter_0)
         {
-            shapeBrowser1.RefreshUnitDisplay();
-            sheetBrowser1.RefreshUnitDisplay();
-            layout1.ResultsBrowser.RefreshUnitDisplay();
+            shapeBrowser1.RefreshBindings();
+            sheetBrowser1.RefreshBindings();
+            layout1.ResultsBrowser.RefreshResults();
             this.minSpacingBox.Text = UnitSystem.MMValToUnitVal(Settings.NestSettings.MinSpacing).ToString(CultureInfo.InvariantCulture);
             this.radMaskedEditBoxSpacingTop.Text = UnitSystem.MMValToUnitVal(Settings.NestSettings.SheetSpacing).ToString(CultureInfo.InvariantCulture);
             this.radMaskedEditBoxElementLeftEdgeSpacing.Text = UnitSystem.MMValToUnitVal(Settings.NestSettings.ExtendedSheetSpacingLeft).ToString(CultureInfo.InvariantCulture);
@@ -376,8 +373,8 @@ namespace ControlsEnhanced
                 // reload the parts and sheets of the old one.
                 this.shapeBrowser1.NestProblem = this.currentProblem;
                 this.sheetBrowser1.NestProblem = this.currentProblem;
-                this.shapeBrowser1.ReloadParts();
-                this.sheetBrowser1.ReloadSheets();
+                this.shapeBrowser1.RefreshBindings();
+                this.sheetBrowser1.RefreshBindings();
                 // Names are filled in before PopulateResults, so the results browser gets layouts
                 // that already carry sheet and part names.
                 this.AssignSheetAndPartNames();
@@ -649,7 +646,7 @@ namespace ControlsEnhanced
             };
             if (form.ShowDialog(this.Parent) == DialogResult.OK)
             {
-                this.shapeBrowser1.SetRotationPresets(AnglePresetsForm.GetPresetAngles(this.allowAngleEdit));
+                this.shapeBrowser1.SetAngleOptions(AnglePresetsForm.GetPresetAngles(this.allowAngleEdit));
                 this.PopulateRotationList(AnglePresetsForm.GetPresetAngles(this.allowAngleEdit));
             }
         }
@@ -804,7 +801,7 @@ namespace ControlsEnhanced
         /// </summary>
         public void LoadNestingXml(string string_0)
         {
-            this.nestingXml = new MyNestingXML(string_0);
+            this.nestingXml = new NorriTecXML(string_0);
             foreach (ImportedGeometryInfo info in this.nestingXml.Problem.Parts)
             {
                 if (info.LayeredGeometry.NestGeometry.AvailableAngles < -1E-13)

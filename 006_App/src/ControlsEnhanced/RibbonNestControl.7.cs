@@ -32,15 +32,15 @@ namespace ControlsEnhanced
 			{
 				if (sender == this.radRadioButtonElementRepeatNone)
 				{
-					Settings.NestSettings.RepeatPreference = RepeatPreference.None;
+					Settings.NestSettings.RepeatPreference = (int)RepeatPreference.None;
 				}
 				else if (sender == this.radRadioButtonElementRepeatBalanced)
 				{
-					Settings.NestSettings.RepeatPreference = RepeatPreference.Balanced;
+					Settings.NestSettings.RepeatPreference = (int)RepeatPreference.Balanced;
 				}
 				else if (sender == this.radRadioButtonElementRepeatPreferred)
 				{
-					Settings.NestSettings.RepeatPreference = RepeatPreference.Preferred;
+					Settings.NestSettings.RepeatPreference = (int)RepeatPreference.Preferred;
 				}
 			}
 		}
@@ -228,7 +228,7 @@ namespace ControlsEnhanced
 			}
 			Settings.EditSettings.SimplifiedPartsGrid = simplified;
 			// The filler column is shown only when a filler strategy other than None is set.
-			this.shapeBrowser1.SetColumnVisibility(Settings.EditSettings.SimplifiedPartsGrid, this.allowAngleEdit, Settings.NestSettings.FillerPartStrategy > FillerPartStrategy.None);
+			this.shapeBrowser1.SetColumnVisibility(Settings.EditSettings.SimplifiedPartsGrid, this.allowAngleEdit, Settings.NestSettings.FillerPartStrategy > (int)FillerPartStrategy.None);
 			this.shapeBrowser1.Focus();
 		}
 
@@ -318,11 +318,11 @@ namespace ControlsEnhanced
 		/// </summary>
 		private SE2DNestingAdapter.SE2DNestingAdapter GetSolidEdgeAdapter()
 		{
-			if (this.se2DNestingAdapter_0 == null)
+			if (this.nestingAdapter == null)
 			{
-				this.se2DNestingAdapter_0 = new SE2DNestingAdapter.SE2DNestingAdapter();
+				this.nestingAdapter = new SE2DNestingAdapter.SE2DNestingAdapter();
 			}
-			return this.se2DNestingAdapter_0;
+			return this.nestingAdapter;
 		}
 
 		private IFileConverter[] GetSolidEdgeConverters()

@@ -22,7 +22,7 @@ namespace ControlsEnhanced
             radLabelElementStatus.Text = "";
             radButtonElementStop.Enabled = false;
             radButtonElementStart.Enabled = true;
-            this.layout1.ResultsBrowser.method_5();
+            this.layout1.ResultsBrowser.StopTimer();
             this.elapsedTimer.Stop();
             radButtonElementCompareCNS.Enabled = true;
             // The elapsed display is only cleared when it is shown.
@@ -50,7 +50,7 @@ namespace ControlsEnhanced
                 }
                 try
                 {
-                    this.LoadNestingXml(this.currentEndpoint.string_0);
+                    this.LoadNestingXml(this.currentEndpoint.FilePath);
                     this.LoadNestingProblem();
                     // Both LoadNestingXml and LoadNestingProblem must finish without throwing; if
                     // either fails, the whole attempt counts as failed.
@@ -84,7 +84,7 @@ namespace ControlsEnhanced
                 }
                 try
                 {
-                    this.LoadNestingXml(this.currentEndpoint.string_0);
+                    this.LoadNestingXml(this.currentEndpoint.FilePath);
                     this.LoadNestingProblem();
                     flag = true;
                     continue;

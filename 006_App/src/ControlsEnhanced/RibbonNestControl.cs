@@ -37,6 +37,7 @@ namespace ControlsEnhanced
 	public sealed partial class RibbonNestControl : RadRibbonForm, INestingHost
 	{
 		private LicenseLevel licenseLevel;
+		private LicenseType licenseType;
 		private GridNester compareRunner;
 		private RotationBatchRunner nestingOptions;
 		private CnsRotationBatchRunner alternateFillRunner;
@@ -58,7 +59,7 @@ namespace ControlsEnhanced
 		private PictureBox welcomeBackgroundBox;
 		private FormWindowState previousWindowState;
 		private bool isRestoringWindow;
-		private MyNestingXML nestingXml;
+		private NorriTecXML nestingXml;
 		private SE2DNestingAdapter.SE2DNestingAdapter nestingAdapter;
 		private IContainer components;
 		private RadRibbonBar radRibbonBar1;
@@ -355,7 +356,7 @@ namespace ControlsEnhanced
 			}
 			// Change notifications from both browsers feed the project-changed tracking. Selecting
 			// unplaced results in the layout highlights those parts in the part browser.
-			shapeBrowser1.ChangeMade += new ShapeBrowser.ChangeMadeHandler(method_20);
+			shapeBrowser1.ChangeMade += new ShapeBrowser.ChangeMadeHandler(MarkProjectChanged);
 			sheetBrowser1.ChangeMade += new SheetBrowser.ChangeMadeHandler(MarkProjectChanged);
 			layout1.ResultsBrowser.UnplacedSelected += shapeBrowser1.SelectGeomIds;
 			mercuryEnhanced.NewResultFound += new NewResultHandler(OnNewResultFound);
@@ -418,7 +419,7 @@ namespace ControlsEnhanced
 		/// </summary>
 		private void RefreshRemainingTime(object sender, EventArgs e)
 		{
-			var licenseTimeSpan = license.imethod_3();
+			var licenseTimeSpan = license.GetEvaluationPeriod();
 			if (licenseTimeSpan.Days >= 1)
 			{
 				radLabelElementRemainingDays.Text = string.Format("{0:F0} days", licenseTimeSpan.Days);
@@ -449,7 +450,7 @@ namespace ControlsEnhanced
 		/// </summary>
 		private void ApplyLicenseState()
 		{
-			licenseLevel = license.imethod_0();
+			licenseLevel = license.GetLicenseLevel();
 			// The lowest level has no registration to show, so the licensing page is disabled
 			// rather than left showing empty fields.
 			if (licenseLevel == LicenseLevel.const_0)
@@ -484,7 +485,7 @@ namespace ControlsEnhanced
 				if (trialNestingModeForm.TrialUltra)
 				{
 					licenseLevel = LicenseLevel.const_2;
-					UsageTracker.smethod_2("Ultra_Trial_Session");
+					UsageTracker.TrackEventOnce("Ultra_Trial_Session");
 				}
 			}
 			// Both higher levels allow angle editing and hide the compare group.
@@ -499,7 +500,7 @@ namespace ControlsEnhanced
 			// hours", and 0 days 0 hours 42 minutes reads "42 mins".
 			if (licenseLevel == LicenseLevel.const_3)
 			{
-				var timeSpan = license.imethod_3();
+				var timeSpan = license.GetEvaluationPeriod();
 				var days = timeSpan.Days;
 				if(days <= 50)
 				{

@@ -55,7 +55,7 @@ namespace ControlsStandard
 					}, dictionary, true, false, false, false, null, null);
             // One file is passed in, so only the first result is read.
             this.importResult = list[0];
-            if (this.importResult.HasErrors)
+            if (!this.importResult.IsValid)
             {
                 this.SetStatus(FileImportStatus.ImportStatus.Failed);
                 return;

@@ -23,7 +23,7 @@ namespace Geometry
                 {
                     // The turned layout was built with width and length exchanged, so its
                     // coordinates are swapped back to fit the real area.
-                    swapped.AddPlacement(current.double_1, current.double_0);
+                    swapped.AddPlacement(current.Y, current.X);
                 }
                 result = swapped;
             }

@@ -16,6 +16,11 @@ namespace Import
 {
     public sealed class AutoCadFileHandler : IFileHandler
     {
+        public bool CanImport(ImportFile importFile)
+        {
+            return importFile.FileType == ImportFile.FileFormat.Dxf || importFile.FileType == ImportFile.FileFormat.Dwg;
+        }
+
         public bool Import(ImportFile importFile)
         {
             WW.Cad.Model.DxfModel dxfModel_Read = null;
@@ -849,7 +854,7 @@ namespace Import
             }
             if (dxfText.ZAxis.Z == -1.0)
             {
-                text2.Normal.Z = -1.0;
+                text2.ZAxis.Z = -1.0;
             }
             ApplyAttributes(text2, dxfText, stack_EntitiesInHierarchy, layer, model);
             layer.Texts.Add(text2);

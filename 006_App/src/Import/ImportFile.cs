@@ -366,6 +366,15 @@ namespace Import
             {
                 return this.importModel;
             }
+            set
+            {
+                this.importModel = value;
+                foreach (LayerColorItem layerColorItem in value.ColorItems)
+                {
+                    this.layerSettings.AddLayerColorItem(layerColorItem);
+                    ((INotifyPropertyChanged)layerColorItem).PropertyChanged += this.OnLayerColorItemPropertyChanged;
+                }
+            }
         }
 
         /// <summary>
@@ -449,7 +458,7 @@ namespace Import
             {
                 return;
             }
-            this.ThirdPartyModel.imethod_0(layerColorItems);
+            this.ThirdPartyModel.ApplyLayerColors(layerColorItems);
             if (this.visibilityUpdated != null)
             {
                 this.visibilityUpdated(this);

@@ -240,7 +240,7 @@ namespace Import
 			{
 				return num;
 			}
-			int num2 = this.color.CompareTo(other.color);
+			int num2 = ((IComparable)this.color).CompareTo(other.color);
 			if (num2 != 0)
 			{
 				return num2;
@@ -253,7 +253,7 @@ namespace Import
         /// </summary>
         public static int CompareByColorThenLayer(LayerColorItem first, LayerColorItem second)
         {
-            int colorResult = first.color.CompareTo(second.color);
+            int colorResult = ((IComparable)first.color).CompareTo(second.color);
             if (colorResult != 0) return colorResult;
             int num = first.layerName.CompareTo(second.layerName);
             if (num != 0) return num;
@@ -266,7 +266,7 @@ namespace Import
         {
             int num = first.layerName.CompareTo(second.layerName);
             if (num != 0) return num;
-            int colorResult = first.color.CompareTo(second.color);
+            int colorResult = ((IComparable)first.color).CompareTo(second.color);
             if (colorResult != 0) return colorResult;
             if (first.lineType == second.lineType) return 0;
             if (first.lineType == "CONTINUOUS") return -1;

@@ -432,9 +432,9 @@ namespace ImportExport
                         // loose pieces into paths.
                         if (layeredGeometry.LayersDictionary.ContainsKey(layerName))
                         {
-                            if (layeredGeometry.LayersDictionary[layerName].list_0.Count > 0)
+                            if (layeredGeometry.LayersDictionary[layerName].Geometries.Count > 0)
                             {
-                                GeometryUtilities.ChainGeometryPaths(ref layeredGeometry.LayersDictionary[layerName].list_0);
+                                GeometryUtilities.ChainGeometryPaths(ref layeredGeometry.LayersDictionary[layerName].Geometries);
                             }
                         }
                     }
@@ -716,7 +716,7 @@ namespace ImportExport
                                     ArcPrimitive arcPrimitive = segment as ArcPrimitive;
                                     segmentGeometry = new ManagedArc(arcPrimitive.Start.X, arcPrimitive.Start.Y, arcPrimitive.End.X, arcPrimitive.End.Y, arcPrimitive.Center.X, arcPrimitive.Center.Y, arcPrimitive.Radius, arcPrimitive.Convex);
                                 }
-                                segmentGeometry.LineColour = Color.FromArgb(segment.Color.A, segment.Color.R, segment.Color.G, segment.Color.B);
+                                segmentGeometry.LineColour = Color.FromArgb(segment.Color.Alpha, segment.Color.Red, segment.Color.Green, segment.Color.Blue);
                                 segmentGeometry.DxfLayerName = entity.Layer.Name;
                                 if (segmentGeometry is ManagedLine)
                                 {
@@ -747,7 +747,7 @@ namespace ImportExport
                                     ArcPrimitive arcPrimitive2 = segment2 as ArcPrimitive;
                                     segmentGeometry2 = new ManagedArc(arcPrimitive2.Start.X, arcPrimitive2.Start.Y, arcPrimitive2.End.X, arcPrimitive2.End.Y, arcPrimitive2.Center.X, arcPrimitive2.Center.Y, arcPrimitive2.Radius, arcPrimitive2.Convex);
                                 }
-                                segmentGeometry2.LineColour = Color.FromArgb(segment2.Color.A, segment2.Color.R, segment2.Color.G, segment2.Color.B);
+                                segmentGeometry2.LineColour = Color.FromArgb(segment2.Color.Alpha, segment2.Color.Red, segment2.Color.Green, segment2.Color.Blue);
                                 segmentGeometry2.DxfLayerName = entity.Layer.Name;
                                 if (segmentGeometry2 is ManagedLine)
                                 {
@@ -793,7 +793,7 @@ namespace ImportExport
                                         ArcPrimitive arcPrimitive3 = segment3 as ArcPrimitive;
                                         segmentGeometry3 = new ManagedArc(arcPrimitive3.Start.X, arcPrimitive3.Start.Y, arcPrimitive3.End.X, arcPrimitive3.End.Y, arcPrimitive3.Center.X, arcPrimitive3.Center.Y, arcPrimitive3.Radius, arcPrimitive3.Convex);
                                     }
-                                    segmentGeometry3.LineColour = Color.FromArgb(segment3.Color.A, segment3.Color.R, segment3.Color.G, segment3.Color.B);
+                                    segmentGeometry3.LineColour = Color.FromArgb(segment3.Color.Alpha, segment3.Color.Red, segment3.Color.Green, segment3.Color.Blue);
                                     segmentGeometry3.DxfLayerName = entity.Layer.Name;
                                     if (segmentGeometry3 is ManagedLine)
                                     {
@@ -822,7 +822,7 @@ namespace ImportExport
                                         ArcPrimitive arcPrimitive4 = segment4 as ArcPrimitive;
                                         segmentGeometry4 = new ManagedArc(arcPrimitive4.Start.X, arcPrimitive4.Start.Y, arcPrimitive4.End.X, arcPrimitive4.End.Y, arcPrimitive4.Center.X, arcPrimitive4.Center.Y, arcPrimitive4.Radius, arcPrimitive4.Convex);
                                     }
-                                    segmentGeometry4.LineColour = Color.FromArgb(segment4.Color.A, segment4.Color.R, segment4.Color.G, segment4.Color.B);
+                                    segmentGeometry4.LineColour = Color.FromArgb(segment4.Color.Alpha, segment4.Color.Red, segment4.Color.Green, segment4.Color.Blue);
                                     segmentGeometry4.DxfLayerName = entity.Layer.Name;
                                     if (segmentGeometry4 is ManagedLine)
                                     {

@@ -238,11 +238,11 @@ namespace Import
                 {
                     foreach (LayerColorItem item in file.PartsModel.SettingsUsedToImport.LayerColorItems)
                     {
-                        this.UserLayers.method_2(item);
+                        this.UserLayers.RecordAssignment(item);
                     }
                 }
             }
-            this.UserLayers.method_3(stream);
+            this.UserLayers.Save(stream);
         }
 
         public void LoadLayerSettings(Stream stream)
@@ -251,7 +251,7 @@ namespace Import
             // left it.
             try
             {
-                this.UserLayers.method_4(stream);
+                this.UserLayers.Load(stream);
             }
             catch
             {

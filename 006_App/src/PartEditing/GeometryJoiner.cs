@@ -77,46 +77,46 @@ namespace PartEditing
 			for (int j = 0; j < count; j++)
 			{
 				GeometryNode node = nodes[j];
-				if (!node.bool_0)
+				if (!node.IsVisible)
 				{
-					node.bool_0 = true;
+					node.IsVisible = true;
 					// A segment with no link at its start or its end is passed through as open on
 					// its own and never starts a chain.
-					if (node.int_0 == 0 && node.int_1 == 0)
+					if (node.Depth == 0 && node.Width == 0)
 					{
-						openShapes.Add(node.managedGeometry_0);
+						openShapes.Add(node.Geometry);
 					}
 					else
 					{
 						GeometryChain chain = new GeometryChain();
-						chain.int_0 = j;
-						chain.int_1 = j;
-						chain.bool_0 = true;
-						chain.bool_1 = true;
-						chain.list_0.Add(node);
-						chain.bool_2 = false;
+						chain.Level = j;
+						chain.Priority = j;
+						chain.IsLocked = true;
+						chain.IsActive = true;
+						chain.Layers.Add(node);
+						chain.IsDirty = false;
 						int linkCount;
 						// Walks forward from the chain's current tail. bool_1 says which end of
 						// the last node is free: list_1 holds links from its end, list_0 from its
 						// start.
-						while ((linkCount = chain.bool_1 ? chain.list_0.Last<GeometryNode>().list_1.Count : chain.list_0.Last<GeometryNode>().list_0.Count) != 0)
+						while ((linkCount = chain.IsActive ? chain.Layers.Last<GeometryNode>().Faces.Count : chain.Layers.Last<GeometryNode>().Edges.Count) != 0)
 						{
 							double bestDistance = 1E+13;
 							ExportOptions bestLink = null;
 							for (int k = 0; k < linkCount; k++)
 							{
 								ExportOptions link;
-								if (chain.bool_1)
+								if (chain.IsActive)
 								{
-									link = chain.list_0.Last<GeometryNode>().list_1[k];
+									link = chain.Layers.Last<GeometryNode>().Faces[k];
 								}
 								else
 								{
-									link = chain.list_0.Last<GeometryNode>().list_0[k];
+									link = chain.Layers.Last<GeometryNode>().Edges[k];
 								}
 								// A link back to the chain's head, on the head's free end, closes
 								// the loop at once, even when a nearer unvisited candidate exists.
-								if (link.SecondIndex == chain.int_0 && ((chain.bool_0 && link.IsOption4) || (!chain.bool_0 && link.IsOption5)))
+								if (link.SecondIndex == chain.Level && ((chain.IsLocked && link.IsOption4) || (!chain.IsLocked && link.IsOption5)))
 								{
 									bestLink = link;
 									break;
@@ -124,7 +124,7 @@ namespace PartEditing
 								// Otherwise the nearest unvisited neighbour wins. Tolerance holds
 								// a squared distance, so comparing it still orders by true
 								// distance.
-								if (!nodes[link.SecondIndex].bool_0 && !link.IsOption6 && link.Tolerance < bestDistance)
+								if (!nodes[link.SecondIndex].IsVisible && !link.IsOption6 && link.Tolerance < bestDistance)
 								{
 									bestDistance = link.Tolerance;
 									bestLink = link;
@@ -134,53 +134,53 @@ namespace PartEditing
 							{
 								break;
 							}
-							chain.list_1.Add(bestLink);
-							if (bestLink.SecondIndex == chain.int_0)
+							chain.Segments.Add(bestLink);
+							if (bestLink.SecondIndex == chain.Level)
 							{
-								chain.bool_2 = true;
+								chain.IsDirty = true;
 								break;
 							}
 							GeometryNode nextNode = nodes[bestLink.SecondIndex];
-							nextNode.bool_0 = true;
-							chain.list_0.Add(nextNode);
+							nextNode.IsVisible = true;
+							chain.Layers.Add(nextNode);
 							// Joining to the neighbour's start (IsOption4) leaves its end free, so
 							// the walk continues from list_1. Joining to its end continues from
 							// list_0.
 							if (bestLink.IsOption4)
 							{
-								chain.bool_1 = true;
+								chain.IsActive = true;
 							}
 							else if (bestLink.IsOption5)
 							{
-								chain.bool_1 = false;
+								chain.IsActive = false;
 							}
-							chain.int_1 = bestLink.SecondIndex;
+							chain.Priority = bestLink.SecondIndex;
 						}
 						// An open chain is also grown backwards from its head, so a walk that
 						// starts mid-way still covers every reachable segment.
-						if (!chain.bool_2)
+						if (!chain.IsDirty)
 						{
-							while ((linkCount = chain.bool_0 ? chain.list_0.First<GeometryNode>().list_0.Count : chain.list_0.First<GeometryNode>().list_1.Count) != 0)
+							while ((linkCount = chain.IsLocked ? chain.Layers.First<GeometryNode>().Edges.Count : chain.Layers.First<GeometryNode>().Faces.Count) != 0)
 							{
 								double bestDistance = 1E+13;
 								ExportOptions bestLink = null;
 								for (int l = 0; l < linkCount; l++)
 								{
 									ExportOptions link;
-									if (chain.bool_0)
+									if (chain.IsLocked)
 									{
-										link = chain.list_0.First<GeometryNode>().list_0[l];
+										link = chain.Layers.First<GeometryNode>().Edges[l];
 									}
 									else
 									{
-										link = chain.list_0.First<GeometryNode>().list_1[l];
+										link = chain.Layers.First<GeometryNode>().Faces[l];
 									}
-									if (link.SecondIndex == chain.int_1 && ((chain.bool_1 && link.IsOption5) || (!chain.bool_1 && link.IsOption4)))
+									if (link.SecondIndex == chain.Priority && ((chain.IsActive && link.IsOption5) || (!chain.IsActive && link.IsOption4)))
 									{
 										bestLink = link;
 										break;
 									}
-									if (!nodes[link.SecondIndex].bool_0 && !link.IsOption6 && link.Tolerance < bestDistance)
+									if (!nodes[link.SecondIndex].IsVisible && !link.IsOption6 && link.Tolerance < bestDistance)
 									{
 										bestDistance = link.Tolerance;
 										bestLink = link;
@@ -192,27 +192,27 @@ namespace PartEditing
 								}
 								// Links are inserted at the front so list_1[i-1] keeps joining
 								// list_0[i-1] to list_0[i].
-								chain.list_1.Insert(0, bestLink);
-								if (bestLink.SecondIndex == chain.int_1)
+								chain.Segments.Insert(0, bestLink);
+								if (bestLink.SecondIndex == chain.Priority)
 								{
-									chain.bool_2 = true;
+									chain.IsDirty = true;
 									break;
 								}
 								GeometryNode previousNode = nodes[bestLink.SecondIndex];
-								previousNode.bool_0 = true;
-								chain.list_0.Insert(0, previousNode);
+								previousNode.IsVisible = true;
+								chain.Layers.Insert(0, previousNode);
 								// Reached at the neighbour's start, the neighbour's end now faces
 								// the chain, so its start becomes the new free head end (bool_0
 								// false).
 								if (bestLink.IsOption4)
 								{
-									chain.bool_0 = false;
+									chain.IsLocked = false;
 								}
 								else if (bestLink.IsOption5)
 								{
-									chain.bool_0 = true;
+									chain.IsLocked = true;
 								}
-								chain.int_0 = bestLink.SecondIndex;
+								chain.Level = bestLink.SecondIndex;
 							}
 						}
 						chains.Add(chain);
@@ -223,13 +223,13 @@ namespace PartEditing
 			for (int m = 0; m < count; m++)
 			{
 				GeometryChain chain = chains[m];
-				if (!chain.bool_2)
+				if (!chain.IsDirty)
 				{
-					if (chain.list_0.Count == 1)
+					if (chain.Layers.Count == 1)
 					{
-						openShapes.Add(chain.list_0[0].managedGeometry_0);
+						openShapes.Add(chain.Layers[0].Geometry);
 					}
-					else if (chain.list_0.Count > 0)
+					else if (chain.Layers.Count > 0)
 					{
 						ManagedGeometry path = GeometryJoiner.BuildPath(chain);
 						openShapes.Add(path);
@@ -387,11 +387,11 @@ namespace PartEditing
 			{
 				GeometryNode node = new GeometryNode
 				{
-					int_0 = 0,
-					int_1 = 0,
-					int_2 = 0,
-					bool_0 = false,
-					managedGeometry_0 = geometries[i]
+					Depth = 0,
+					Width = 0,
+					Height = 0,
+					IsVisible = false,
+					Geometry = geometries[i]
 				};
 				nodes.Add(node);
 			}
@@ -412,7 +412,7 @@ namespace PartEditing
 						if (distance < toleranceSqr)
 						{
 							startToStart = true;
-							nodes[j].list_0.Add(new ExportOptions
+							nodes[j].Edges.Add(new ExportOptions
 							{
 								FirstIndex = j,
 								SecondIndex = k,
@@ -420,13 +420,13 @@ namespace PartEditing
 								IsOption1 = true,
 								IsOption4 = true
 							});
-							nodes[j].int_0++;
+							nodes[j].Depth++;
 						}
 						distance = first.StartPoint.DistToPointSqr(second.EndPoint);
 						if (distance < toleranceSqr)
 						{
 							startToEnd = true;
-							nodes[j].list_0.Add(new ExportOptions
+							nodes[j].Edges.Add(new ExportOptions
 							{
 								FirstIndex = j,
 								SecondIndex = k,
@@ -434,7 +434,7 @@ namespace PartEditing
 								IsOption1 = true,
 								IsOption5 = true
 							});
-							nodes[j].int_0++;
+							nodes[j].Depth++;
 						}
 						// Endpoint-to-body links are only added when no endpoint match exists at
 						// that end.
@@ -454,8 +454,8 @@ namespace PartEditing
 									IsOption1 = true,
 									IsOption6 = true
 								};
-								nodes[j].list_0.Add(link);
-								nodes[j].int_0++;
+								nodes[j].Edges.Add(link);
+								nodes[j].Depth++;
 								// Same link seen from the other geometry, with the from-end and
 								// to-end flags swapped.
 								ExportOptions reverseLink = new ExportOptions
@@ -470,15 +470,15 @@ namespace PartEditing
 									IsOption5 = link.IsOption2,
 									IsOption6 = link.IsOption3
 								};
-								nodes[k].list_2.Add(reverseLink);
-								nodes[k].int_2++;
+								nodes[k].Anchors.Add(reverseLink);
+								nodes[k].Height++;
 							}
 						}
 						distance = first.EndPoint.DistToPointSqr(second.StartPoint);
 						if (distance < toleranceSqr)
 						{
 							endToStart = true;
-							nodes[j].list_1.Add(new ExportOptions
+							nodes[j].Faces.Add(new ExportOptions
 							{
 								FirstIndex = j,
 								SecondIndex = k,
@@ -486,13 +486,13 @@ namespace PartEditing
 								IsOption2 = true,
 								IsOption4 = true
 							});
-							nodes[j].int_1++;
+							nodes[j].Width++;
 						}
 						distance = first.EndPoint.DistToPointSqr(second.EndPoint);
 						if (distance < toleranceSqr)
 						{
 							endToEnd = true;
-							nodes[j].list_1.Add(new ExportOptions
+							nodes[j].Faces.Add(new ExportOptions
 							{
 								FirstIndex = j,
 								SecondIndex = k,
@@ -500,7 +500,7 @@ namespace PartEditing
 								IsOption2 = true,
 								IsOption5 = true
 							});
-							nodes[j].int_1++;
+							nodes[j].Width++;
 						}
 						if (includeTouching && !endToStart && !endToEnd)
 						{
@@ -516,8 +516,8 @@ namespace PartEditing
 									IsOption2 = true,
 									IsOption6 = true
 								};
-								nodes[j].list_1.Add(link);
-								nodes[j].int_1++;
+								nodes[j].Faces.Add(link);
+								nodes[j].Width++;
 								ExportOptions reverseLink = new ExportOptions
 								{
 									FirstIndex = link.SecondIndex,
@@ -530,8 +530,8 @@ namespace PartEditing
 									IsOption5 = link.IsOption2,
 									IsOption6 = link.IsOption3
 								};
-								nodes[k].list_2.Add(reverseLink);
-								nodes[k].int_2++;
+								nodes[k].Anchors.Add(reverseLink);
+								nodes[k].Height++;
 							}
 						}
 					}
@@ -547,9 +547,9 @@ namespace PartEditing
 		private static ManagedGeometry BuildPolygon(GeometryChain chain)
 		{
 			ManagedPolygon managedPolygon = new ManagedPolygon();
-			int count = chain.list_0.Count;
-			int current = chain.int_0;
-			ManagedGeometry previous = chain.list_0[0].managedGeometry_0;
+			int count = chain.Layers.Count;
+			int current = chain.Level;
+			ManagedGeometry previous = chain.Layers[0].Geometry;
 			if (previous is ManagedLine)
 			{
 				managedPolygon.AddMember(previous as ManagedLine);
@@ -561,24 +561,24 @@ namespace PartEditing
 			managedPolygon.LineColour = previous.LineColour;
 			for (int i = 1; i < count; i++)
 			{
-				ManagedGeometry next = chain.list_0[i].managedGeometry_0;
+				ManagedGeometry next = chain.Layers[i].Geometry;
 				// The link may be stored from either side, so whichever index equals the current
 				// node decides which flags describe the next member's joined end.
-				if (chain.list_1[i - 1].FirstIndex == current)
+				if (chain.Segments[i - 1].FirstIndex == current)
 				{
-					if (chain.list_1[i - 1].IsOption5)
+					if (chain.Segments[i - 1].IsOption5)
 					{
 						next.Reverse();
 					}
-					current = chain.list_1[i - 1].SecondIndex;
+					current = chain.Segments[i - 1].SecondIndex;
 				}
 				else
 				{
-					if (chain.list_1[i - 1].IsOption2)
+					if (chain.Segments[i - 1].IsOption2)
 					{
 						next.Reverse();
 					}
-					current = chain.list_1[i - 1].FirstIndex;
+					current = chain.Segments[i - 1].FirstIndex;
 				}
 				if (next is ManagedLine)
 				{
@@ -612,9 +612,9 @@ namespace PartEditing
 		private static ManagedGeometry BuildPath(GeometryChain chain)
 		{
 			ManagedPath managedPath = new ManagedPath();
-			int count = chain.list_0.Count;
-			int current = chain.int_0;
-			ManagedGeometry previous = chain.list_0[0].managedGeometry_0;
+			int count = chain.Layers.Count;
+			int current = chain.Level;
+			ManagedGeometry previous = chain.Layers[0].Geometry;
 			if (previous is ManagedLine)
 			{
 				managedPath.AddMember(previous as ManagedLine);
@@ -625,24 +625,24 @@ namespace PartEditing
 			}
 			for (int i = 1; i < count; i++)
 			{
-				ManagedGeometry next = chain.list_0[i].managedGeometry_0;
-				if (chain.bool_0)
+				ManagedGeometry next = chain.Layers[i].Geometry;
+				if (chain.IsLocked)
 				{
-					if (chain.list_1[i - 1].FirstIndex == current)
+					if (chain.Segments[i - 1].FirstIndex == current)
 					{
-						if (chain.list_1[i - 1].IsOption5)
+						if (chain.Segments[i - 1].IsOption5)
 						{
 							next.Reverse();
 						}
-						current = chain.list_1[i - 1].SecondIndex;
+						current = chain.Segments[i - 1].SecondIndex;
 					}
 					else
 					{
-						if (chain.list_1[i - 1].IsOption2)
+						if (chain.Segments[i - 1].IsOption2)
 						{
 							next.Reverse();
 						}
-						current = chain.list_1[i - 1].FirstIndex;
+						current = chain.Segments[i - 1].FirstIndex;
 					}
 					if (next is ManagedLine)
 					{
@@ -657,21 +657,21 @@ namespace PartEditing
 				}
 				else
 				{
-					if (chain.list_1[i - 1].FirstIndex == current)
+					if (chain.Segments[i - 1].FirstIndex == current)
 					{
-						if (chain.list_1[i - 1].IsOption4)
+						if (chain.Segments[i - 1].IsOption4)
 						{
 							next.Reverse();
 						}
-						current = chain.list_1[i - 1].SecondIndex;
+						current = chain.Segments[i - 1].SecondIndex;
 					}
 					else
 					{
-						if (chain.list_1[i - 1].IsOption1)
+						if (chain.Segments[i - 1].IsOption1)
 						{
 							next.Reverse();
 						}
-						current = chain.list_1[i - 1].FirstIndex;
+						current = chain.Segments[i - 1].FirstIndex;
 					}
 					if (next is ManagedLine)
 					{
@@ -687,7 +687,7 @@ namespace PartEditing
 				previous = next;
 			}
 			// Flips every member so the path runs forward again after being built backwards.
-			if (!chain.bool_0)
+			if (!chain.IsLocked)
 			{
 				for (int j = 0; j < managedPath.Members.Count; j++)
 				{

@@ -56,9 +56,9 @@ namespace PartEditing
                 BlockGroup objects = new BlockGroup();
                 // Duplicates are removed before conversion so that two copies of one line do not
                 // later join into a false closed loop.
-                RemoveDublicateFromModel(block.class155_0);
+                RemoveDublicateFromModel(block.Primary);
                 List<Part2> list;
-                foreach (ArcSegment2 spline in block.class155_0.Hatches)
+                foreach (ArcSegment2 spline in block.Primary.Hatches)
                 {
                     DrawingEntity obj2 = ConvertSpline(spline);
                     if (obj2 is Polygon)
@@ -79,7 +79,7 @@ namespace PartEditing
                     }
                     cancellationToken.ThrowIfCancellationRequested();
                 }
-                foreach (Arc arc in block.class155_0.Arcs)
+                foreach (Arc arc in block.Primary.Arcs)
                 {
                     DrawingEntity obj3 = ConvertArc(arc);
                     if (obj3 is Polygon)
@@ -102,15 +102,15 @@ namespace PartEditing
                 }
                 // Line and open-path entities are cloned here, so joining and reversing chains
                 // later does not change the source model.
-                foreach (Segment line in block.class155_0.Entities)
+                foreach (Segment line in block.Primary.Entities)
                 {
                     objects.Chains.Add(new Chain(line.Clone()));
                 }
-                foreach (OpenPath loop3 in block.class155_0.OpenPaths)
+                foreach (OpenPath loop3 in block.Primary.OpenPaths)
                 {
                     objects.Chains.Add(new Chain(loop3.Clone()));
                 }
-                foreach (ClosedLoop list5 in block.class155_0.Leaders)
+                foreach (ClosedLoop list5 in block.Primary.Leaders)
                 {
                     ClosedLoop list7 = list5.Clone();
                     if (list7 is Polygon)
@@ -132,7 +132,7 @@ namespace PartEditing
                 // The largest closed loop is only a candidate frame when the block has no name
                 // flag set. For flagged blocks, item keeps whatever value an earlier block left in
                 // it.
-                if (!block.bool_0)
+                if (!block.IsEnabled)
                 {
                     double num = 0.0;
                     // Picks the loop with the greatest area. A strict comparison is used, so an
@@ -196,14 +196,14 @@ namespace PartEditing
                 cancellationToken.ThrowIfCancellationRequested();
                 // Must run after the parts exist, because attachment tests each item against the
                 // parts' outer loops.
-                AddToPartOrUnusedGeometry(block.class155_1, list, cancellationToken);
+                AddToPartOrUnusedGeometry(block.Secondary, list, cancellationToken);
                 // Chains still open after joining cannot form a part, so their segments go to the
                 // unused geometry.
                 foreach (Chain current in objects.Chains)
                 {
                     model.UnusedGeometry.AddRange(current.Segments);
                 }
-                if (block.bool_0)
+                if (block.IsEnabled)
                 {
                     int num3 = 1;
                     foreach (Part2 part in list)
@@ -212,11 +212,11 @@ namespace PartEditing
                         // counting from 1, for example "Name_1" and "Name_2".
                         if (list.Count == 1)
                         {
-                            part.Name = block.string_0;
+                            part.Name = block.Label;
                         }
                         else
                         {
-                            part.Name = block.string_0 + "_" + num3;
+                            part.Name = block.Label + "_" + num3;
                         }
                         num3++;
                     }
@@ -231,7 +231,7 @@ namespace PartEditing
             {
                 part2.Quantity = importFile.Quantity;
             }
-            model.SettingsUsedToImport = importFile.LayerSettings.method_3();
+            model.SettingsUsedToImport = importFile.LayerSettings.Clone();
             model.Parts.AddRange(parts);
             // The rigid frame is not a part, so its geometry is moved to unused. Only the first
             // (largest) part stays selected.

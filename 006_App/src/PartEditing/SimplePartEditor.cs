@@ -91,7 +91,7 @@ namespace PartEditing
 		{
 			foreach (ImportedGeometryInfo importedGeometryInfo in _part_lst)
 			{
-				importedGeometryInfo.LayeredGeometry.MirrorOnX(1.57079632679489661);
+				importedGeometryInfo.LayeredGeometry.MirrorAboutReference(1.57079632679489661);
 				// Cleared after the mirror so a part does not stay marked as mirrored when the
 				// geometry has already been flipped.
 				importedGeometryInfo.LayeredGeometry.IsMirrored = false;
@@ -103,7 +103,7 @@ namespace PartEditing
 		{
 			foreach (ImportedGeometryInfo importedGeometryInfo in _part_lst)
 			{
-				importedGeometryInfo.LayeredGeometry.MirrorOnX(1.57079632679489661);
+				importedGeometryInfo.LayeredGeometry.MirrorAboutReference(1.57079632679489661);
 				// Mirroring across the vertical axis and then turning by 180 degrees gives the
 				// flip across the horizontal axis.
 				importedGeometryInfo.LayeredGeometry.Rotate(0.0, 0.0, 3.14159265358979312);

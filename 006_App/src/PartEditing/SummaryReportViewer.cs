@@ -28,7 +28,7 @@ namespace PartEditing
             else
             {
                 this.report = report;
-                this.report.DataSource = this.summaryData.method_2();
+                this.report.DataSource = this.summaryData.GetReportRows();
                 this.reportViewer1.ReportSource = new InstanceReportSource { ReportDocument = this.report };
                 this.reportViewer1.RefreshReport();
             }
@@ -37,8 +37,8 @@ namespace PartEditing
         private void checkBoxShowFilePath_CheckedChanged(object sender, EventArgs e)
         {
             Settings.ReportSettings.ShowFilePath = this.checkBoxShowFilePath.Checked;
-            this.summaryData.method_1(this.checkBoxShowFilePath.Checked);
-            this.report.DataSource = this.summaryData.method_2();
+            this.summaryData.BuildReportRows(this.checkBoxShowFilePath.Checked);
+            this.report.DataSource = this.summaryData.GetReportRows();
             this.reportViewer1.RefreshReport();
         }
 

@@ -379,7 +379,7 @@ namespace Resources
 		}
 		RectangleSizeComparer comparer = new RectangleSizeComparer();
 		rectangles.Sort(comparer);
-		FreeSpaceTracker tracker = new FreeSpaceTracker(usableHeight);
+		SkylinePacker tracker = new SkylinePacker(usableHeight);
 		List<RectangleItem> placed = new List<RectangleItem>();
 		// Each step takes the tallest item, possibly rotated, that fits the chosen space and still
 		// fits within the usable width. When nothing fits and fewer than two spaces remain,
@@ -387,7 +387,7 @@ namespace Resources
 		do
 		{
 			int spaceIndex = -1;
-			PlacementSpace space = tracker.method_0(ref spaceIndex);
+			PlacementSpace space = tracker.FindLowestSegment(ref spaceIndex);
 			double bestSize = -1.0;
 			RectangleItem best = null;
 			bool rotate = false;
@@ -395,13 +395,13 @@ namespace Resources
 			{
 				if (candidate._quantity != 0)
 				{
-					if (candidate._height <= space.double_1 && candidate._width + space.double_2 <= usableWidth && candidate._height > bestSize)
+					if (candidate._height <= space.Width && candidate._width + space.Height <= usableWidth && candidate._height > bestSize)
 					{
 						bestSize = candidate._height;
 						best = candidate;
 						rotate = false;
 					}
-					if (candidate._bCanRotate && candidate._width <= space.double_1 && candidate._height + space.double_2 <= usableWidth && candidate._width > bestSize)
+					if (candidate._bCanRotate && candidate._width <= space.Width && candidate._height + space.Height <= usableWidth && candidate._width > bestSize)
 					{
 						bestSize = candidate._width;
 						best = candidate;
@@ -415,19 +415,19 @@ namespace Resources
 				RectangleItem placedItem = new RectangleItem(best);
 				placedItem._quantity = 1;
 				placedItem._bIsRotated = rotate;
-				placedItem._locationX = space.double_2;
-				placedItem._locationY = space.double_0;
+				placedItem._locationX = space.Height;
+				placedItem._locationY = space.X;
 				placed.Add(placedItem);
-				tracker.method_1(placedItem, space, spaceIndex);
+				tracker.PlaceRectangle(placedItem, space, spaceIndex);
 				remaining--;
 			}
 			else
 			{
-				if (tracker.method_4() < 2)
+				if (tracker.GetSegmentCount() < 2)
 				{
 					break;
 				}
-				tracker.method_2(spaceIndex);
+				tracker.RaiseSegment(spaceIndex);
 			}
 		}
 		while (remaining != 0);
@@ -489,29 +489,29 @@ namespace Resources
 		for (int i = 0; i < geometry.Count; i++)
 		{
 			AngleCandidate candidate = new AngleCandidate(geometry[i], angleSetting);
-			if (candidatesBySize.ContainsKey(candidate.double_0))
+			if (candidatesBySize.ContainsKey(candidate.RoundedWidth))
 			{
-				candidatesBySize[candidate.double_0].Add(candidate);
+				candidatesBySize[candidate.RoundedWidth].Add(candidate);
 			}
 			else
 			{
 				List<AngleCandidate> bucket = new List<AngleCandidate>();
 				bucket.Add(candidate);
-				candidatesBySize.Add(candidate.double_0, bucket);
+				candidatesBySize.Add(candidate.RoundedWidth, bucket);
 			}
 			// A part that may rotate is filed under both of its sizes, so it can join either
 			// bucket. The bool_0 flag stops it from being used twice.
-			if (candidate.managedGeometry_0.AvailableAngles != 0.0 && candidate.double_1 != candidate.double_0)
+			if (candidate.Geometry.AvailableAngles != 0.0 && candidate.RoundedHeight != candidate.RoundedWidth)
 			{
-				if (candidatesBySize.ContainsKey(candidate.double_1))
+				if (candidatesBySize.ContainsKey(candidate.RoundedHeight))
 				{
-					candidatesBySize[candidate.double_1].Add(candidate);
+					candidatesBySize[candidate.RoundedHeight].Add(candidate);
 				}
 				else
 				{
 					List<AngleCandidate> bucket = new List<AngleCandidate>();
 					bucket.Add(candidate);
-					candidatesBySize.Add(candidate.double_1, bucket);
+					candidatesBySize.Add(candidate.RoundedHeight, bucket);
 				}
 			}
 		}
@@ -529,7 +529,7 @@ namespace Resources
 				// forms a group only when at least two entries remain.
 				for (int k = bucket.Count - 1; k > -1; k--)
 				{
-					if (bucket[k].bool_0)
+					if (bucket[k].IsPlaced)
 					{
 						bucket.RemoveAt(k);
 					}
@@ -540,23 +540,23 @@ namespace Resources
 					double offset = 0.0;
 					foreach (AngleCandidate entry in bucket)
 					{
-						ManagedGeometry member = entry.managedGeometry_0.Clone();
+						ManagedGeometry member = entry.Geometry.Clone();
 						double previousOffset = offset;
 						// Entries are stacked upward along Y. An entry filed under its other size
 						// is turned a quarter turn and moved back to its origin first, and then
 						// adds its other size to the offset.
-						if (entry.double_0 == size)
+						if (entry.RoundedWidth == size)
 						{
-							offset += entry.double_1;
+							offset += entry.RoundedHeight;
 						}
 						else
 						{
 							member.Rotate(0.0, 0.0, 1.5707963267948966);
 							member.Translate(-member.MinX, -member.MinY);
-							offset += entry.double_0;
+							offset += entry.RoundedWidth;
 						}
 						member.Translate(0.0, previousOffset);
-						entry.bool_0 = true;
+						entry.IsPlaced = true;
 						combined = true;
 						members.Add(member);
 					}
@@ -590,10 +590,10 @@ namespace Resources
 		{
 			foreach (AngleCandidate entry in candidatesBySize[size])
 			{
-				if (!entry.bool_0)
+				if (!entry.IsPlaced)
 				{
-					result.Add(entry.managedGeometry_0.Clone());
-					entry.bool_0 = true;
+					result.Add(entry.Geometry.Clone());
+					entry.IsPlaced = true;
 				}
 			}
 		}

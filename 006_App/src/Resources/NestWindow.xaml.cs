@@ -16,34 +16,34 @@ namespace Resources
     internal delegate void CurrentSheetsCallback(List<AtlasManaged.LayeredSheet> currentSheets);
 
     /// <summary>
-    /// Reports state, elapsed time and messages, accepts nesting settings through Configure, and
-    /// can be started or cancelled. TryGetMessages follows the Try pattern.
+    /// Reports the licence level, evaluation period and messages, accepts nesting settings through
+    /// ApplyJob, and can be reset or released. TryGetMessages follows the Try pattern.
     /// </summary>
     public interface ILicense
     {
-        CnsPartRotation.LicenseLevel GetState();
+        CnsPartRotation.LicenseLevel GetLicenseLevel();
 
-        void Start();
+        void Reset();
 
         bool TryGetMessages(out string[] messages);
 
-        TimeSpan GetElapsed();
+        TimeSpan GetEvaluationPeriod();
 
-        string GetName();
+        string GetLicensee();
 
-        void Configure(DxfConversion.NestingSettings settings);
+        void ApplyJob(DxfConversion.NestingSettings settings);
 
-        bool IsReady();
+        bool CheckLicense();
 
-        bool IsRunning();
+        bool IsEvaluation();
 
-        bool CanCancel();
+        bool IsExpired();
 
-        string GetDescription();
+        string GetRegistrationId();
 
-        void Cancel();
+        void Release();
 
-        bool IsPaused();
+        bool RequiresSerial();
     }
 
     public interface IThirdPartyModel

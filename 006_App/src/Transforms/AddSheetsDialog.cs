@@ -540,7 +540,7 @@ namespace Transforms
 			this.radGroupBoxCustomSheet.BeginInit();
 			this.radGroupBoxCustomSheet.SuspendLayout();
 			this.radTextBoxLength.BeginInit();
-			this.pictureBox1.BeginInit();
+			((ISupportInitialize)this.pictureBox1).BeginInit();
 			this.radLabel1.BeginInit();
 			this.radTextBoxWidth.BeginInit();
 			this.labelLength.BeginInit();
@@ -804,7 +804,7 @@ namespace Transforms
 			this.radGroupBoxCustomSheet.ResumeLayout(false);
 			this.radGroupBoxCustomSheet.PerformLayout();
 			this.radTextBoxLength.EndInit();
-			this.pictureBox1.EndInit();
+			((ISupportInitialize)this.pictureBox1).EndInit();
 			this.radLabel1.EndInit();
 			this.radTextBoxWidth.EndInit();
 			this.labelLength.EndInit();

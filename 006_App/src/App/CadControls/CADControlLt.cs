@@ -32,7 +32,7 @@ namespace App.CadControls
 
         private bool fitToView;
 
-        private Delegate31 sceneChanged;
+        private ControlsAdvanced.OnSceneModified sceneChanged;
 
         private Point panOrigin;
 

@@ -195,7 +195,7 @@ namespace App.Editing
                     var imported = new List<ImportedGeometryInfo>();
                     foreach (var partsAndGeos in wizard.GetPartAndFileIdentities())
                     {
-                        imported.Add(ImportedPartFactory.CreateFromParts(partsAndGeos.Item1, partsAndGeos.Item2));
+                        imported.Add(ImportedPartFactory.CreateImportedGeometry(partsAndGeos.Item1, partsAndGeos.Item2));
                     }
 
                     foreach (ImportedGeometryInfo geom in imported)

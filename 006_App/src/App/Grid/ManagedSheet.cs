@@ -13,7 +13,8 @@ namespace App.Grid
     {
         Idle = 0,
         Active = 1,
-        Done = 2
+        Done = 2,
+        Rotate = Done
     }
 
     /// <summary>
@@ -31,7 +32,8 @@ namespace App.Grid
         [Description("Any")]
         RotateAny = 15,
         [Description("Free")]
-        RotateFree = -1
+        RotateFree = -1,
+        const_3 = RotateAny
     }
 
 }

@@ -13,9 +13,9 @@ namespace App.Grid
         /// Bins are keyed by the range tuple, so a duplicate range in one list makes Dictionary.Add
         /// throw. Geometry of any other type returns metrics with only the empty bins filled in.
         /// </summary>
-        public static Nesting.SheetAllocation.ShapeMetrics BuildMetrics(ManagedGeometry geometry, List<Tuple<double, double>> angleRanges, List<Tuple<double, double>> lineLengthRanges, List<Tuple<double, double>> arcRadiusRanges)
+        public static global::Nesting.SheetAllocation.ShapeMetrics BuildMetrics(ManagedGeometry geometry, List<Tuple<double, double>> angleRanges, List<Tuple<double, double>> lineLengthRanges, List<Tuple<double, double>> arcRadiusRanges)
         {
-            Nesting.SheetAllocation.ShapeMetrics metrics = new Nesting.SheetAllocation.ShapeMetrics();
+            global::Nesting.SheetAllocation.ShapeMetrics metrics = new global::Nesting.SheetAllocation.ShapeMetrics();
             foreach (Tuple<double, double> item in angleRanges)
             {
                 metrics.AngleBins.Add(item, new App.Nesting.RangeBucket(item.Item1, item.Item2));
@@ -51,7 +51,7 @@ namespace App.Grid
         /// RemainingPerimeter. Members that are not polygons, circles or rectangles add perimeter
         /// only.
         /// </summary>
-        private static void AddShape(ManagedShape shape, Nesting.SheetAllocation.ShapeMetrics metrics)
+        private static void AddShape(ManagedShape shape, global::Nesting.SheetAllocation.ShapeMetrics metrics)
         {
             bool isFirst = true;
             foreach (ManagedGeometry member in shape.Members)
@@ -80,7 +80,7 @@ namespace App.Grid
                 }
             }
         }
-        private static void AddPolygon(ManagedPolygon polygon, Nesting.SheetAllocation.ShapeMetrics metrics)
+        private static void AddPolygon(ManagedPolygon polygon, global::Nesting.SheetAllocation.ShapeMetrics metrics)
         {
             // An empty polygon is neither counted as a shape nor binned.
             if (polygon.Members.Count == 0)
@@ -191,7 +191,7 @@ namespace App.Grid
         /// A circle counts as one shape and one arc-radius entry with its full circumference, and
         /// adds no corners.
         /// </summary>
-        private static void AddCircle(ManagedCircle circle, Nesting.SheetAllocation.ShapeMetrics metrics)
+        private static void AddCircle(ManagedCircle circle, global::Nesting.SheetAllocation.ShapeMetrics metrics)
         {
             metrics.ShapeCount++;
             metrics.TotalPerimeter += circle.PerimeterLength;
@@ -208,7 +208,7 @@ namespace App.Grid
         /// Counted through its polygon form, so its corners and edges go into the angle and line
         /// bins.
         /// </summary>
-        private static void AddRectangle(ManagedRectangle rectangle, Nesting.SheetAllocation.ShapeMetrics metrics)
+        private static void AddRectangle(ManagedRectangle rectangle, global::Nesting.SheetAllocation.ShapeMetrics metrics)
         {
             ManagedPolygon polygon = (rectangle.GetPolygon().Clone() as ManagedPolygon);
             AddPolygon(polygon, metrics);

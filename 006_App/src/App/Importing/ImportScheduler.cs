@@ -66,7 +66,7 @@ namespace App.Importing
         public static void RunImport(ImportFile importFile, CancellationToken cancellationToken)
         {
             PartsModel partsModel = PartBuilder.ImportParts(importFile, cancellationToken);
-            partsModel.SettingsUsedToImport = importFile.LayerSettings.method_3();
+            partsModel.SettingsUsedToImport = importFile.LayerSettings.Clone();
             importFile.PartsModel = partsModel;
             // This check comes after PartsModel is assigned, so IsValid is set only for a run that
             // was not cancelled meanwhile.

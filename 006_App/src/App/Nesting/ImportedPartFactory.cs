@@ -315,7 +315,7 @@ namespace App.Nesting
             }
             // A normal pointing along negative Z marks mirrored text. The two flips at pi and pi/2
             // rotations, then a shift of one text height, bring it back to its reading position.
-            bool flag3 = sourceText.Normal.Z == -1.0;
+            bool flag3 = sourceText.ZAxis.Z == -1.0;
             if (flag3)
             {
                 managedText.Flip(managedText.GetStartPointX(), managedText.GetStartPointY(), 3.141592653589793);
@@ -346,7 +346,7 @@ namespace App.Nesting
                 managedDxfText.Thickness = sourceText.Thickness;
                 managedDxfText.Width = sourceText.ReferenceRectangleWidth;
                 managedDxfText.XAxis = sourceText.XAxis.ToString();
-                managedDxfText.ZAxis = sourceText.Normal.ToString();
+                managedDxfText.ZAxis = sourceText.ZAxis.ToString();
                 managedDxfText.RTFText = sourceText.RtfText;
                 managedText.DxfText = managedDxfText;
             }

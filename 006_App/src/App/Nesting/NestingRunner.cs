@@ -122,6 +122,21 @@ namespace App.Nesting
 			this.mercury.UseIntelligentMinimizeXOnCNS = intelligentMinimizeX;
 		}
 
+		/// <summary>
+		/// Stops a run still going and forgets its result and errors.
+		/// </summary>
+		public void Reset()
+		{
+			if (this.mercury.Running)
+			{
+				this.Stop();
+			}
+			this.result = null;
+			this.allPartsNested = false;
+			this.error = false;
+			this.errorString = "";
+		}
+
 		public void Stop()
 		{
 			this.stopped = true;
@@ -140,7 +155,7 @@ namespace App.Nesting
 			}
 		}
 
-		public void Start(AtlasManaged.Nesting nesting, SheetSize sheetSize, int maxPartCount = 10000, int maxSheetCount = 100000)
+		public void StartNesting(AtlasManaged.Nesting nesting, SheetSize sheetSize, int maxPartCount = 10000, int maxSheetCount = 100000)
 		{
 			// Stops any run already going before the problem is replaced.
 			if (this.mercury.Running)

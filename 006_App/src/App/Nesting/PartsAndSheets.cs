@@ -127,7 +127,7 @@ namespace App.Nesting
 		/// </summary>
 		private void OnMoveToSheets()
 		{
-			this.sheetBrowser1.method_10();
+			this.sheetBrowser1.RefreshPreviews();
 		}
 
 		/// <summary>
@@ -166,12 +166,12 @@ namespace App.Nesting
 		public void RefreshBrowsers()
 		{
 			this.shapeBrowser1.EnsurePreviews();
-			this.sheetBrowser1.method_10();
+			this.sheetBrowser1.RefreshPreviews();
 		}
 
 		public void RefreshPanels()
 		{
-			this.sheetBrowser1.method_10();
+			this.sheetBrowser1.RefreshPreviews();
 			this.shapeBrowser1.EnsurePreviews();
 		}
 
@@ -203,7 +203,7 @@ namespace App.Nesting
 		internal void RefreshUnitDisplays()
 		{
 			this.shapeBrowser1.RefreshBindings();
-			this.sheetBrowser1.method_7();
+			this.sheetBrowser1.RefreshBindings();
 		}
 
 		internal void SetShapeItems(List<Tuple<double, string>> items)

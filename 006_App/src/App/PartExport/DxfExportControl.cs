@@ -217,7 +217,7 @@ namespace App.PartExport
 							numberedFiles.Add(numberedName);
 						}
 						bool anyExists = false;
-						string message = ExportMessages.smethod_6() + ": " + Environment.NewLine;
+						string message = ExportMessages.GetFilesOverwrittenString() + ": " + Environment.NewLine;
 						foreach (string path in numberedFiles)
 						{
 							if (File.Exists(path))
@@ -228,15 +228,15 @@ namespace App.PartExport
 						}
 						if (anyExists)
 						{
-							message = message + Environment.NewLine + Environment.NewLine + ExportMessages.smethod_4();
-							if (MessageBox.Show(message, ExportMessages.smethod_2(), MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.No)
+							message = message + Environment.NewLine + Environment.NewLine + ExportMessages.GetOverwriteFilesString();
+							if (MessageBox.Show(message, ExportMessages.GetSaveAsString(), MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.No)
 							{
 								string[] result = new string[0];
 								return result;
 							}
 						}
 					}
-					else if (File.Exists(filename) && MessageBox.Show(ExportMessages.smethod_1() + " " + filename + " " + ExportMessages.smethod_3() + "." + Environment.NewLine + ExportMessages.smethod_5(), ExportMessages.smethod_2(), MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.No)
+					else if (File.Exists(filename) && MessageBox.Show(ExportMessages.GetFileString() + " " + filename + " " + ExportMessages.GetAlreadyExistsString() + "." + Environment.NewLine + ExportMessages.GetReplaceItString(), ExportMessages.GetSaveAsString(), MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.No)
 					{
 						string[] result = new string[0];
 						return result;
@@ -261,7 +261,7 @@ namespace App.PartExport
 				{
 					foreach (LayeredSheet current2 in sheets)
 					{
-						PartGeometryCleaner.smethod_0(current2.Parts, 0.2);
+						PartGeometryCleaner.NestGeometries(current2.Parts, 0.2);
 					}
 				}
 				foreach (LayeredSheet current3 in sheets)
@@ -663,8 +663,8 @@ namespace App.PartExport
 			{
 				this.previewIndex = 0;
 			}
-			this.viewControl1.method_1(this.previewModels[this.previewIndex]);
-			this.viewControl1.method_3();
+			this.viewControl1.SetModel(this.previewModels[this.previewIndex]);
+			this.viewControl1.Rebuild();
 			this.buttonPrevious.Enabled = (this.previewIndex != 0);
 			this.buttonNext.Enabled = (this.previewIndex != this.previewModels.Count - 1);
 			this.labelCurrentView.Text = (this.previewIndex + 1).ToString() + " of " + this.previewModels.Count.ToString();
@@ -684,8 +684,8 @@ namespace App.PartExport
 		{
 			// The button is disabled on the first page, which keeps the index from going below 0.
 			this.previewIndex--;
-			this.viewControl1.method_1(this.previewModels[this.previewIndex]);
-			this.viewControl1.method_3();
+			this.viewControl1.SetModel(this.previewModels[this.previewIndex]);
+			this.viewControl1.Rebuild();
 			this.buttonPrevious.Enabled = (this.previewIndex != 0);
 			this.buttonNext.Enabled = (this.previewIndex != this.previewModels.Count - 1);
 			this.labelCurrentView.Text = (this.previewIndex + 1).ToString() + " of " + this.previewModels.Count.ToString();
@@ -695,8 +695,8 @@ namespace App.PartExport
 		{
 			// The button is disabled on the last page, which keeps the index inside previewModels.
 			this.previewIndex++;
-			this.viewControl1.method_1(this.previewModels[this.previewIndex]);
-			this.viewControl1.method_3();
+			this.viewControl1.SetModel(this.previewModels[this.previewIndex]);
+			this.viewControl1.Rebuild();
 			this.buttonPrevious.Enabled = (this.previewIndex != 0);
 			this.buttonNext.Enabled = (this.previewIndex != this.previewModels.Count - 1);
 			this.labelCurrentView.Text = (this.previewIndex + 1).ToString() + " of " + this.previewModels.Count.ToString();
@@ -1172,7 +1172,7 @@ namespace App.PartExport
 			this.viewControl1.BackColor = System.Drawing.Color.Black;
 			this.viewControl1.Dock = DockStyle.Fill;
 			this.viewControl1.Location = new System.Drawing.Point(3, 16);
-			this.viewControl1.method_1(null);
+			this.viewControl1.SetModel(null);
 			this.viewControl1.Name = "viewControl1";
 			this.viewControl1.Size = new System.Drawing.Size(576, 528);
 			this.viewControl1.TabIndex = 0;

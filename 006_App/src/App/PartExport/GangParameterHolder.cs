@@ -9,7 +9,9 @@ namespace App.PartExport
     {
         Standard = 0,
         Compact = 1,
-        Expanded = 2
+        Expanded = 2,
+        Normal = Standard,
+        FillSheet = Compact
     }
 
     /// <summary>

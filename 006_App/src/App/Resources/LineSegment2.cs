@@ -8,8 +8,8 @@ namespace App.Resources
 	{
 		public LineSegment2(double startX, double startY, double startZ, double endX, double endY, double endZ)
 		{
-			this.StartPoint = new Geometry.Point2(startX, startY, startZ);
-			this.EndPoint = new Geometry.Point2(endX, endY, endZ);
+			this.StartPoint = new global::Geometry.Point2(startX, startY, startZ);
+			this.EndPoint = new global::Geometry.Point2(endX, endY, endZ);
 		}
 
 		public LineSegment2(LineSegment2 other)
@@ -29,7 +29,7 @@ namespace App.Resources
 		/// perpendicular distance and is never squared. Otherwise the result is the distance to the
 		/// nearer endpoint, and it is squared only if 'squared' is true.
 		/// </summary>
-		public double DistanceTo(Geometry.Point2 point, bool squared = false)
+		public double DistanceTo(global::Geometry.Point2 point, bool squared = false)
 		{
 			double num = this.EndPoint.X - this.StartPoint.X;
 			double num2 = this.EndPoint.Y - this.StartPoint.Y;
@@ -40,7 +40,7 @@ namespace App.Resources
 			double result;
 			if (num3 > 0.0 && num3 < num4)
 			{
-				double num5 = Geometry.RegionContainment.SignedArea2(this.StartPoint.X, this.StartPoint.Y, this.EndPoint.X, this.EndPoint.Y, point.X, point.Y);
+				double num5 = global::Geometry.RegionContainment.SignedArea2(this.StartPoint.X, this.StartPoint.Y, this.EndPoint.X, this.EndPoint.Y, point.X, point.Y);
 				if (num5 < 0.0)
 				{
 					num5 *= -1.0;
@@ -107,7 +107,7 @@ namespace App.Resources
 		{
 			// Only the old start is cloned. The new start reuses the old end object, so after the
 			// swap the two points do not share an instance.
-			Geometry.Point2 previousStart = this.StartPoint.Clone();
+			global::Geometry.Point2 previousStart = this.StartPoint.Clone();
 			this.StartPoint = this.EndPoint;
 			this.EndPoint = previousStart;
 		}
@@ -156,11 +156,11 @@ namespace App.Resources
 			double x1 = double.Parse(attribute2, CultureInfo.InvariantCulture);
 			double y1 = double.Parse(attribute3, CultureInfo.InvariantCulture);
 			double z1 = 0.0;
-			this.StartPoint = new Geometry.Point2(x1, y1, z1);
+			this.StartPoint = new global::Geometry.Point2(x1, y1, z1);
 			double x2 = double.Parse(attribute4, CultureInfo.InvariantCulture);
 			double y2 = double.Parse(attribute5, CultureInfo.InvariantCulture);
 			double z2 = 0.0;
-			this.EndPoint = new Geometry.Point2(x2, y2, z2);
+			this.EndPoint = new global::Geometry.Point2(x2, y2, z2);
 		}
 
 		protected override void UpdateBounds()

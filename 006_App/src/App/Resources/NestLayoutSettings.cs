@@ -5,8 +5,6 @@ using AtlasManaged;
 using Resources;
 using UnitsHelper;
 
-using Settings = SE2DNesting.Properties.Settings;
-
 namespace App.Resources
 {
     sealed partial class NestLayoutSettings : UserControl

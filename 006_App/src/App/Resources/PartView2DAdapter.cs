@@ -13,5 +13,6 @@ namespace App.Resources
     internal interface IFileHandler
     {
         bool CanImport(Import.ImportFile importFile);
+        bool Import(Import.ImportFile importFile);
     }
 }

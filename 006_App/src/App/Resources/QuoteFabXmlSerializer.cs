@@ -20,6 +20,8 @@ using UnitsHelper;
 
 namespace App.Resources
 {
+	using Nesting = AtlasManaged.Nesting;
+
 	/// <summary>
 	/// Writes a quote as a "QuoteFab" document and reads one back. The reader walks elements by
 	/// position, so the element order written here is the file format; changing it breaks loading
@@ -418,7 +420,7 @@ namespace App.Resources
 		private static NestProblem ReadNestProblem(XmlReader reader)
 		{
 			NestProblem nestProblem = new NestProblem();
-			nestProblem.__nc5458312cc70e126f3a0abf9(reader);
+			((System.Xml.Serialization.IXmlSerializable)nestProblem).ReadXml(reader);
 			return nestProblem;
 		}
 
@@ -702,12 +704,12 @@ namespace App.Resources
 					Part part = new Part(partInfo, partInfo.Name, false, partInfo.LayeredGeometry.NestGeometry.Quantity, partMaterial, partThickness, "", "");
 					part.Angle = (AngleSetting)((int)partAngle);
 					part.Mirror = partMirror;
-					MaterialsStore.MaterialsModel.method_2(partMaterial, partThickness);
+					MaterialsStore.MaterialsModel.GetOrAddMaterialThickness(partMaterial, partThickness);
 					if (processName != "")
 					{
 						// The process is looked up using the part's resolved material and
 						// thickness rather than the raw attributes.
-						part.CuttingProcess = MaterialsStore.MaterialsModel.method_3(part.MaterialThickness.Material, part.MaterialThickness.Thickness, processName);
+						part.CuttingProcess = MaterialsStore.MaterialsModel.GetOrAddCuttingProcess(part.MaterialThickness.Material, part.MaterialThickness.Thickness, processName);
 					}
 					part.CuttingTime = TimeSpan.FromSeconds(cuttingSeconds);
 					quote.Parts.Add(part);
@@ -757,10 +759,10 @@ namespace App.Resources
 					shape.Angle = (AngleSetting)((int)shapeAngle);
 					shape.Mirror = shapeMirror;
 					shape.ResponsibleForInnersScrap = responsibleForInnersScrap;
-					MaterialsStore.MaterialsModel.method_2(shapeMaterial, shapeThickness);
+					MaterialsStore.MaterialsModel.GetOrAddMaterialThickness(shapeMaterial, shapeThickness);
 					if (shapeProcessName != "")
 					{
-						shape.CuttingProcess = MaterialsStore.MaterialsModel.method_3(shape.MaterialThickness.Material, shape.MaterialThickness.Thickness, shapeProcessName);
+						shape.CuttingProcess = MaterialsStore.MaterialsModel.GetOrAddCuttingProcess(shape.MaterialThickness.Material, shape.MaterialThickness.Thickness, shapeProcessName);
 					}
 					shape.CuttingTime = TimeSpan.FromSeconds(shapeCuttingSeconds);
 					quote.Shapes.Add(shape);
@@ -815,7 +817,7 @@ namespace App.Resources
 			options.SecondsPerNest = double.Parse(secondsText, CultureInfo.InvariantCulture);
 			// The nestings are rebuilt from the loaded shapes and sheets. The saved entries below
 			// only update those rebuilt nestings, matched by Name.
-			List<Nesting> nestings = Nesting.smethod_4(new List<Nesting>(), quote.Shapes, quote.Sheets, createJob, !options.NestAsSeperateParts, null, null);
+			List<Nesting> nestings = Nesting.BuildNestings(new List<Nesting>(), quote.Shapes, quote.Sheets, createJob, !options.NestAsSeperateParts);
 			reader.Read();
 			if (!reader.IsEmptyElement)
 			{
@@ -840,7 +842,7 @@ namespace App.Resources
 						}
 						else
 						{
-							MaterialsStore.MaterialsModel.method_7(new SheetSize(sheetSizeText, nesting.Material, nesting.Thickness, nesting.PartSpacing, nesting.PartSpacing, nesting.PartSpacing, nesting.PartSpacing));
+							MaterialsStore.MaterialsModel.AddSheetSize(new SheetSize(sheetSizeText, nesting.Material, nesting.Thickness, nesting.PartSpacing, nesting.PartSpacing, nesting.PartSpacing, nesting.PartSpacing));
 						}
 					}
 					string processName = reader.GetAttribute("CuttingProcess");

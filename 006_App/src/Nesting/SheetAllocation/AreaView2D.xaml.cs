@@ -14,7 +14,8 @@ namespace Nesting.SheetAllocation
     internal enum TextDirectionKind
     {
         Failed = 0,
-        Succeeded = 1
+        Succeeded = 1,
+        Clockwise = Failed
     }
 
 }

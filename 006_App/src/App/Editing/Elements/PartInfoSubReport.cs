@@ -453,7 +453,7 @@ namespace App.Editing.Elements
       // 
       // objectDataSource
       // 
-      this.objectDataSource.DataSource = typeof(Resources.PartInfoRecord);
+      this.objectDataSource.DataSource = typeof(global::Resources.PartInfoRecord);
       this.objectDataSource.Name = "objectDataSource1";
       // 
       // PartInfoSubReport

@@ -10,7 +10,7 @@ namespace App.Editing.Elements
     /// <summary>
     /// Hidden is zero, so a default-initialised value means Hidden.
     /// </summary>
-    public enum NestingStrategy
+    public enum PartViewState
     {
         Hidden = 0,
         Visible = 1

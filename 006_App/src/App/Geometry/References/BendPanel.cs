@@ -11,15 +11,15 @@ namespace App.Geometry.References
 
     internal interface INestingHost
     {
-        UserControl GetPanel();
+        UserControl GetHostControl();
 
-        void SetTitle(string title);
+        void LoadNestingXml(string path);
 
-        void SetStatus(string status);
+        void HandleNestingEvent(string message);
 
-        int GetCount();
+        int GetReturnCode();
 
-        bool IsValid();
+        bool CanClose();
     }
 
 }

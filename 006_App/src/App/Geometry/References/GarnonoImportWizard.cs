@@ -289,7 +289,7 @@ namespace App.Geometry.References
 			// DoWork expects the worker itself as its argument; Import uses it for progress and
 			// cancellation.
 			BackgroundWorker backgroundWorker = (BackgroundWorker)e.Argument;
-			List<ImportExport.Importer.ImportResult> value = ImportExport.Importer.Import(garnonoWizardReport1.Files, garnonoWizardReport1.LayerMappings, garnonoWizardReport1.IsMillimetres, garnonoWizardReport1.KeepPartsTogether, garnonoWizardReport1.RemoveDuplicates, garnonoWizardReport1.TrimLayers, backgroundWorker, null);
+			List<ImportExport.Importer.ImportResult> value = ImportExport.Importer.ImportFiles(garnonoWizardReport1.Files, garnonoWizardReport1.LayerMappings, garnonoWizardReport1.IsMillimetres, garnonoWizardReport1.KeepPartsTogether, garnonoWizardReport1.RemoveDuplicates, garnonoWizardReport1.TrimLayers, backgroundWorker, null);
 			e.Result = value;
 		}
 

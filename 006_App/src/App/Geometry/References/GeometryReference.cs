@@ -1,5 +1,3 @@
-using AtlasManagedAbstract;
-using UtilitiesLib;
 using System.Resources;
 
 namespace App.Geometry.References

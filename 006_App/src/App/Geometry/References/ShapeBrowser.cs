@@ -235,7 +235,7 @@ namespace App.Geometry.References
 
                     foreach (Tuple<List<Part2>, Guid> thing in importer.GetPartAndFileIdentities())
                     {
-                        item.Add(ImportedPartFactory.Create(thing.Item1, thing.Item2));
+                        item.Add(ImportedPartFactory.CreateImportedGeometry(thing.Item1, thing.Item2));
                     }
 
                     if(item.Count > 0)
@@ -952,7 +952,7 @@ namespace App.Geometry.References
             {
                 for (int i = 0; i < this.garnonoGridEX1.SelectedItems.Count; i++)
                 {
-                    ((ImportedGeometryInfo)this.garnonoGridEX1.SelectedItems[i].GetRow().DataRow).LayeredGeometry.NestGeometry.Quantity = quantityEdit.GetQuantity();
+                    ((ImportedGeometryInfo)this.garnonoGridEX1.SelectedItems[i].GetRow().DataRow).LayeredGeometry.NestGeometry.Quantity = quantityEdit.ParseQuantity();
                 }
 
                 this.EnsurePreviews();
@@ -970,11 +970,11 @@ namespace App.Geometry.References
             QuantityEdit quantityEdit = new QuantityEdit("Multiply");
 
             // A factor of 1 or less leaves all quantities untouched, and no change is signalled.
-            if (quantityEdit.ShowDialog() == DialogResult.OK && quantityEdit.GetQuantity() > 1)
+            if (quantityEdit.ShowDialog() == DialogResult.OK && quantityEdit.ParseQuantity() > 1)
             {
                 for (int i = 0; i < this.garnonoGridEX1.SelectedItems.Count; i++)
                 {
-                    ((ImportedGeometryInfo)this.garnonoGridEX1.SelectedItems[i].GetRow().DataRow).LayeredGeometry.NestGeometry.Quantity *= quantityEdit.GetQuantity();
+                    ((ImportedGeometryInfo)this.garnonoGridEX1.SelectedItems[i].GetRow().DataRow).LayeredGeometry.NestGeometry.Quantity *= quantityEdit.ParseQuantity();
                 }
 
                 this.EnsurePreviews();
@@ -1127,7 +1127,7 @@ namespace App.Geometry.References
             this.RightRebar1.BeginInit();
             this.TopRebar1.BeginInit();
             this.garnonoGridEX1.BeginInit();
-            this.bindingSource.BeginInit();
+            ((ISupportInitialize)this.bindingSource).BeginInit();
             this.uiGroupBox1.BeginInit();
             this.uiGroupBox1.SuspendLayout();
             this.SuspendLayout();
@@ -1396,7 +1396,7 @@ namespace App.Geometry.References
             this.RightRebar1.EndInit();
             this.TopRebar1.EndInit();
             this.garnonoGridEX1.EndInit();
-            this.bindingSource.EndInit();
+            ((ISupportInitialize)this.bindingSource).EndInit();
             this.uiGroupBox1.EndInit();
             this.uiGroupBox1.ResumeLayout(false);
             this.uiGroupBox1.PerformLayout();

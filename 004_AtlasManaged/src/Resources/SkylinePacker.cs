@@ -7,11 +7,11 @@ namespace Resources
     /// <summary>
     /// Skyline of segments from left to right covering the full width.
     /// </summary>
-    internal sealed class SkylinePacker
+    public sealed class SkylinePacker
     {
         private List<App.CadControls.PlacementSpace> segments = new List<App.CadControls.PlacementSpace>();
 
-        internal SkylinePacker(double width)
+        public SkylinePacker(double width)
         {
             App.CadControls.PlacementSpace item = new App.CadControls.PlacementSpace { Width = width, X = 0.0, Height = 0.0 };
             segments.Add(item);
@@ -20,7 +20,7 @@ namespace Resources
         /// <summary>
         /// Strict comparison means ties go to the leftmost lowest segment.
         /// </summary>
-        internal App.CadControls.PlacementSpace FindLowestSegment(ref int index)
+        public App.CadControls.PlacementSpace FindLowestSegment(ref int index)
         {
             App.CadControls.PlacementSpace rectangle = null;
             for (int j = 0; j < segments.Count; j++)
@@ -41,7 +41,7 @@ namespace Resources
         /// reported. Example: segment X 0, Width 10, Height 0 with span 4 and rise 3 becomes X 0,
         /// Width 4, Height 3, plus a new segment X 4, Width 6, Height 0.
         /// </summary>
-        internal void PlaceRectangle(AtlasManaged.RectangleItem rectangleItem, App.CadControls.PlacementSpace segment, int index)
+        public void PlaceRectangle(AtlasManaged.RectangleItem rectangleItem, App.CadControls.PlacementSpace segment, int index)
         {
             double span = 0.0;
             double rise = 0.0;
@@ -85,7 +85,7 @@ namespace Resources
         /// Lifts a segment to its lower neighbour's height and merges it. Example: neighbours at 5
         /// and 3 give 3. Returns false when it is the only segment.
         /// </summary>
-        internal bool RaiseSegment(int index)
+        public bool RaiseSegment(int index)
         {
             App.CadControls.PlacementSpace rectangle = segments[index];
             int previous = -1;
@@ -144,7 +144,7 @@ namespace Resources
             }
         }
 
-        internal int GetSegmentCount()
+        public int GetSegmentCount()
         {
             return segments.Count;
         }

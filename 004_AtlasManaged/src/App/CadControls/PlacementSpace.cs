@@ -5,11 +5,11 @@ namespace App.CadControls
     /// <summary>
     /// One skyline segment: Width units from X, at level Height.
     /// </summary>
-    internal sealed class PlacementSpace
+    public sealed class PlacementSpace
     {
-        internal double X;
-        internal double Width;
+        public double X;
+        public double Width;
 
-        internal double Height;
+        public double Height;
     }
 }
