@@ -1,36 +1,61 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Threading;
+using App.PartExport;
 using AtlasManaged;
 using MercuryManaged;
+using PersistSettings;
 using Xunit;
 
 namespace NestFab.Tests
 {
-	public class EngineTests
+	/// <summary>The engine as the program drives it: a NestProblem built as the importers build one,
+	/// run through MercuryEnhanced as RibbonNestControl.StartNesting runs it, read back as Results.</summary>
+	public class EngineTests : IDisposable
 	{
 		const double Tol = 1e-6;
+		readonly string folder = Path.Combine(Path.GetTempPath(), "nestfab-engine-" + Guid.NewGuid().ToString("N"));
 
-		static ManagedGeometry Rect(int id, double w, double h, int qty, double angles, bool mirror = false, int priority = 0)
+		public EngineTests()
 		{
-			ManagedPolygon p = new ManagedRectangle(0, 0, w, h).GetPolygonClone();
-			return Setup(p, id, qty, angles, mirror, priority);
+			Persister.Init(this.folder, false, false);
 		}
 
-		static ManagedGeometry Setup(ManagedGeometry g, int id, int qty, double angles, bool mirror, int priority)
+		public void Dispose()
 		{
-			g.GeomID = id;
+			if (Directory.Exists(this.folder))
+				Directory.Delete(this.folder, true);
+		}
+
+		static ImportedGeometryInfo Part(ManagedGeometry g, int qty, double angles, bool mirror, int priority)
+		{
+			ImportedGeometryInfo info = new ImportedGeometryInfo();
+			info._bSheet = false;
+			info.LayeredGeometry = new LayeredGeometry(g);
+			info.Name = g.GeomID.ToString();
+			info.LayeredGeometry.Translate(-g.MinX, -g.MinY);
+			g = info.LayeredGeometry.NestGeometry;
 			g.Quantity = qty;
 			g.AvailableAngles = angles;
 			g.Mirror = mirror;
 			g.Priority = priority;
-			return g;
+			return info;
+		}
+
+		static ImportedGeometryInfo Rect(double w, double h, int qty, double angles, bool mirror = false, int priority = 0)
+		{
+			ManagedRectangle r = new ManagedRectangle(w, h, SequenceCounter.Next());
+			ManagedPolygon p = r.GetPolygonClone();
+			p.GeomID = r.GeomID;
+			return Part(p, qty, angles, mirror, priority);
 		}
 
 		// An L: 200 x 200 with arms 60 wide.
-		static ManagedGeometry LShape(int id, int qty, double angles, bool mirror)
+		static ImportedGeometryInfo LShape(int qty, double angles, bool mirror)
 		{
 			ManagedPolygon p = new ManagedPolygon();
 			double[] xy = { 0, 0, 200, 0, 200, 60, 60, 60, 60, 200, 0, 200 };
@@ -39,60 +64,101 @@ namespace NestFab.Tests
 				int j = (i + 1) % 6;
 				p.AddMember(new ManagedLine(xy[2 * i], xy[2 * i + 1], xy[2 * j], xy[2 * j + 1]));
 			}
-			return Setup(p, id, qty, angles, mirror, 0);
+			p.GeomID = SequenceCounter.Next();
+			return Part(p, qty, angles, mirror, 0);
 		}
 
-		static List<ManagedGeometry> Parts()
+		/// <summary>Mixed parts that need both sheet sizes: the big sheet alone is too small.</summary>
+		static NestProblem Problem()
 		{
-			return new List<ManagedGeometry>
+			NestProblem problem = new NestProblem();
+			problem.Parts.Add(Rect(200, 100, 6, 90));
+			problem.Parts.Add(Rect(150, 150, 3, 0));
+			problem.Parts.Add(Rect(300, 50, 4, 180, true));
+			problem.Parts.Add(LShape(3, 15, true));
+			problem.Parts.Add(Rect(80, 40, 5, -1, false, 1));
+			Sheet(problem, 800, 500, 1);
+			Sheet(problem, 600, 400, 2);
+			return problem;
+		}
+
+		static void Sheet(NestProblem problem, double w, double h, int qty)
+		{
+			problem.AddSheet(w, h, w + "x" + h, Color.Gray);
+			problem.Sheets[problem.Sheets.Count - 1].LayeredSheet.Sheet.Quantity = qty;
+		}
+
+		sealed class Run
+		{
+			public readonly MercuryEnhanced Engine = new MercuryEnhanced(LayoutDirection.GridRightLong, NestingStrategy.Classic, true, -1, true);
+			public readonly List<Result> Results = new List<Result>();
+			public readonly List<string> Errors = new List<string>();
+			public readonly ManualResetEvent FirstResult = new ManualResetEvent(false);
+			public readonly ManualResetEvent Stopped = new ManualResetEvent(false);
+			public int ResultsAfterStop;
+
+			/// <summary>StartNesting's calls: a clone with the spacings, the four handlers,
+			/// AnalyseProblem with its argument list, PrepareNest.</summary>
+			public Run(NestProblem problem, double partSpacing, double left, double right, double top, double bottom, bool allowAngleEdit, bool fixedTime, int seconds)
 			{
-				Rect(1, 200, 100, 6, 90),
-				Rect(2, 150, 150, 3, 0),
-				Rect(3, 300, 50, 4, 180, true),
-				LShape(4, 3, 15, true),
-				Rect(5, 80, 40, 5, -1, false, 1),
-			};
-		}
-
-		static List<ManagedGeometry> Sheets()
-		{
-			ManagedGeometry big = Rect(100, 1000, 500, 1, 0);
-			ManagedGeometry small = Rect(101, 600, 400, 2, 0, false, 1);
-			small.Translate(3000, 700);
-			return new List<ManagedGeometry> { big, small };
-		}
-
-		/// <summary>Places every part as Result.FromOutputMessage does and checks the rules; returns
-		/// the number placed per part id.</summary>
-		static Dictionary<int, int> Check(OutputMessageNET m, List<ManagedGeometry> parts, List<ManagedGeometry> sheets, double spacing, double left, double right, double top, double bottom, double mirrorAxis)
-		{
-			Dictionary<int, int> placed = parts.ToDictionary(p => p.GetGeomID(), p => 0);
-			Dictionary<int, int> sheetsUsed = sheets.ToDictionary(s => s.GetGeomID(), s => 0);
-			for (int i = 0; i < m.GetNestedSheetCount(); i++)
-			{
-				ManagedGeometry sheet = sheets.Single(s => s.GetGeomID() == m.GetSheetID(i));
-				sheetsUsed[sheet.GetGeomID()] += m.GetNestQuantity(i);
-				Point sr = sheet.GetReferencePoint();
-				List<ManagedGeometry> laid = new List<ManagedGeometry>();
-				foreach (Placement pl in m.GetPlacements(i))
+				NestProblem latest = problem.CloneProblem(false);
+				latest.PartSpacing = partSpacing;
+				latest.SheetSpacingLeft = left;
+				latest.SheetSpacingRight = right;
+				latest.SheetSpacingTop = top;
+				latest.SheetSpacingBottom = bottom;
+				this.Engine.NewResultFound += r =>
 				{
-					ManagedGeometry part = parts.Single(p => p.GetGeomID() == pl.PartID);
-					ManagedGeometry g = part.Clone();
-					Point r = g.GetReferencePoint();
-					g.Rotate(r.X, r.Y, pl.Angle - part.Angle);
-					g.Translate(sr.X + pl.X - r.X, sr.Y + pl.Y - r.Y);
-					if (pl.Mirrored)
+					lock (this.Results)
 					{
-						Assert.True(part.Mirror);
-						Point q = g.GetReferencePoint();
-						g.Flip(q.X, q.Y, mirrorAxis);
+						this.Results.Add(r);
+						if (this.Stopped.WaitOne(0))
+							this.ResultsAfterStop++;
 					}
-					double turn = ((pl.Angle - part.Angle) * 180 / Math.PI % 360 + 360) % 360;
-					double step = part.AvailableAngles;
+					this.FirstResult.Set();
+				};
+				this.Engine.ErrorOccurred += e => { lock (this.Errors) this.Errors.Add(e); };
+				this.Engine.Stopped += m => this.Stopped.Set();
+				latest.StartTime = DateTime.Now;
+				this.Engine.AnalyseProblem(latest, 0, partSpacing, left, right, top, bottom, false, 10, 10, false, allowAngleEdit, true, true, fixedTime,
+					seconds, "nestuser", "127.0.0.1", false, true);
+				this.Engine.PrepareNest();
+			}
+
+			public Result Last
+			{
+				get { lock (this.Results) return this.Results.Last(); }
+			}
+		}
+
+		/// <summary>Checks a result against the problem: each layout is one of the sheets at its
+		/// own size, used no more often than it is stocked; every part lies inside its sheet by the
+		/// edge spacings, apart from the others by the part spacing, turned only by its allowed step
+		/// and mirrored only if allowed. Returns the number placed per part id.</summary>
+		static Dictionary<int, int> Check(Result result, NestProblem problem, double spacing, double left, double right, double top, double bottom)
+		{
+			Dictionary<int, int> placed = problem.Parts.ToDictionary(p => p.LayeredGeometry.NestGeometry.GeomID, p => 0);
+			Dictionary<int, int> used = new Dictionary<int, int>();
+			foreach (LayeredSheet layout in result.Layouts)
+			{
+				ManagedGeometry sheet = layout.Sheet;
+				ManagedGeometry stock = problem.Sheets.Single(s => s.LayeredSheet.Sheet.GeomID == sheet.GeomID).LayeredSheet.Sheet;
+				Assert.Equal(stock.Width, sheet.Width, 6);
+				Assert.Equal(stock.Height, sheet.Height, 6);
+				used[sheet.GeomID] = (used.ContainsKey(sheet.GeomID) ? used[sheet.GeomID] : 0) + layout.NestQuantity;
+				Assert.True(used[sheet.GeomID] <= stock.Quantity, "sheet used more often than stocked");
+				List<ManagedGeometry> laid = new List<ManagedGeometry>();
+				foreach (LayeredGeometry part in layout.Parts)
+				{
+					ManagedGeometry g = part.NestGeometry;
+					ManagedGeometry original = problem.FindPartByGeomId(g.GeomID).LayeredGeometry.NestGeometry;
+					double turn = ((g.Angle - original.Angle) * 180 / Math.PI % 360 + 360) % 360;
+					double step = original.AvailableAngles;
 					if (step == 0)
 						Assert.True(turn < Tol || turn > 360 - Tol, "fixed part turned " + turn);
 					else if (step > 0)
-						Assert.True(Math.Abs(turn / step - Math.Round(turn / step)) < 1e-6, "part " + pl.PartID + " turned " + turn);
+						Assert.True(Math.Abs(turn / step - Math.Round(turn / step)) < 1e-6, "part " + g.GeomID + " turned " + turn);
+					Assert.True(!part.IsMirrored || original.Mirror, "part mirrored that may not be");
 					Assert.True(g.MinX >= sheet.MinX + left - Tol && g.MaxX <= sheet.MaxX - right + Tol, "x outside the sheet");
 					Assert.True(g.MinY >= sheet.MinY + bottom - Tol && g.MaxY <= sheet.MaxY - top + Tol, "y outside the sheet");
 					foreach (ManagedGeometry o in laid)
@@ -102,104 +168,118 @@ namespace NestFab.Tests
 						Assert.True(apart, "parts closer than the spacing");
 					}
 					laid.Add(g);
-					placed[pl.PartID] += m.GetNestQuantity(i);
+					placed[g.GeomID] += layout.NestQuantity;
 				}
 			}
-			foreach (ManagedGeometry s in sheets)
-				Assert.True(sheetsUsed[s.GetGeomID()] <= s.Quantity);
-			foreach (Placement u in m.GetUnplacedParts())
-				Assert.Equal(parts.Single(p => p.GetGeomID() == u.PartID).Quantity, placed[u.PartID] + u.Quantity);
+			Assert.Equal(placed.Values.Sum(), result.TotalPlacedCount);
 			return placed;
 		}
 
-		static OutputMessageNET RunMercury(List<ManagedGeometry> parts, List<ManagedGeometry> sheets, double spacing, List<OutputMessageNET> all)
+		[Fact]
+		public void MercuryPathPlacesEveryPartInsideItsSheetsApartAndAtAllowedAngles()
 		{
-			ProblemDefinitionNET definition = new ProblemDefinitionNET(parts, sheets, 0, false, spacing, spacing, 10, 10);
-			definition.ShapeSpacing = spacing;
-			definition.SheetSpacing = spacing;
-			OutputForwarder forwarder = new OutputForwarder();
-			forwarder.NewSolution += m => { lock (all) all.Add(m); };
-			MercuryNET engine = new MercuryNET(7, forwarder);
-			engine.SetProcessorCount(2);
-			engine.RegisterProblem(definition, new ReplyPolicyNET());
-			engine.Start();
-			for (int i = 0; i < 100 && all.Count < 2; i++)
-				Thread.Sleep(100);
-			Thread.Sleep(500);
-			engine.Stop();
-			engine.Dispose();
-			lock (all)
-				return all.Last();
+			// Basic licence: no angle edit, so the 15 degree L takes the two mercury engines; the
+			// fixed time of 2 s ends the run.
+			NestProblem problem = Problem();
+			Run run = new Run(problem, 5, 10, 10, 10, 10, false, true, 2);
+			Assert.True(run.Stopped.WaitOne(10000), "the run did not end at its time");
+			Assert.False(run.Engine.Running);
+			Assert.Empty(run.Errors);
+
+			Result best = run.Last;
+			Dictionary<int, int> placed = Check(best, problem, 5, 10, 10, 10, 10);
+			foreach (ImportedGeometryInfo p in problem.Parts)
+				Assert.Equal(p.LayeredGeometry.NestGeometry.Quantity, placed[p.LayeredGeometry.NestGeometry.GeomID]);
+			Assert.Empty(best.UnplacedParts);
+			Assert.Equal(2, best.Layouts.Select(l => l.Sheet.GeomID).Distinct().Count());
+			for (int i = 1; i < run.Results.Count; i++)
+				Assert.True(run.Results[i].Evaluation < run.Results[i - 1].Evaluation);
 		}
 
 		[Fact]
-		public void MercuryPlacesEveryPartInsideItsSheetsApartAndAtAllowedAngles()
+		public void CnsPathHonoursEachEdgeSpacingReportsWhatDoesNotFitAndEndsAtItsTime()
 		{
-			List<ManagedGeometry> parts = Parts();
-			List<ManagedGeometry> sheets = Sheets();
-			List<OutputMessageNET> all = new List<OutputMessageNET>();
-			OutputMessageNET best = RunMercury(parts, sheets, 5, all);
-
-			// The first message is the placeholder; each later one is better than the one before.
-			Assert.Equal(9.9999999999E+10, all[0].Evaluation);
-			Assert.True(all.Count >= 2);
-			for (int i = 2; i < all.Count; i++)
-				Assert.True(all[i].Evaluation < all[i - 1].Evaluation);
-			Assert.All(all, m => Assert.Equal(7, m.MercuryID));
-			Assert.False(best.IsCNS);
-			Dictionary<int, int> placed = Check(best, parts, sheets, 5, 5, 5, 5, 5, Math.PI / 2);
-			foreach (ManagedGeometry p in parts)
-				Assert.Equal(p.Quantity, placed[p.GetGeomID()]);
-			Assert.Empty(best.GetUnplacedParts());
-			// Both sheet sizes are needed for all of them.
-			Assert.Equal(2, Enumerable.Range(0, best.GetNestedSheetCount()).Select(best.GetSheetID).Distinct().Count());
-		}
-
-		[Fact]
-		public void CnsHonoursEachEdgeSpacingReportsWhatDoesNotFitAndStopsByItself()
-		{
-			List<ManagedGeometry> parts = Parts();
-			parts.Add(Rect(6, 1200, 20, 2, 90));
-			List<ManagedGeometry> sheets = Sheets();
-			ManagedCNS cns = new ManagedCNS("user", "host", 2, false);
-			cns.RegisterProblem(new ProblemDefinitionNET(parts, sheets, 0, false, 0, 0, 0, 0), 4, 10, 20, 5, 15, 0, 1);
-			List<OutputMessageNET> all = new List<OutputMessageNET>();
-			List<bool> stops = new List<bool>();
-			cns.NewSolution += m => all.Add(m);
-			cns.Error += e => Assert.Fail(e);
-			cns.CNSStopped += local => stops.Add(local);
+			// Angle edit licence with extended sheet spacing: CNS, run time 1 s.
+			NestProblem problem = Problem();
+			ImportedGeometryInfo tooLong = Rect(1200, 20, 2, 90);
+			problem.Parts.Add(tooLong);
 			Stopwatch watch = Stopwatch.StartNew();
-			cns.StartLocal();
-
+			Run run = new Run(problem, 4, 10, 20, 5, 15, true, true, 1);
+			Assert.True(run.Stopped.WaitOne(5000), "the run did not end at its time");
 			Assert.InRange(watch.Elapsed.TotalSeconds, 0.9, 5);
-			Assert.Equal(new[] { true }, stops);
-			OutputMessageNET best = all.Last();
-			Assert.True(best.IsCNS);
-			Dictionary<int, int> placed = Check(best, parts, sheets, 4, 10, 20, 5, 15, Math.PI / 2);
-			Assert.Equal(0, placed[6]);
-			Assert.Equal(2, best.GetUnplacedParts().Single().Quantity);
-			foreach (ManagedGeometry p in parts.Where(p => p.GetGeomID() != 6))
-				Assert.Equal(p.Quantity, placed[p.GetGeomID()]);
+			Assert.Empty(run.Errors);
+
+			Result best = run.Last;
+			Dictionary<int, int> placed = Check(best, problem, 4, 10, 20, 5, 15);
+			int tooLongId = tooLong.LayeredGeometry.NestGeometry.GeomID;
+			Assert.Equal(0, placed[tooLongId]);
+			LayeredGeometry unplaced = best.UnplacedParts.Single();
+			Assert.Equal(tooLongId, unplaced.NestGeometry.GeomID);
+			Assert.Equal(2, unplaced.NestGeometry.Quantity);
+			foreach (ImportedGeometryInfo p in problem.Parts.Where(p => p != tooLong))
+				Assert.Equal(p.LayeredGeometry.NestGeometry.Quantity, placed[p.LayeredGeometry.NestGeometry.GeomID]);
+		}
+
+		[Fact]
+		public void SingleIrregularPartRepeatsOneSheetLayoutOverTheSheetsInStock()
+		{
+			// One L on one sheet size: one engine nests one sheet, MercuryEnhanced repeats that
+			// layout and adds a trimmed copy for the rest.
+			NestProblem problem = new NestProblem();
+			ImportedGeometryInfo l = LShape(10, 90, true);
+			problem.Parts.Add(l);
+			Sheet(problem, 500, 500, 3);
+			Run run = new Run(problem, 5, 10, 10, 10, 10, false, true, 2);
+			Assert.True(run.Stopped.WaitOne(10000), "the run did not end at its time");
+			Assert.Empty(run.Errors);
+
+			Result best = run.Last;
+			Dictionary<int, int> placed = Check(best, problem, 5, 10, 10, 10, 10);
+			Assert.Equal(10, placed[l.LayeredGeometry.NestGeometry.GeomID]);
+			Assert.True(best.Layouts.Count >= 2);
+			Assert.Empty(best.UnplacedParts);
 		}
 
 		[Fact]
 		public void SheetsRunOutSoHighPriorityPartsGoFirst()
 		{
-			// Room for about 4 of the 9 parts: the priority 0 part must be among those placed.
-			List<ManagedGeometry> parts = new List<ManagedGeometry> { Rect(1, 190, 190, 6, 90, false, 2), Rect(2, 190, 190, 3, 90, false, 0) };
-			List<ManagedGeometry> sheets = new List<ManagedGeometry> { Rect(100, 400, 400, 1, 0) };
-			OutputMessageNET best = RunMercury(parts, sheets, 5, new List<OutputMessageNET>());
-			Dictionary<int, int> placed = Check(best, parts, sheets, 5, 5, 5, 5, 5, Math.PI / 2);
-			Assert.Equal(3, placed[2]);
-			Assert.Equal(1, placed[1]);
-			Assert.Equal(5, best.GetUnplacedParts().Single(u => u.PartID == 1).Quantity);
+			// Room for 4 of the 9 parts: the priority 0 part must be among those placed.
+			NestProblem problem = new NestProblem();
+			ImportedGeometryInfo low = Rect(190, 190, 6, 90, false, 2);
+			ImportedGeometryInfo high = Rect(190, 190, 3, 90, false, 0);
+			problem.Parts.Add(low);
+			problem.Parts.Add(high);
+			Sheet(problem, 400, 400, 1);
+			Run run = new Run(problem, 5, 5, 5, 5, 5, false, false, 0);
+			Assert.True(run.FirstResult.WaitOne(5000));
+			Thread.Sleep(500);
+			run.Engine.StopNesting();
+
+			Result best = run.Last;
+			Dictionary<int, int> placed = Check(best, problem, 5, 5, 5, 5, 5);
+			Assert.Equal(3, placed[high.LayeredGeometry.NestGeometry.GeomID]);
+			Assert.Equal(1, placed[low.LayeredGeometry.NestGeometry.GeomID]);
+			Assert.Equal(5, best.UnplacedParts.Single(u => u.NestGeometry.GeomID == low.LayeredGeometry.NestGeometry.GeomID).NestGeometry.Quantity);
 		}
 
 		[Fact]
-		public void StopEndsARunWithoutWaitingForTheEngine()
+		public void StopEndsARun()
 		{
-			// Mercury: Stop returns while the engine's callback is still blocked, and nothing is
-			// forwarded after it.
+			// Through MercuryEnhanced: a run without a time limit goes on until Stop, which raises
+			// Stopped at once and lets no result through after it.
+			Run run = new Run(Problem(), 5, 10, 10, 10, 10, false, false, 0);
+			Assert.True(run.FirstResult.WaitOne(5000));
+			Assert.True(run.Engine.Running);
+			Assert.False(run.Stopped.WaitOne(300));
+			run.Engine.StopNesting();
+			Assert.True(run.Stopped.WaitOne(0));
+			Assert.False(run.Engine.Running);
+			Thread.Sleep(500);
+			Assert.Equal(0, run.ResultsAfterStop);
+
+			// Mercury itself: Stop returns while the engine's callback is still blocked (the program
+			// holds its locks while it calls Stop), and nothing is forwarded after it.
+			NestProblem problem = Problem();
 			object appLock = new object();
 			int afterStop = 0;
 			bool stopped = false;
@@ -214,9 +294,8 @@ namespace NestFab.Tests
 						afterStop++;
 				}
 			};
-			ProblemDefinitionNET definition = new ProblemDefinitionNET(Parts(), Sheets(), 0, false, 5, 5, 10, 10);
 			MercuryNET engine = new MercuryNET(1, forwarder);
-			engine.RegisterProblem(definition, new ReplyPolicyNET());
+			engine.RegisterProblem(new ProblemDefinitionNET(problem.NestGeometry, problem.NestSheets, 0, false, 5, 5, 10, 10), new ReplyPolicyNET());
 			lock (appLock)
 			{
 				engine.Start();
@@ -230,9 +309,10 @@ namespace NestFab.Tests
 			Thread.Sleep(500);
 			Assert.True(afterStop <= 1);
 
-			// CNS: a run given a minute ends soon after Stop and reports CNSStopped(true).
+			// CNS itself: a run given a minute ends soon after Stop and reports CNSStopped(true),
+			// on which the CNS batch runner starts its next run.
 			ManagedCNS cns = new ManagedCNS("user", "host", 1, false);
-			cns.RegisterProblem(new ProblemDefinitionNET(Parts(), Sheets(), 0, false, 0, 0, 0, 0), 5, 5, 5, 5, 5, 0, 60);
+			cns.RegisterProblem(new ProblemDefinitionNET(problem.NestGeometry, problem.NestSheets, 0, false, 0, 0, 0, 0), 5, 5, 5, 5, 5, 0, 60);
 			ManualResetEvent first = new ManualResetEvent(false);
 			bool? stoppedLocal = null;
 			cns.NewSolution += m => first.Set();

@@ -374,15 +374,18 @@ namespace AtlasManaged
                     {
                         // Clone a sheet geometry from the nest problem list of sheets
                         this.sheetGeometry = iGI.LayeredSheet.Sheet.Clone();
+                        this.extRefPoint = new Point(iGI.LayeredSheet.ExtRefPoint.X, iGI.LayeredSheet.ExtRefPoint.Y);
 
                         // Calculate the difference between the initial angle and the desired angle
                         double dAngleDiff = dAngle - sheetGeometry.Angle;
 
                         // put reference point back to geometry origin.
+                        extRefPoint.Translate(dRefX - sheetGeometry.GetReferencePoint().X, dRefY - sheetGeometry.GetReferencePoint().Y);
                         sheetGeometry.Translate(dRefX - sheetGeometry.GetReferencePoint().X, dRefY - sheetGeometry.GetReferencePoint().Y);
 
                         // rotate geometry
                         sheetGeometry.Rotate(dRefX, dRefY, dAngleDiff);
+                        extRefPoint.Rotate(dRefX, dRefY, dAngleDiff);
                         break;
                     }
                 }
@@ -522,6 +525,7 @@ namespace AtlasManaged
                 reader.Read();
                 sheetGeometry = (ManagedGeometry)PartEditing.GeometryFactory.CreateByName(reader.LocalName);
                 sheetGeometry.ReadXml(reader, info);
+                extRefPoint = sheetGeometry.GetReferencePoint();
                 sheetGeometry.Colour = ColourScheme.ColourScheme.GSSheet;
                 // Steps past the sheet geometry end, the Sheet end and the Parts start written by
                 // WriteXml.

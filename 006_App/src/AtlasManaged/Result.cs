@@ -624,7 +624,6 @@ namespace AtlasManaged
                 for (int i = 0; i < result.Layouts.Count; i++)
                 {
                     LayeredSheet layout = result.Layouts[i];
-                    layout.Translate(offsetX - layout.Sheet.MinX, offsetY - layout.Sheet.MinY);
                     if (result.Offcuts.Count > 0)
                     {
                         Offcut offcut = result.Offcuts[i];
@@ -633,6 +632,7 @@ namespace AtlasManaged
                             offcut.Geometry.Translate(offsetX - layout.Sheet.MinX, offsetY - layout.Sheet.MinY);
                         }
                     }
+                    layout.Translate(offsetX - layout.Sheet.MinX, offsetY - layout.Sheet.MinY);
                     // A gap of -1 means automatic: 5% of the first sheet's extent, then fixed for
                     // the rest. Example: a first sheet 3000 wide gives a gap of 150.
                     if (gap == -1d)
@@ -651,7 +651,6 @@ namespace AtlasManaged
                 for (int i = result.Layouts.Count - 1; i > -1; i--)
                 {
                     LayeredSheet layout = result.Layouts[i];
-                    layout.Translate(offsetX - layout.Sheet.MinX, offsetY - layout.Sheet.MinY);
                     if (result.Offcuts.Count > 0)
                     {
                         Offcut offcut = result.Offcuts[i];
@@ -660,6 +659,7 @@ namespace AtlasManaged
                             offcut.Geometry.Translate(offsetX - layout.Sheet.MinX, offsetY - layout.Sheet.MinY);
                         }
                     }
+                    layout.Translate(offsetX - layout.Sheet.MinX, offsetY - layout.Sheet.MinY);
                     if (gap == -1d)
                     {
                         gap = (layout.Sheet.MaxY - layout.Sheet.MinY) * 0.05f;
