@@ -239,6 +239,10 @@ namespace ControlsEnhanced
             base.TopMost = false;
             this.BringToFront();
             base.Activate();
+            if (this.licenseLevel != CnsPartRotation.LicenseLevel.const_0)
+            {
+                string serial = Settings.RegInfo.Serial;
+            }
         }
 
         private void radButtonElementMultiplyQuantity_Click(object sender, EventArgs e)
