@@ -500,7 +500,7 @@ namespace Resources
 				candidatesBySize.Add(candidate.RoundedWidth, bucket);
 			}
 			// A part that may rotate is filed under both of its sizes, so it can join either
-			// bucket. The bool_0 flag stops it from being used twice.
+			// bucket. The IsPlaced flag stops it from being used twice.
 			if (candidate.Geometry.AvailableAngles != 0.0 && candidate.RoundedHeight != candidate.RoundedWidth)
 			{
 				if (candidatesBySize.ContainsKey(candidate.RoundedHeight))
