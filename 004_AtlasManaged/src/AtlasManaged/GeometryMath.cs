@@ -313,10 +313,18 @@ namespace AtlasManaged
 		/// <summary>Even-odd test of a point against closed loops.</summary>
 		public static bool Inside(List<List<Seg>> loops, double x, double y)
 		{
-			bool inside = false;
+			List<List<double[]>> flat = new List<List<double[]>>();
 			foreach (List<Seg> loop in loops)
+				flat.Add(Flatten(loop, Tolerance));
+			return Inside(flat, x, y);
+		}
+
+		/// <summary>The same test against loops already flattened to points.</summary>
+		public static bool Inside(List<List<double[]>> loops, double x, double y)
+		{
+			bool inside = false;
+			foreach (List<double[]> p in loops)
 			{
-				List<double[]> p = Flatten(loop, Tolerance);
 				for (int i = 0, j = p.Count - 1; i < p.Count; j = i++)
 				{
 					if ((p[i][1] > y) != (p[j][1] > y) && x < (p[j][0] - p[i][0]) * (y - p[i][1]) / (p[j][1] - p[i][1]) + p[i][0])

@@ -38,9 +38,8 @@ namespace MercuryManaged
 		public double Length, OriginX;
 		// The usable box in the packing frame, margins taken off.
 		public double MinX, MinY, Width, Height, Margin;
-		// Boundary and loops of a sheet that is not a rectangle; null for a rectangle.
-		public List<double[][]> Edges;
-		public List<List<Seg>> Loops;
+		// The loops of a sheet that is not a rectangle, flattened to points; null for a rectangle.
+		public List<List<double[]>> Outline;
 	}
 
 	/// <summary>One sheet layout and how many identical copies of it.</summary>
@@ -138,16 +137,9 @@ namespace MercuryManaged
 			double boxArea = (outline.MaxX - outline.MinX) * (outline.MaxY - outline.MinY);
 			if (Math.Abs(outline.Area - boxArea) > 1e-6 * boxArea)
 			{
-				s.Loops = outline.ClosedLoops();
-				s.Edges = new List<double[][]>();
-				foreach (Seg seg in outline.Segments())
-				{
-					List<double[]> points = new List<double[]>();
-					seg.Flatten(points, AtlasManaged.Loops.Tolerance);
-					points.Add(new[] { seg.X2, seg.Y2 });
-					for (int i = 0; i + 1 < points.Count; i++)
-						s.Edges.Add(new[] { points[i], points[i + 1] });
-				}
+				s.Outline = new List<List<double[]>>();
+				foreach (List<Seg> loop in outline.ClosedLoops())
+					s.Outline.Add(AtlasManaged.Loops.Flatten(loop, AtlasManaged.Loops.Tolerance));
 			}
 			return s;
 		}
@@ -363,7 +355,7 @@ namespace MercuryManaged
 							+ weight[2] * Math.Max(pose.Width, pose.Height) / (Math.Max(sheet.Width, sheet.Height) + Eps) - weight[3] * rise / reach + jitter[i];
 						if (part.Priority < bestPriority || score > bestScore)
 						{
-							if (sheet.Edges != null && !this.InsideSheet(sheet, sheet.MinX + segment.Height, sheet.MinY + segment.X, pose.Width, pose.Height))
+							if (sheet.Outline != null && !this.InsideSheet(sheet, sheet.MinX + segment.Height, sheet.MinY + segment.X, pose.Width, pose.Height))
 								continue;
 							bestPriority = part.Priority;
 							bestScore = score;
@@ -412,12 +404,15 @@ namespace MercuryManaged
 			// Touching the boundary is allowed: the box is tested a hair smaller.
 			double m = sheet.Margin - 1e-7;
 			double x0 = x - m, y0 = y - m, x1 = x + width + m, y1 = y + height + m;
-			if (!AtlasManaged.Loops.Inside(sheet.Loops, (x0 + x1) / 2, (y0 + y1) / 2))
+			if (!AtlasManaged.Loops.Inside(sheet.Outline, (x0 + x1) / 2, (y0 + y1) / 2))
 				return false;
-			foreach (double[][] e in sheet.Edges)
+			foreach (List<double[]> p in sheet.Outline)
 			{
-				if (SegmentHitsBox(e[0][0], e[0][1], e[1][0], e[1][1], x0, y0, x1, y1))
-					return false;
+				for (int i = 0, j = p.Count - 1; i < p.Count; j = i++)
+				{
+					if (SegmentHitsBox(p[j][0], p[j][1], p[i][0], p[i][1], x0, y0, x1, y1))
+						return false;
+				}
 			}
 			return true;
 		}
