@@ -53,12 +53,9 @@ namespace MercuryManaged
 	{
 		readonly int id;
 		readonly OutputForwarder forwarder;
-		int processorCount = 1;
 		bool allowExactFits = true;
-		ProblemDefinitionNET problem;
 		PackProblem packProblem;
 		volatile bool stopped;
-		Thread worker;
 
 		public MercuryNET(int id, OutputForwarder forwarder)
 		{
@@ -66,14 +63,14 @@ namespace MercuryManaged
 			this.forwarder = forwarder;
 		}
 
-		public void SetProcessorCount(int count) { this.processorCount = count; }
+		// The packer searches on one thread, whatever the count.
+		public void SetProcessorCount(int count) { }
 		public void DisallowExactFits() { this.allowExactFits = false; }
 
 		/// <summary>Takes a snapshot of the parts and sheets now: the caller goes on changing its
 		/// problem on other threads.</summary>
 		public void RegisterProblem(ProblemDefinitionNET problem, ReplyPolicyNET policy)
 		{
-			this.problem = problem;
 			double edge = problem.SheetSpacing;
 			this.packProblem = new PackProblem(problem.Parts, problem.Sheets, problem.NestingAngleInDegrees, problem.ShapeSpacing, edge, edge, edge, edge,
 				problem.NestingAngleInDegrees * Math.PI / 180.0 + Math.PI / 2);
@@ -86,7 +83,7 @@ namespace MercuryManaged
 			this.stopped = false;
 			PackProblem pack = this.packProblem;
 			pack.ExactFits = this.allowExactFits;
-			this.worker = new Thread(() =>
+			Thread worker = new Thread(() =>
 			{
 				// The placeholder tells the application that the engine is preparing. This path has
 				// no error event: a failure ends the search quietly.
@@ -99,9 +96,9 @@ namespace MercuryManaged
 				{
 				}
 			});
-			this.worker.IsBackground = true;
-			this.worker.Name = "Mercury engine " + this.id;
-			this.worker.Start();
+			worker.IsBackground = true;
+			worker.Name = "Mercury engine " + this.id;
+			worker.Start();
 		}
 
 		void Forward(OutputMessageNET message)
