@@ -32,9 +32,9 @@ namespace AngleDialogs
             // A fixed view is reapplied after recentering and the scene update; without recenter
             // the view state is left alone.
             bool wasFixed = cadControl1.View.IsFixedView;
-            if (recenter) cadControl1.View.ReCenter();
+            if (recenter) cadControl1.View.ReleaseFixedView();
             cadControl1.UpdateScene(scene);
-            if (recenter && wasFixed) cadControl1.View.Fixed();
+            if (recenter && wasFixed) cadControl1.View.SaveView();
         }
 
         public ControlsAdvanced.CADControl CADControl

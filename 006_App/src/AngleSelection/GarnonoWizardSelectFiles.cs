@@ -214,7 +214,7 @@ namespace AngleSelection
 					}
 					catch (Exception)
 					{
-						this.cadControl1.Scene.Shapes.Clear();
+						this.cadControl1.Scene?.Shapes.Clear();
 						this.cadControl1.Refresh();
 						return;
 					}
@@ -224,7 +224,7 @@ namespace AngleSelection
 						this.cadControl1.Scene = new CadScene(rawGeometry);
 						return;
 					}
-					this.cadControl1.Scene.Shapes.Clear();
+					this.cadControl1.Scene?.Shapes.Clear();
 				}
 			}
 		}

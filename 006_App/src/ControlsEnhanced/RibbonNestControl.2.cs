@@ -128,7 +128,7 @@ namespace ControlsEnhanced
             // Opens the backstage popup just below the application button. The location is worked
             // out by GetBackstagePopupLocation.
             this.radRibbonBar1.BackstageControl.ShowPopup(this.GetBackstagePopupLocation(), this.radRibbonBar1.RibbonBarElement);
-            this.shapeBrowser1.SetAngleOptions(AnglePresetsForm.smethod_0(this.allowAngleEdit));
+            this.shapeBrowser1.SetAngleOptions(AnglePresetsForm.GetPresetAngles(this.allowAngleEdit));
             this.BuildSettingsControls();
             if (Persister.GetSettingBoolean("NestFab", "SolidEdgeSupport", false))
             {
@@ -473,7 +473,7 @@ namespace ControlsEnhanced
                 }
                 if (this.automationOptions.NestingDirection.HasValue)
                 {
-                    this.angleDirectionControl.method_2(this.automationOptions.NestingDirection.GetValueOrDefault(0));
+                    this.angleDirectionControl.SetAngle(this.automationOptions.NestingDirection.GetValueOrDefault(0));
                 }
                 // Nesting starts automatically only when stop criteria were given and both parts
                 // and sheets exist. The sheet-size limit is applied only when angle editing is

@@ -155,7 +155,7 @@ namespace ControlsEnhanced {
             } else {
                 this.radRibbonBarGroupSheetEdgeSpacing.Visibility = ElementVisibility.Collapsed;
             }
-            this.PopulateRotationList(AnglePresetsForm.smethod_0(this.allowAngleEdit));
+            this.PopulateRotationList(AnglePresetsForm.GetPresetAngles(this.allowAngleEdit));
             this.radCheckBoxElementMirrorAllowed.IsChecked = Settings.NestSettings.GlobalCanMirror;
             // The handler is attached after the initial state is set, so loading the saved value
             // does not write back to settings.
@@ -209,7 +209,7 @@ namespace ControlsEnhanced {
             this.radRibbonBarGroupNestAngle.Items.Add(radHostItem4);
             this.radMaskedEditBoxSpacingRight.TextChanged += new EventHandler(this.radMaskedEditBoxSpacingRight_TextChanged);
             // Registered after the angle box exists, because the callback writes into that box.
-            this.angleDirectionControl.method_0(new AngleChangedHandler(this.ShowDirectionAngle));
+            this.angleDirectionControl.AngleChanged += new AngleChangedHandler(this.ShowDirectionAngle);
             if (!this.allowAngleEdit) {
                 this.radRibbonBarGroupNestPreference.Visibility = ElementVisibility.Collapsed;
             }
@@ -249,11 +249,11 @@ namespace ControlsEnhanced {
         private void radMaskedEditBoxSpacingRight_TextChanged(object sender, EventArgs e) {
             double num = 0.0;
             if (string.IsNullOrEmpty(this.radMaskedEditBoxSpacingRight.Text)) {
-                this.angleDirectionControl.method_2(0.0);
+                this.angleDirectionControl.SetAngle(0.0);
                 return;
             }
             if (double.TryParse(this.radMaskedEditBoxSpacingRight.Text, NumberStyles.Number, CultureInfo.InvariantCulture, out num)) {
-                this.angleDirectionControl.method_2(num);
+                this.angleDirectionControl.SetAngle(num);
             }
         }
         #endregion

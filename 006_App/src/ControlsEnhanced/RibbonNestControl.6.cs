@@ -680,7 +680,7 @@ namespace ControlsEnhanced
             {
                 System.Windows.Forms.MessageBox.Show("Please store a copy of the deactivation code returned by the deactivation wizard.  You may need to send this to our support team before you can reactivate on the new computer.");
                 string[] strArray;
-                if (this.licensing.Deactivate(out strArray))
+                if (this.license.Deactivate(out strArray))
                 {
                     try
                     {

@@ -180,7 +180,7 @@ namespace ControlsEnhanced
 
 		private void radButtonElementRenewSubscription_Click(object sender, EventArgs e)
 		{
-			this.interface0_0.RenewSubscription();
+			this.license.RenewSubscription();
 		}
 
 		private void radButtonElementSwitchToStandardGrid_Click(object sender, EventArgs e)

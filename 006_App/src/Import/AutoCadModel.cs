@@ -1,7 +1,9 @@
 using System.Collections.Generic;
 using Resources;
+using WW.Cad.Drawing;
 using WW.Cad.Model;
 using WW.Cad.Model.Entities;
+using WW.Math;
 
 namespace Import
 {
@@ -21,6 +23,16 @@ namespace Import
 		public void Initialize()
 		{
 			this.EntitiesByLayerColor.Clear();
+		}
+
+		/// <summary>
+		/// The extents of the drawing, which the WPF view fits into its window.
+		/// </summary>
+		public Bounds3D method_0()
+		{
+			BoundsCalculator calculator = new BoundsCalculator();
+			calculator.GetBounds(this.DxfModel);
+			return calculator.Bounds;
 		}
 
 		/// <summary>

@@ -191,7 +191,7 @@ namespace ImportWPF
             set
             {
                 autoCadModel = value;
-                WW.Cad.Model.DxfModel editDxfModel = autoCadModel.DXFModel;
+                WW.Cad.Model.DxfModel editDxfModel = autoCadModel.DxfModel;
                 // Layout view is used only when there is an active layout other than the model
                 // layout and the header does not ask for model space. Every other case shows model
                 // space.

@@ -62,6 +62,7 @@ namespace ImportWPF
 			set
 			{
 				this._importFile = value;
+				this._partsModel = value.PartsModel;
 			}
 		}
 

@@ -44,6 +44,10 @@ namespace Resources
         void Release();
 
         bool RequiresSerial();
+
+        bool Deactivate(out string[] codes);
+
+        void RenewSubscription();
     }
 
     public interface IThirdPartyModel

@@ -10,7 +10,7 @@ using System.Windows.Forms;
 
 namespace App.CadControls
 {
-    internal sealed class CADControlLt : UserControl
+    internal class CADControlLt : UserControl
     {
         private List<ManagedGeometry> geometries;        
 
@@ -22,7 +22,7 @@ namespace App.CadControls
 
         private Timer panTimer;
 
-        private bool moveDrawingNotCamera;
+        protected bool moveDrawingNotCamera;
 
         private bool continuousPan;
 

@@ -112,6 +112,24 @@ namespace App.Nesting
 		{
 		}
 
+		/// <summary>
+		/// The licensor has no entry point that gives the seat back, so deactivation is refused
+		/// and no code is returned.
+		/// </summary>
+		public bool Deactivate(out string[] codes)
+		{
+			codes = new string[0];
+			return false;
+		}
+
+		/// <summary>
+		/// Renewal is done in the licensor's own executable, as after a failed checkout.
+		/// </summary>
+		public void RenewSubscription()
+		{
+			LicensorNative.SELicensorStartLicenseExecutable();
+		}
+
 		private LicenseLevel licenseLevel;
 
 		private bool isEvaluation;

@@ -904,7 +904,7 @@ namespace App.Geometry.References
             {
                 return;
             }
-            AngleEdit angleEdit = new AngleEdit(AnglePresetsForm.GetAnglePresets(presetOption));
+            AngleEdit angleEdit = new AngleEdit(AnglePresetsForm.GetPresetAngles(presetOption));
             if (angleEdit.ShowDialog() == DialogResult.OK)
             {
                 // The same angle value from the dialog is applied to every selected part.
