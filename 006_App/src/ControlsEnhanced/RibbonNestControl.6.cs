@@ -270,7 +270,7 @@ namespace ControlsEnhanced
             // program, so GetReturnCode then returns 0.
             this.nestingXml = null;
             this.ResetNestSession(true);
-            FileDetails.currentProjectName = "无标题";
+            FileDetails.currentProjectName = "untitled";
             GlobalStatic.FileDetails.bProjectOpen = true;
             GlobalStatic.FileDetails.bProjectChanged = false;
             GlobalStatic.FileDetails.bNewProject = true;

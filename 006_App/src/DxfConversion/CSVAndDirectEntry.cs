@@ -43,9 +43,9 @@ namespace DxfConversion
 			InitializeComponent();
 			// This order must match the order of the type list items, because the first item is
 			// selected on load.
-			dataModles.Add(new GridGeometryImporter("Rectangle", new List<string>() { "X Dim", "Y Dim" }));
-			dataModles.Add(new GridGeometryImporter("Circle", new List<string>() { "Radius" }));
-			dataModles.Add(new GridGeometryImporter("Ring", new List<string>() { "Outer Radius", "Inner Radius" }));
+			dataModles.Add(new GridGeometryImporter("矩形", new List<string>() { "X 尺寸", "Y 尺寸" }));
+			dataModles.Add(new GridGeometryImporter("圆形", new List<string>() { "半径" }));
+			dataModles.Add(new GridGeometryImporter("环形", new List<string>() { "外半径", "内半径" }));
 		}
 
 		#endregion

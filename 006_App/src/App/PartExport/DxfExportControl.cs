@@ -376,7 +376,7 @@ namespace App.PartExport
 
 		public bool UsePolylines()
 		{
-			return this.comboBoxPolylines.Text == "Polylines";
+			return this.comboBoxPolylines.Text == "多段线";
 		}
 
 		public string DxfVersion()
@@ -403,12 +403,12 @@ namespace App.PartExport
 		{
 			// While loop direction is hidden, this reports clockwise no matter what the combo
 			// holds.
-			return !this.loopDirectionEnabled || this.comboBoxOuterDirection.Text == "Clockwise";
+			return !this.loopDirectionEnabled || this.comboBoxOuterDirection.Text == "顺时针";
 		}
 
 		public bool InnerLoopClockwise()
 		{
-			return !this.loopDirectionEnabled || this.comboBoxInnerDirection.Text == "Clockwise";
+			return !this.loopDirectionEnabled || this.comboBoxInnerDirection.Text == "顺时针";
 		}
 
 		public bool UseInches()
@@ -507,8 +507,8 @@ namespace App.PartExport
 			Settings.DXFExportOptions.RemoveCommonEdges = this.checkBoxRemoveCommonEdges.Checked;
 			Settings.DXFExportOptions.OutputPartsLayer = this.checkBoxPartsLayer.Checked;
 			Settings.DXFExportOptions.DxfVersion = Utility.ConvertStringToWoutString(this.comboBoxDxfVersion.Text);
-			Settings.DXFExportOptions.OuterLoopClockwise = (this.comboBoxOuterDirection.Text == "Clockwise");
-			Settings.DXFExportOptions.InnerLoopClockwise = (this.comboBoxInnerDirection.Text == "Clockwise");
+			Settings.DXFExportOptions.OuterLoopClockwise = (this.comboBoxOuterDirection.Text == "顺时针");
+			Settings.DXFExportOptions.InnerLoopClockwise = (this.comboBoxInnerDirection.Text == "顺时针");
 			string text = "";
 			// The layer names compared here have already passed through CleanLayerName.
 			if (this.checkBoxPartsLayer.Checked && Settings.DXFExportOptions.PartsLayer == "")
@@ -538,25 +538,25 @@ namespace App.PartExport
 				this.groupBoxLoopDirection.Visible = true;
 				if (Settings.DXFExportOptions.OuterLoopClockwise)
 				{
-					this.comboBoxOuterDirection.Text = "Clockwise";
+					this.comboBoxOuterDirection.Text = "顺时针";
 				}
 				else
 				{
-					this.comboBoxOuterDirection.Text = "Counter-Clockwise";
+					this.comboBoxOuterDirection.Text = "逆时针";
 				}
 				if (Settings.DXFExportOptions.InnerLoopClockwise)
 				{
-					this.comboBoxInnerDirection.Text = "Clockwise";
+					this.comboBoxInnerDirection.Text = "顺时针";
 				}
 				else
 				{
-					this.comboBoxInnerDirection.Text = "Counter-Clockwise";
+					this.comboBoxInnerDirection.Text = "逆时针";
 				}
 			}
 			else
 			{
-				this.comboBoxOuterDirection.Text = "Clockwise";
-				this.comboBoxInnerDirection.Text = "Clockwise";
+				this.comboBoxOuterDirection.Text = "顺时针";
+				this.comboBoxInnerDirection.Text = "顺时针";
 			}
 			string[] names = Enum.GetNames(typeof(WW.Cad.Model.DxfVersion));
 			for (int i = 0; i < names.Length; i++)

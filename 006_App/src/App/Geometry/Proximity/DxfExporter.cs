@@ -1334,7 +1334,7 @@ namespace App.Geometry.Proximity
 					copy.LayeredGeometry.Scale(0.03937007874015748);
 				}
 				DxfExporter.OrientLoops(copy.LayeredGeometry, DXFExportOptions.OuterLoopClockwise, DXFExportOptions.InnerLoopClockwise);
-				DxfModel dxfModel = DxfExporter.CreateDxfModel(copy, DXFExportOptions.DxfVersion, DXFExportOptions.CompatibilityPolylines == "Polylines", DXFExportOptions.MetricUnits, false);
+				DxfModel dxfModel = DxfExporter.CreateDxfModel(copy, DXFExportOptions.DxfVersion, DXFExportOptions.CompatibilityPolylines == "多段线", DXFExportOptions.MetricUnits, false);
 				// The file name is the part name plus ".dxf". Parts with the same name write over
 				// each other in the folder.
 				string path = Path.Combine(folder, importedGeometryInfo.Name + ".dxf");
