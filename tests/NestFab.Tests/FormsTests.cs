@@ -1,0 +1,78 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using DxfConversion;
+using Telerik.WinControls.UI;
+using Xunit;
+
+namespace NestFab.Tests
+{
+	// The windows of the program built from their resources, and the dialogs whose code reads back the texts it
+	// filled in.
+	public class FormsTests : IDisposable
+	{
+		readonly string folder = Path.Combine(Path.GetTempPath(), "nestfab-forms-" + Guid.NewGuid().ToString("N"));
+
+		public FormsTests()
+		{
+			Directory.CreateDirectory(this.folder);
+			PersistSettings.Persister.Init(Path.Combine(this.folder, "settings"), false, false);
+		}
+
+		public void Dispose()
+		{
+			Directory.Delete(this.folder, true);
+		}
+
+		// Each window whose designer code lays it out from its resources, as the program creates it.
+		[Theory]
+		[InlineData(typeof(App.PartExport.ColourPreferencesForm))]
+		[InlineData(typeof(App.PartExport.UpdateOptionsForm))]
+		[InlineData(typeof(AngleDialogs.ExportLayoutOptions))]
+		[InlineData(typeof(DxfConversion.ContactDetailsForm))]
+		[InlineData(typeof(App.Editing.LicenseAgreementViewer))]
+		public void WindowIsBuiltFromItsResources(Type window)
+		{
+			using (Control control = (Control)Activator.CreateInstance(window))
+			{
+				Assert.True(AllControls(control).Any(c => c.Dock != DockStyle.None || c.Left + c.Top > 0), "nothing is laid out");
+			}
+		}
+
+		[Fact]
+		public void BasicShapesDialogTurnsAFilledRectangleRowIntoAPart()
+		{
+			using (CSVAndDirectEntry dialog = new CSVAndDirectEntry())
+			{
+				dialog.Show();
+				// The grids in the order of the type list: rectangle, circle, ring.
+				RadGridView rectangles = AllControls(dialog).OfType<RadGridView>().First();
+				GridViewRowInfo row = rectangles.Rows[0];
+				row.Cells[0].Value = "Plate";
+				row.Cells[1].Value = 120m;
+				row.Cells[2].Value = 40m;
+				row.Cells[3].Value = 3m;
+
+				AtlasManaged.ImportedGeometryInfo part = dialog.CollectImportedGeometry().Single();
+
+				Assert.Equal("Plate", part.Name);
+				Assert.Equal(3, part.LayeredGeometry.NestGeometry.Quantity);
+				Assert.Equal(120, part.LayeredGeometry.NestGeometry.Width, 6);
+				Assert.Equal(40, part.LayeredGeometry.NestGeometry.Height, 6);
+			}
+		}
+
+		static System.Collections.Generic.IEnumerable<Control> AllControls(Control parent)
+		{
+			foreach (Control child in parent.Controls)
+			{
+				yield return child;
+				foreach (Control grandChild in AllControls(child))
+				{
+					yield return grandChild;
+				}
+			}
+		}
+	}
+}
