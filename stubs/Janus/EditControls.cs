@@ -344,6 +344,12 @@ namespace Janus.Windows.EditControls
 
 	public class UITrackBar : TrackBar
 	{
+		// The designer code gives it a transparent back colour, which a plain TrackBar refuses.
+		public UITrackBar()
+		{
+			this.SetStyle(ControlStyles.SupportsTransparentBackColor, true);
+		}
+
 		public Color ThumbColor { get; set; }
 
 		public bool ShowFocusRectangle { get; set; }

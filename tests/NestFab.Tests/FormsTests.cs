@@ -32,6 +32,11 @@ namespace NestFab.Tests
 		[InlineData(typeof(AngleDialogs.ExportLayoutOptions))]
 		[InlineData(typeof(DxfConversion.ContactDetailsForm))]
 		[InlineData(typeof(App.Editing.LicenseAgreementViewer))]
+		[InlineData(typeof(App.Geometry.References.ShapeBrowser))]
+		[InlineData(typeof(AngleDialogs.ResultsBrowser))]
+		[InlineData(typeof(AngleDialogs.Layout))]
+		[InlineData(typeof(App.Resources.NestLayoutSettings))]
+		[InlineData(typeof(App.Editing.ToleranceControl))]
 		public void WindowIsBuiltFromItsResources(Type window)
 		{
 			using (Control control = (Control)Activator.CreateInstance(window))
