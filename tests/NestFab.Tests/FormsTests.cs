@@ -68,6 +68,26 @@ namespace NestFab.Tests
 			}
 		}
 
+		// The layout export dialog reads its choices back by the texts it fills its lists with.
+		[Fact]
+		public void LayoutExportDialogReadsBackTheLoopDirectionAndPolylineChoices()
+		{
+			Settings.DXFExportOptions.OuterLoopClockwise = true;
+			Settings.DXFExportOptions.InnerLoopClockwise = false;
+			using (App.PartExport.DxfExportControl dialog = new App.PartExport.DxfExportControl(new AtlasManaged.Result(), true))
+			{
+				dialog.Show();
+				Assert.True(dialog.OuterLoopClockwise());
+				Assert.False(dialog.InnerLoopClockwise());
+
+				ComboBox polylines = AllControls(dialog).OfType<ComboBox>().Single(c => c.Name == "comboBoxPolylines");
+				polylines.SelectedIndex = 1;
+				Assert.True(dialog.UsePolylines());
+				polylines.SelectedIndex = 0;
+				Assert.False(dialog.UsePolylines());
+			}
+		}
+
 		static System.Collections.Generic.IEnumerable<Control> AllControls(Control parent)
 		{
 			foreach (Control child in parent.Controls)
