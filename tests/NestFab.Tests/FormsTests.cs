@@ -37,9 +37,11 @@ namespace NestFab.Tests
 		[InlineData(typeof(AngleDialogs.Layout))]
 		[InlineData(typeof(App.Resources.NestLayoutSettings))]
 		[InlineData(typeof(App.Editing.ToleranceControl))]
-		public void WindowIsBuiltFromItsResources(Type window)
+		[InlineData(typeof(App.Geometry.References.GarnonoImportWizard), true, null)]
+		[InlineData(typeof(CadLayerSelection.CadControlLayerSelector))]
+		public void WindowIsBuiltFromItsResources(Type window, params object[] arguments)
 		{
-			using (Control control = (Control)Activator.CreateInstance(window))
+			using (Control control = (Control)Activator.CreateInstance(window, arguments))
 			{
 				Assert.True(AllControls(control).Any(c => c.Dock != DockStyle.None || c.Left + c.Top > 0), "nothing is laid out");
 			}
