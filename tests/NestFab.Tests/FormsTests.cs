@@ -39,11 +39,39 @@ namespace NestFab.Tests
 		[InlineData(typeof(App.Editing.ToleranceControl))]
 		[InlineData(typeof(App.Geometry.References.GarnonoImportWizard), true, null)]
 		[InlineData(typeof(CadLayerSelection.CadControlLayerSelector))]
+		[InlineData(typeof(Transforms.AddSheetsDialog), -1.0, -1.0)]
+		[InlineData(typeof(App.Geometry.Proximity.SheetDimensions), -1.0, -1.0, "")]
+		[InlineData(typeof(App.Editing.SheetBrowser))]
+		[InlineData(typeof(App.Nesting.PartsAndSheets))]
 		public void WindowIsBuiltFromItsResources(Type window, params object[] arguments)
 		{
 			using (Control control = (Control)Activator.CreateInstance(window, arguments))
 			{
 				Assert.True(AllControls(control).Any(c => c.Dock != DockStyle.None || c.Left + c.Top > 0), "nothing is laid out");
+			}
+		}
+
+		// The parts and sheets panes list the problem's parts and sheets (under Mono too, whose binding source
+		// forgets its data member when its data source is set).
+		[Fact]
+		public void PartsAndSheetsPanesListTheProblemsPartsAndSheets()
+		{
+			AtlasManaged.NestProblem problem = new AtlasManaged.NestProblem();
+			problem.Parts.Add(NestingModelTests.RectanglePart("Bracket", 450, 200, 3));
+			problem.Parts.Add(NestingModelTests.RectanglePart("Plate", 100, 100, 1));
+			problem.Sheets.Add(NestingModelTests.Sheet(new AtlasManaged.SheetSize(1200, 600, null, false, -1, 0, 0, 0, 0), "Large", 2, 1));
+			using (Form window = new Form())
+			{
+				App.Geometry.References.ShapeBrowser parts = new App.Geometry.References.ShapeBrowser();
+				App.Editing.SheetBrowser sheets = new App.Editing.SheetBrowser();
+				window.Controls.Add(parts);
+				window.Controls.Add(sheets);
+				window.Show();
+				parts.NestProblem = problem;
+				sheets.NestProblem = problem;
+
+				Assert.Equal(2, AllControls(parts).OfType<Janus.Windows.GridEX.GridEX>().Single().RowCount);
+				Assert.Equal(1, AllControls(sheets).OfType<Janus.Windows.GridEX.GridEX>().Single().RowCount);
 			}
 		}
 

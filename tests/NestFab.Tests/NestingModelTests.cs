@@ -35,7 +35,7 @@ namespace NestFab.Tests
 		}
 
 		// As RibbonNestControl.ImportRectangleGeometry builds a part.
-		static ImportedGeometryInfo RectanglePart(string name, double width, double height, int quantity)
+		internal static ImportedGeometryInfo RectanglePart(string name, double width, double height, int quantity)
 		{
 			ManagedRectangle rectangle = new ManagedRectangle(width, height, SequenceCounter.Next());
 			ManagedGeometry polygon = rectangle.GetPolygonClone();
@@ -51,7 +51,7 @@ namespace NestFab.Tests
 		}
 
 		// As NestingRunner.StartNesting builds the sheet of a SheetSize.
-		static ImportedGeometryInfo Sheet(SheetSize size, string name, int quantity, int priority)
+		internal static ImportedGeometryInfo Sheet(SheetSize size, string name, int quantity, int priority)
 		{
 			ManagedPolygon polygon = new ManagedRectangle(0.0, 0.0, size.xDim, size.yDim).GetPolygonClone();
 			polygon.GeomID = SequenceCounter.Next();

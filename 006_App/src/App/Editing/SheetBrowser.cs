@@ -128,10 +128,11 @@ namespace App.Editing
             set
             {
                 this.nestProblem = value;
-                // The binding source's DataMember is "Sheets", so the grid lists
+                // The binding source's DataMember is "Sheets" (set again: Mono's BindingSource drops it when DataSource is set), so the grid lists
                 // nestProblem.Sheets. This must be set before any method that adds, moves or
                 // deletes sheets.
                 this.sheetsBindingSource.DataSource = this.nestProblem;
+                this.sheetsBindingSource.DataMember = "Sheets";
             }
         }
 
