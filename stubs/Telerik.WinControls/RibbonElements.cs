@@ -556,7 +556,7 @@ namespace Telerik.WinControls.UI
 	}
 
 	/// <summary>A drop-down list in the ribbon, over a ComboBox; the selected value is the selected item's Value.</summary>
-	public class RadDropDownListElement : LightVisualElement
+	public class RadDropDownListElement : LightVisualElement, System.ComponentModel.ISupportInitialize
 	{
 		private readonly ComboBox comboBox = new ComboBox();
 		private readonly RadListDataItemCollection items;
@@ -567,6 +567,14 @@ namespace Telerik.WinControls.UI
 			this.comboBox.DropDownStyle = ComboBoxStyle.DropDown;
 			this.items = new RadListDataItemCollection(this.comboBox.Items, () => this.SortStyle);
 			this.SetControl(this.comboBox);
+		}
+
+		public void BeginInit()
+		{
+		}
+
+		public void EndInit()
+		{
 		}
 
 		public RadListDataItemCollection Items

@@ -51,6 +51,15 @@ namespace NestFab.Tests
 			}
 		}
 
+		[Fact]
+		public void MainWindowIsBuiltFromItsResources()
+		{
+			using (ControlsEnhanced.RibbonNestControl window = new ControlsEnhanced.RibbonNestControl(null, null, null, "NestFab", null, new System.Collections.Generic.Dictionary<string, System.Drawing.Image>(), null, false))
+			{
+				Assert.True(AllControls(window).OfType<App.Geometry.References.ShapeBrowser>().Single().Dock != DockStyle.None);
+			}
+		}
+
 		// The parts and sheets panes list the problem's parts and sheets (under Mono too, whose binding source
 		// forgets its data member when its data source is set).
 		[Fact]
