@@ -128,9 +128,10 @@ namespace App.Editing
             set
             {
                 this.nestProblem = value;
-                // The binding source's DataMember is "Sheets" (set again: Mono's BindingSource drops it when DataSource is set), so the grid lists
+                // The binding source's DataMember is "Sheets", so the grid lists
                 // nestProblem.Sheets. This must be set before any method that adds, moves or
                 // deletes sheets.
+                // DataMember is set again because Mono's BindingSource drops it when DataSource is set.
                 this.sheetsBindingSource.DataSource = this.nestProblem;
                 this.sheetsBindingSource.DataMember = "Sheets";
             }

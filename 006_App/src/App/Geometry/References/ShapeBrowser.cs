@@ -323,7 +323,8 @@ namespace App.Geometry.References
             set
             {
                 // The binding source then lists this problem's Parts, because DataMember is set to
-                // Parts in the designer code, and again here: Mono's BindingSource drops it when DataSource is set.
+                // Parts in the designer code (and again here: Mono's BindingSource drops it when
+                // DataSource is set).
                 this.nestProblem = value;
                 this.bindingSource.DataSource = this.nestProblem;
                 this.bindingSource.DataMember = "Parts";
