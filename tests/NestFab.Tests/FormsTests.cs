@@ -127,7 +127,7 @@ namespace NestFab.Tests
 			}
 		}
 
-		static System.Collections.Generic.IEnumerable<Control> AllControls(Control parent)
+		internal static System.Collections.Generic.IEnumerable<Control> AllControls(Control parent)
 		{
 			foreach (Control child in parent.Controls)
 			{

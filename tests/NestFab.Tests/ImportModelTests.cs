@@ -137,14 +137,39 @@ namespace NestFab.Tests
 
 		const string TwoParts = PlateEntities + "0\r\nCIRCLE\r\n8\r\nCUT\r\n10\r\n300\r\n20\r\n25\r\n30\r\n0\r\n40\r\n20\r\n";
 
+		// A 100 x 50 plate on CUT and a disc of radius 80 on MARK.
+		const string PlateAndDiscOnTwoLayers =
+			"0\r\nLWPOLYLINE\r\n8\r\nCUT\r\n90\r\n4\r\n70\r\n1\r\n10\r\n0\r\n20\r\n0\r\n10\r\n100\r\n20\r\n0\r\n10\r\n100\r\n20\r\n50\r\n10\r\n0\r\n20\r\n50\r\n" +
+			"0\r\nCIRCLE\r\n8\r\nMARK\r\n10\r\n300\r\n20\r\n25\r\n30\r\n0\r\n40\r\n80\r\n";
+
+		// Both layers mapped to outlines in the wizard: two parts of their own size, numbered, each with its file.
 		[Fact]
-		public void LegacyImportNumbersSeveralPartsOfOneFile()
+		public void LegacyImportOfTwoOutlineLayersGivesTwoNumberedPartsOfTheirSize()
 		{
-			string path = this.WriteDxf("two.dxf", TwoParts);
+			string path = this.WriteDxf("two.dxf", PlateAndDiscOnTwoLayers);
+			Dictionary<string, ImportOption> layers = new Dictionary<string, ImportOption> { { "CUT", ImportOption.Cut }, { "MARK", ImportOption.Cut } };
 
-			Importer.ImportResult result = Importer.ImportFiles(new[] { path }, WizardLayers(), true, false, true, false).Single();
+			Importer.ImportResult result = Importer.ImportFiles(new[] { path }, layers, true, false, true, false).Single();
 
-			Assert.Equal(new[] { "two (1)", "two (2)" }, result.Source.PrimaryGeometries.Select(p => p.Name).OrderBy(n => n));
+			Assert.True(result.IsValid, result.Reason);
+			List<ImportedGeometryInfo> parts = result.Source.PrimaryGeometries.OrderBy(p => p.Name).ToList();
+			Assert.Equal(new[] { "two (1)", "two (2)" }, parts.Select(p => p.Name));
+			Assert.Equal(new[] { "100 x 50", "160 x 160" }, parts.Select(p => Math.Round(p.LayeredGeometry.NestGeometry.Width, 6) + " x " + Math.Round(p.LayeredGeometry.NestGeometry.Height, 6)).OrderBy(s => s));
+			Assert.All(parts, p => Assert.Equal(path, p.Path));
+		}
+
+		[Fact]
+		public void LegacyImportFailsAFileTheReaderCannotReadWithTheReadersMessage()
+		{
+			string dwg = this.WriteDxf("plate.dwg", PlateEntities);
+			string notDxf = Path.Combine(this.folder, "notes.dxf");
+			File.WriteAllText(notDxf, "not a drawing\r\n");
+
+			List<Importer.ImportResult> results = Importer.ImportFiles(new[] { dwg, notDxf }, WizardLayers(), true, false, true, false);
+
+			Assert.All(results, r => Assert.False(r.IsValid));
+			Assert.StartsWith("DWG is not supported", results[0].Reason);
+			Assert.StartsWith("Not a DXF file", results[1].Reason);
 		}
 
 		[Fact]

@@ -40,8 +40,8 @@ namespace Settings
         }
         public static string CompatibilityPolylines
         {
-            // This is matched as a display string. The default is "Basic Lines/Arcs".
-            get { return PersistSettings.Persister.GetSettingString("DXFExportOptions", "CompatibilityPolylines", "Basic Lines/Arcs"); }
+            // This is matched as a display string. The default is "基本直线/圆弧" (basic lines and arcs).
+            get { return PersistSettings.Persister.GetSettingString("DXFExportOptions", "CompatibilityPolylines", "基本直线/圆弧"); }
             set { PersistSettings.Persister.StoreSettingString("DXFExportOptions", "CompatibilityPolylines", value); }
         }
         public static bool AddPartLabels

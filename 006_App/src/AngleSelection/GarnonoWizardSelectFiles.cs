@@ -118,11 +118,11 @@ namespace AngleSelection
 			{
 				string text = Path.GetDirectoryName(filePaths[i]);
 				// The list label keeps only the last folder name. For "C:\jobs\panel\a.dxf" the
-				// folder is "C:\jobs\panel", the last backslash is at index 7, so the label
+				// folder is "C:\jobs\panel", the last separator is at index 7, so the label
 				// becomes "..\panel\a".
-				int num = text.LastIndexOf("\\");
+				int num = text.LastIndexOf(Path.DirectorySeparatorChar);
 				text = ".." + text.Remove(0, num);
-				ListViewItem listViewItem = new ListViewItem(text + "\\" + Path.GetFileNameWithoutExtension(filePaths[i]));
+				ListViewItem listViewItem = new ListViewItem(text + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(filePaths[i]));
 				// The full path is kept in Tag. GetFilePaths and GetLayerFileMap read it from
 				// there, not from the shortened label.
 				listViewItem.Tag = filePaths[i];
@@ -175,13 +175,23 @@ namespace AngleSelection
 				if (text2 == ".dxf" || text2 == ".dwg")
 				{
 					DxfModel dxfModel = null;
-					if (text2 == ".dxf")
+					try
 					{
-						dxfModel = new DxfReader(text).Read();
+						if (text2 == ".dxf")
+						{
+							dxfModel = new DxfReader(text).Read();
+						}
+						else if (text2 == ".dwg")
+						{
+							dxfModel = new DwgReader(text).Read();
+						}
 					}
-					else if (text2 == ".dwg")
+					catch (Exception ex) when (ex is NotSupportedException || ex is InvalidDataException)
 					{
-						dxfModel = new DwgReader(text).Read();
+						// A file the reader cannot read (DWG, or not DXF) shows the reader's message
+						// and leaves the view empty; the import reports it as failed.
+						MessageBox.Show(ex.Message, Path.GetFileName(text), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+						return;
 					}
 					// Only layers that hold at least one entity are listed for filtering.
 					foreach (DxfLayer dxfLayer in dxfModel.Layers)
@@ -324,13 +334,21 @@ namespace AngleSelection
 				string text = (string)listViewItem.Tag;
 				string text2 = text.ToLower();
 				DxfModel dxfModel = null;
-				if (text2.EndsWith("dxf"))
+				try
 				{
-					dxfModel = new DxfReader(text).Read();
+					if (text2.EndsWith("dxf"))
+					{
+						dxfModel = new DxfReader(text).Read();
+					}
+					else if (text2.EndsWith("dwg"))
+					{
+						dxfModel = new DwgReader(text).Read();
+					}
 				}
-				else if (text2.EndsWith("dwg"))
+				catch (Exception ex) when (ex is NotSupportedException || ex is InvalidDataException)
 				{
-					dxfModel = new DwgReader(text).Read();
+					// A file the reader cannot read adds no layers; the import reports it as failed.
+					continue;
 				}
 				foreach (DxfLayer dxfLayer in dxfModel.Layers)
 				{

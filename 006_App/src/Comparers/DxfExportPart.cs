@@ -102,6 +102,9 @@ namespace Comparers
                     comboBoxDxfVersion.Items.Add(item);
                 }
             }
+            // Runs before the other choices, each of which runs RebuildModels, which reads SelectedItem
+            // for the version.
+            comboBoxDxfVersion.SelectedItem = Utility.ConvertWoutStringToUserString(DXFExportOptions.DxfVersion);
             if (DXFExportOptions.OuterLoopClockwise)
             {
                 comboBoxOuterDirection.Text = "顺时针";
@@ -118,8 +121,6 @@ namespace Comparers
             {
                 comboBoxInnerDirection.Text = "逆时针";
             }
-            // Runs before RebuildModels, which reads SelectedItem for the version.
-            comboBoxDxfVersion.SelectedItem = Utility.ConvertWoutStringToUserString(DXFExportOptions.DxfVersion);
             comboBoxPolylines.Text = DXFExportOptions.CompatibilityPolylines;
             // Inches is checked by default in the designer, so only the millimetre case needs to
             // be set here.

@@ -43,12 +43,11 @@ namespace ControlsEnhanced
 			}
 			try
 			{
-				// Only the platform newline splits rows, so a file with bare LF endings arrives as
-				// a single row. Blank lines are dropped, so the row numbers shown in messages
-				// count only non-empty lines.
+				// Rows end with CR LF or a bare LF. Blank lines are dropped, so the row numbers
+				// shown in messages count only non-empty lines.
 				string[] lines = content.Split(new string[]
 				{
-				Environment.NewLine
+				"\r\n", "\n"
 				}, StringSplitOptions.RemoveEmptyEntries);
 				foreach (string line in lines)
 				{
@@ -401,7 +400,7 @@ namespace ControlsEnhanced
 							// folder. Absolute and drive-rooted paths are left unchanged.
 							if (string.IsNullOrEmpty(Path.GetPathRoot(path)))
 							{
-								filePaths[id] = directoryName + "\\" + path;
+								filePaths[id] = Path.Combine(directoryName, path);
 							}
 						}
 						// Settings are applied by Guid after ImportParts returns, so they only
@@ -487,7 +486,7 @@ namespace ControlsEnhanced
 						string path = partFiles[key];
 						if (string.IsNullOrEmpty(Path.GetPathRoot(path)))
 						{
-							partFiles[key] = directoryName + "\\" + path;
+							partFiles[key] = Path.Combine(directoryName, path);
 						}
 					}
 					this.shapeBrowser1.ImportParts(partFiles, this.automationOptions.AutomaticImport, this.GetSolidEdgeConverters());
@@ -702,7 +701,7 @@ namespace ControlsEnhanced
 			{
 				string[] lines = content.Split(new string[]
 				{
-				Environment.NewLine
+				"\r\n", "\n"
 				}, StringSplitOptions.RemoveEmptyEntries);
 				foreach (string line in lines)
 				{

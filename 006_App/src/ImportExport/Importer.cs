@@ -44,7 +44,16 @@ namespace ImportExport
                 string reason = "";
                 // Null means unsupported entity types are not collected for this file.
                 Dictionary<string, List<DxfEntity>> unsupportedEntities = null;
-                bool isValid = Importer.ImportFile(filePath, layerOptions, ref parts, ref extras, ref unsupportedEntities, ref reason, isMetric, combineParts, removeDuplicates, trimToParts, worker, colourFilter);
+                bool isValid = false;
+                try
+                {
+                    isValid = Importer.ImportFile(filePath, layerOptions, ref parts, ref extras, ref unsupportedEntities, ref reason, isMetric, combineParts, removeDuplicates, trimToParts, worker, colourFilter);
+                }
+                catch (Exception ex) when (ex is NotSupportedException || ex is InvalidDataException)
+                {
+                    // A file the reader cannot read (DWG, or not DXF) fails with the reader's message.
+                    reason = ex.Message;
+                }
                 // Checked after the file is imported, so the file in progress when cancellation
                 // arrives is dropped and only results for finished files are returned.
                 if (worker != null && worker.CancellationPending)
@@ -80,10 +89,11 @@ namespace ImportExport
             foreach (ImportedGeometryInfo imp2 in list)
             {
                 // Only outlines marked Filled are returned as parts, and each is cloned so callers
-                // get their own copy.
+                // get their own copy, which keeps the file it came from.
                 if (imp2.LayeredGeometry.NestGeometry.Filled)
                 {
                     parts.Add(imp2.Clone());
+                    parts.Last().Path = filePath;
                 }
             }
             return result;

@@ -139,7 +139,6 @@ namespace App.Editing
 
         public void ImportSheets()
         {
-            bool flag = true;
             if (Settings.Import.LegacyImporter)
             {
                 var wizard = new GarnonoImportWizard(false, null);
@@ -179,37 +178,7 @@ namespace App.Editing
             }
             else
             {
-                var wizard = new WPFImporter(null, false, null);
-
-                wizard.WindowStartupLocation = WindowStartupLocation.CenterScreen;
-
-                // Makes the WPF importer owned by the hosting WinForms form, so it stays in front
-                // of that form while it is modal.
-                var wih = new WindowInteropHelper(wizard);
-                wih.Owner = ParentForm.Handle;
-                wizard.ShowInTaskbar = true;
-                wizard.ShowDialog();
-
-                // In WPF, DialogResult is a bool?, so a false or null result skips adding sheets.
-                if (wizard.DialogResult == flag)
-                {
-
-                    var imported = new List<ImportedGeometryInfo>();
-                    foreach (var partsAndGeos in wizard.GetPartAndFileIdentities())
-                    {
-                        imported.Add(ImportedPartFactory.CreateImportedGeometry(partsAndGeos.Item1, partsAndGeos.Item2));
-                    }
-
-                    foreach (ImportedGeometryInfo geom in imported)
-                    {
-                        geom._bSheet = true;
-                        if (geom.LayeredSheet == null)
-                        {
-                            geom.LayeredSheet = new LayeredSheet(geom.LayeredGeometry.NestGeometry.Clone());
-                        }
-                        AddSheet(geom, 1);
-                    }
-                }
+                this.ImportSheetsWithWpf();
             }
             // These events are raised after the WPF dialog whatever its result. The legacy path
             // returns early on cancel or on a null list.
@@ -225,6 +194,44 @@ namespace App.Editing
 
             // Returns focus to the hosting form after the import dialog closes.
             ParentForm.Activate();
+        }
+
+        // The WPF importer is kept out of ImportSheets: Mono has no WPF, and it cannot compile a method that
+        // names WPF types, even when the legacy branch is taken.
+        private void ImportSheetsWithWpf()
+        {
+            bool flag = true;
+            var wizard = new WPFImporter(null, false, null);
+
+            wizard.WindowStartupLocation = WindowStartupLocation.CenterScreen;
+
+            // Makes the WPF importer owned by the hosting WinForms form, so it stays in front
+            // of that form while it is modal.
+            var wih = new WindowInteropHelper(wizard);
+            wih.Owner = ParentForm.Handle;
+            wizard.ShowInTaskbar = true;
+            wizard.ShowDialog();
+
+            // In WPF, DialogResult is a bool?, so a false or null result skips adding sheets.
+            if (wizard.DialogResult == flag)
+            {
+
+                var imported = new List<ImportedGeometryInfo>();
+                foreach (var partsAndGeos in wizard.GetPartAndFileIdentities())
+                {
+                    imported.Add(ImportedPartFactory.CreateImportedGeometry(partsAndGeos.Item1, partsAndGeos.Item2));
+                }
+
+                foreach (ImportedGeometryInfo geom in imported)
+                {
+                    geom._bSheet = true;
+                    if (geom.LayeredSheet == null)
+                    {
+                        geom.LayeredSheet = new LayeredSheet(geom.LayeredGeometry.NestGeometry.Clone());
+                    }
+                    AddSheet(geom, 1);
+                }
+            }
         }
 
         public void AddSheetsWithQuantities(List<ImportedGeometryInfo> sheets)

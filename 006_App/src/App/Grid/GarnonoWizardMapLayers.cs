@@ -321,11 +321,10 @@ namespace App.Grid
 			foreach (string item in list)
 			{
 				string text = Path.GetDirectoryName(item);
-				// Keeps only the last folder name, e.g. C:\Jobs\A\part.dxf shows as ..\A\part; a
-				// path without a backslash in its directory would give -1 here.
-				int num = text.LastIndexOf("\\");
+				// Keeps only the last folder name, e.g. C:\Jobs\A\part.dxf shows as ..\A\part.
+				int num = text.LastIndexOf(Path.DirectorySeparatorChar);
 				text = ".." + text.Remove(0, num);
-				ListViewItem listViewItem = new ListViewItem(text + "\\" + Path.GetFileNameWithoutExtension(item));
+				ListViewItem listViewItem = new ListViewItem(text + Path.DirectorySeparatorChar + Path.GetFileNameWithoutExtension(item));
 				listViewItem.Tag = item;
 				listViewFilesAffected.Items.Add(listViewItem);
 			}
@@ -550,6 +549,7 @@ namespace App.Grid
 			this.listViewAdditionalLayer.SelectedIndexChanged += new System.EventHandler(this.listViewCut_SelectedIndexChanged);
 			this.listViewAdditionalLayer.DragDrop += new System.Windows.Forms.DragEventHandler(this.listViewCut_DragDrop);
 			this.listViewAdditionalLayer.DragOver += new System.Windows.Forms.DragEventHandler(this.listViewCut_DragOver);
+			this.listViewAdditionalLayer.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.listView_MouseDoubleClick);
 			// 
 			// listViewIgnore
 			// 
@@ -570,6 +570,7 @@ namespace App.Grid
 			this.listViewIgnore.SelectedIndexChanged += new System.EventHandler(this.listViewCut_SelectedIndexChanged);
 			this.listViewIgnore.DragDrop += new System.Windows.Forms.DragEventHandler(this.listViewCut_DragDrop);
 			this.listViewIgnore.DragOver += new System.Windows.Forms.DragEventHandler(this.listViewCut_DragOver);
+			this.listViewIgnore.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.listViewIgnore_MouseDoubleClick);
 			// 
 			// listViewCut
 			// 
@@ -591,6 +592,7 @@ namespace App.Grid
 			this.listViewCut.SelectedIndexChanged += new System.EventHandler(this.listViewCut_SelectedIndexChanged);
 			this.listViewCut.DragDrop += new System.Windows.Forms.DragEventHandler(this.listViewCut_DragDrop);
 			this.listViewCut.DragOver += new System.Windows.Forms.DragEventHandler(this.listViewCut_DragOver);
+			this.listViewCut.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.listView_MouseDoubleClick);
 			// 
 			// labelLayerDxfs
 			// 

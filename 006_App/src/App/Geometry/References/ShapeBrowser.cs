@@ -159,7 +159,6 @@ namespace App.Geometry.References
 
         public void ImportParts(Dictionary<Guid, string> fileNames = null, bool startMinimized = false, IFileConverter[] converters = null)
         {
-            bool asyncImport = true;
             // Hidden again before each import in case the items were made visible after load.
             this.HideUnusedMenuItems();
                        
@@ -183,6 +182,12 @@ namespace App.Geometry.References
 
                 List<ImportedGeometryInfo> item = garnonoImportWizard.LoadedGeometry;
 
+                // The parts of a file passed in take that file's key, as the WPF importer gives them.
+                foreach (ImportedGeometryInfo part in item.Where(p => fileNames != null && fileNames.ContainsValue(p.Path)))
+                {
+                    part.ID = fileNames.First(f => f.Value == part.Path).Key;
+                }
+
                 if (item.Count > 0)
                 {
                     UsageTracker.TrackEvent("LegacyImporter_PartsFound", null, null);
@@ -196,69 +201,76 @@ namespace App.Geometry.References
             }
             else
             {
-                Dictionary<Guid, ValueTuple<string, int>> importFiles = null;
+                this.ImportPartsWithWpf(fileNames, startMinimized, converters);
+            }
 
-                if (fileNames != null)
+            // Reactivates the owning form after the modal import window closes, on every path
+            // except a legacy-wizard cancel, which returns early.
+            this.ParentForm.Activate();
+        }
+
+        // The WPF importer is kept out of ImportParts: Mono has no WPF, and it cannot compile a method that
+        // names WPF types, even when the legacy branch is taken.
+        private void ImportPartsWithWpf(Dictionary<Guid, string> fileNames, bool startMinimized, IFileConverter[] converters)
+        {
+            bool asyncImport = true;
+            Dictionary<Guid, ValueTuple<string, int>> importFiles = null;
+
+            if (fileNames != null)
+            {
+                importFiles = new Dictionary<Guid, ValueTuple<string, int>>();
+                // Every file passed in is given a count of 1 in the dictionary handed to the
+                // importer.
+                foreach (Guid guid in fileNames.Keys)
                 {
-                    importFiles = new Dictionary<Guid, ValueTuple<string, int>>();
-                    // Every file passed in is given a count of 1 in the dictionary handed to the
-                    // importer.
-                    foreach (Guid guid in fileNames.Keys)
-                    {
-                        importFiles.Add(guid, new ValueTuple<string, int>(fileNames[guid], 1));
-                    }
+                    importFiles.Add(guid, new ValueTuple<string, int>(fileNames[guid], 1));
+                }
+            }
+
+            ImportWPF.WPFImporter importer = new ImportWPF.WPFImporter( importFiles, startMinimized,  converters );
+
+            importer.WindowStartupLocation = WindowStartupLocation.CenterScreen;
+
+            if (startMinimized)
+            {
+                importer.WindowState = System.Windows.WindowState.Minimized;
+            }
+
+            // ParentForm is dereferenced here and again at the end of the method, so this
+            // control must sit on a form when importing.
+            new WindowInteropHelper(importer).Owner = this.ParentForm.Handle;
+            importer.ShowInTaskbar = true;
+
+            UsageTracker.TrackEvent("ModernImporter_Started", null, null);
+
+            importer.ShowDialog();
+
+            // The WPF DialogResult is a nullable bool. Only true counts as accepted; false or
+            // null both take the no-parts path.
+            if (importer.DialogResult == asyncImport)
+            {
+                List<ImportedGeometryInfo> item = new List<ImportedGeometryInfo>();
+
+                foreach (Tuple<List<Part2>, Guid> thing in importer.GetPartAndFileIdentities())
+                {
+                    item.Add(ImportedPartFactory.CreateImportedGeometry(thing.Item1, thing.Item2));
                 }
 
-                ImportWPF.WPFImporter importer = new ImportWPF.WPFImporter( importFiles, startMinimized,  converters );
-
-                importer.WindowStartupLocation = WindowStartupLocation.CenterScreen;
-
-                if (startMinimized)
+                if(item.Count > 0)
                 {
-                    importer.WindowState = System.Windows.WindowState.Minimized;
-                }
-
-                // ParentForm is dereferenced here and again at the end of the method, so this
-                // control must sit on a form when importing.
-                new WindowInteropHelper(importer).Owner = this.ParentForm.Handle;
-                importer.ShowInTaskbar = true;
-
-                UsageTracker.TrackEvent("ModernImporter_Started", null, null);
-
-                importer.ShowDialog();
-
-                // The WPF DialogResult is a nullable bool. Only true counts as accepted; false or
-                // null both take the no-parts path.
-                if (importer.DialogResult == asyncImport)
-                {
-                    List<ImportedGeometryInfo> item = new List<ImportedGeometryInfo>();
-
-                    foreach (Tuple<List<Part2>, Guid> thing in importer.GetPartAndFileIdentities())
-                    {
-                        item.Add(ImportedPartFactory.CreateImportedGeometry(thing.Item1, thing.Item2));
-                    }
-
-                    if(item.Count > 0)
-                    {
-                        UsageTracker.TrackEvent("ModernImporter_PartsFound", null, null);
-                    }
-                    else
-                    {
-                        UsageTracker.TrackEvent("ModernImporter_NoParts", null, null);
-                    }
-
-                    this.AddParts(item);
+                    UsageTracker.TrackEvent("ModernImporter_PartsFound", null, null);
                 }
                 else
                 {
                     UsageTracker.TrackEvent("ModernImporter_NoParts", null, null);
                 }
 
+                this.AddParts(item);
             }
-
-            // Reactivates the owning form after the modal import window closes, on every path
-            // except a legacy-wizard cancel, which returns early.
-            this.ParentForm.Activate();
+            else
+            {
+                UsageTracker.TrackEvent("ModernImporter_NoParts", null, null);
+            }
         }
 
         public void AddParts(List<ImportedGeometryInfo> parts, bool applyDefaultAngles = true)
