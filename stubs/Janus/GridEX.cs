@@ -5,7 +5,8 @@
 //
 // GridEXLayout.LayoutString (set through the form's resources, "<grid>_DesignTimeLayout.LayoutString") holds one
 // column per line:  Key|DataMember|Caption|Width[|option]...   with the options
-//   ReadOnly, Hidden, Check (a check box), List (a drop-down over ValueList), List=1:Low,2:High (with its items).
+//   ReadOnly, Hidden, Check (a check box), List (a drop-down over ValueList), List=1:Low,2:High (with its items),
+//   Sort (the rows are kept in the ascending order of this column's values, as a layout's sort key).
 // Without a layout the grid shows one column per simple public property of the items.
 using System;
 using System.Collections;
@@ -13,6 +14,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Globalization;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace Janus.Windows.GridEX
@@ -414,6 +416,9 @@ namespace Janus.Windows.GridEX
 		private bool cancelling;
 		private bool mouseChanging;
 		private bool deleting;
+		private GridEXColumn sortColumn;
+		// The list index of each row while a column sorts the rows.
+		private int[] order;
 
 		public GridEX()
 		{
@@ -641,12 +646,16 @@ namespace Janus.Windows.GridEX
 
 		internal object Item(int position)
 		{
-			return this.list != null && position >= 0 && position < this.list.Count ? this.list[position] : null;
+			return this.list != null && position >= 0 && position < this.list.Count ? this.list[this.order != null && position < this.order.Length ? this.order[position] : position] : null;
 		}
 
 		internal object ReadValue(int position, GridEXColumn column)
 		{
-			object value = this.Item(position);
+			return this.ReadMember(this.Item(position), column);
+		}
+
+		private object ReadMember(object value, GridEXColumn column)
+		{
 			if (column.DataMember == null)
 			{
 				return null;
@@ -778,6 +787,10 @@ namespace Janus.Windows.GridEX
 			GridEXColumn gridColumn = new GridEXColumn(column.Name, fields[1].Trim().Length > 0 ? fields[1].Trim() : null, column);
 			this.RootTable.Columns.Items.Add(gridColumn);
 			base.Columns.Add(column);
+			if (options.Contains("Sort"))
+			{
+				this.sortColumn = gridColumn;
+			}
 			if (list != null && list.StartsWith("List=", StringComparison.Ordinal))
 			{
 				foreach (string entry in list.Substring(5).Split(','))
@@ -823,6 +836,15 @@ namespace Janus.Windows.GridEX
 			this.TextOverrides.Clear();
 			this.ToolTips.Clear();
 			int count = this.list?.Count ?? 0;
+			if (this.sortColumn != null)
+			{
+				List<int> indices = new List<int>();
+				for (int i = 0; i < count; i++)
+				{
+					indices.Add(i);
+				}
+				this.order = indices.OrderBy(i => this.ReadMember(this.list[i], this.sortColumn), Comparer<object>.Default).ToArray();
+			}
 			int old = this.Rows.Count;
 			if (base.Columns.Count == 0 || old == count)
 			{

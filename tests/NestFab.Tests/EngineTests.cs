@@ -240,6 +240,39 @@ namespace NestFab.Tests
 			Assert.Empty(best.UnplacedParts);
 		}
 
+		// The managed single-part paths: one circle, one rectangle.
+		[Fact]
+		public void SingleCircleAndSingleRectangleAreLaidOutInsideTheSheetApart()
+		{
+			ManagedCircle circle = new ManagedCircle(0.0, 0.0, 45.0);
+			circle.GeomID = SequenceCounter.Next();
+			foreach (ImportedGeometryInfo part in new[] { Part(circle, 30, 90, false, 0), Rect(170, 90, 20, 90) })
+			{
+				NestProblem problem = new NestProblem();
+				problem.Parts.Add(part);
+				Sheet(problem, 1000, 600, 1);
+				Run run = new Run(problem, 20, 5, 5, 5, 5, false, true, 2);
+				Assert.True(run.Stopped.WaitOne(10000), "the run did not end");
+				Assert.Empty(run.Errors);
+
+				LayeredSheet layout = run.Last.Layouts.Single();
+				ManagedGeometry sheet = layout.Sheet;
+				List<ManagedGeometry> laid = layout.Parts.Select(p => p.NestGeometry).ToList();
+				Assert.Equal(part.LayeredGeometry.NestGeometry.Quantity, laid.Count);
+				foreach (ManagedGeometry g in laid)
+				{
+					Assert.True(g.MinX >= sheet.MinX + 5 - Tol && g.MaxX <= sheet.MaxX - 5 + Tol && g.MinY >= sheet.MinY + 5 - Tol && g.MaxY <= sheet.MaxY - 5 + Tol, "part outside the sheet");
+					foreach (ManagedGeometry o in laid.Where(o => o != g))
+					{
+						double dx = (g.MinX + g.MaxX - o.MinX - o.MaxX) / 2, dy = (g.MinY + g.MaxY - o.MinY - o.MaxY) / 2;
+						bool apart = g is ManagedCircle ? Math.Sqrt(dx * dx + dy * dy) >= 110 - Tol
+							: g.MinX >= o.MaxX + 20 - Tol || o.MinX >= g.MaxX + 20 - Tol || g.MinY >= o.MaxY + 20 - Tol || o.MinY >= g.MaxY + 20 - Tol;
+						Assert.True(apart, "parts closer than the spacing");
+					}
+				}
+			}
+		}
+
 		[Fact]
 		public void SheetsRunOutSoHighPriorityPartsGoFirst()
 		{

@@ -207,8 +207,9 @@ namespace AtlasManaged
 
 		#region Reference point and transforms
 
-		/// <summary>The point that moves with the geometry: fixed at the lower-left corner of the
-		/// bounds when first asked for or first transformed, then carried by every transform.</summary>
+		/// <summary>The point that moves with the geometry: fixed when first asked for or first
+		/// transformed, at a circle's centre (where the round-part layouts place it) or else at the
+		/// lower-left corner of the bounds, then carried by every transform.</summary>
 		public virtual Point GetReferencePoint()
 		{
 			this.EnsureReference();
@@ -220,8 +221,9 @@ namespace AtlasManaged
 			if (this.m_bRefSet)
 				return;
 			Box b = this.GetBox();
-			this.m_RefX = b.Valid ? b.MinX : 0;
-			this.m_RefY = b.Valid ? b.MinY : 0;
+			ManagedCircle circle = this as ManagedCircle;
+			this.m_RefX = circle != null ? circle.CentreX : b.Valid ? b.MinX : 0;
+			this.m_RefY = circle != null ? circle.CentreY : b.Valid ? b.MinY : 0;
 			this.m_bRefSet = true;
 		}
 
