@@ -221,6 +221,21 @@ namespace NestFab.Tests
 		}
 
 		[Fact]
+		public void CnsPathUsesNoMoreSheetSizesThanTheMaximumSet()
+		{
+			// The problem needs both sheet sizes; limited to one, the rest stays unplaced.
+			Settings.NestSettings.MaximumDifferentSheetSizes = 1;
+			NestProblem problem = Problem();
+			Run run = new Run(problem, 4, 5, 5, 5, 5, true, true, 1);
+			Assert.True(run.Stopped.WaitOne(5000), "the run did not end at its time");
+
+			Result best = run.Last;
+			Check(best, problem, 4, 5, 5, 5, 5);
+			Assert.Single(best.Layouts.Select(l => l.Sheet.GeomID).Distinct());
+			Assert.NotEmpty(best.UnplacedParts);
+		}
+
+		[Fact]
 		public void SingleIrregularPartRepeatsOneSheetLayoutOverTheSheetsInStock()
 		{
 			// One L on one sheet size: one engine nests one sheet, MercuryEnhanced repeats that
@@ -271,6 +286,31 @@ namespace NestFab.Tests
 					}
 				}
 			}
+		}
+
+		// The single-part fill mode of an XML job at the standard level: the part is nested at each angle on one
+		// sheet, and each result that places more is reported.
+		[Fact]
+		public void FillModeReportsTheSheetFilledWithThePartAtItsBestAngle()
+		{
+			NestProblem problem = new NestProblem();
+			problem.Parts.Add(Rect(170, 90, 1, 90));
+			Sheet(problem, 1000, 600, 5);
+			List<Result> results = new List<Result>();
+			ManualResetEvent enough = new ManualResetEvent(false);
+			App.Editing.Elements.RotationBatchRunner runner = new App.Editing.Elements.RotationBatchRunner(problem, 20, 5, false);
+			runner.OnNewResult += r => { lock (results) { results.Add(r); if (results.Count == 1) enough.Set(); } };
+			runner.StartSequential();
+			Assert.True(enough.WaitOne(20000), "no result");
+			Thread.Sleep(1000);
+			runner.StartInBackground();
+
+			Result best;
+			lock (results) best = results.OrderBy(r => r.TotalPlacedCount).Last();
+			LayeredSheet layout = best.Layouts.First();
+			Assert.True(best.TotalPlacedCount >= 20, "placed " + best.TotalPlacedCount);
+			Assert.Equal(best.TotalPlacedCount, layout.Parts.Count);
+			Assert.All(layout.Parts, p => Assert.True(p.NestGeometry.MinX >= layout.Sheet.MinX - Tol && p.NestGeometry.MaxX <= layout.Sheet.MaxX + Tol && p.NestGeometry.MinY >= layout.Sheet.MinY - Tol && p.NestGeometry.MaxY <= layout.Sheet.MaxY + Tol));
 		}
 
 		[Fact]

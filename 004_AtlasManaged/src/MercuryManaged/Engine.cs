@@ -178,6 +178,10 @@ namespace MercuryManaged
 				if (this.m_Pack == null)
 					throw new InvalidOperationException("No problem registered");
 				DateTime deadline = this.m_RunTime > 0 ? DateTime.UtcNow.AddSeconds(this.m_RunTime) : DateTime.MaxValue;
+				unsafe
+				{
+					this.m_Pack.MaxSheetSizes = (int)this.m_Order->NoSheetMixPreference;
+				}
 				this.m_Pack.Search(() => this.m_bStop, deadline, this.m_CpuCount + 1, solution =>
 				{
 					NewSolutionDelegate handler = this.NewSolution;

@@ -72,6 +72,9 @@ namespace MercuryManaged
 
 		public bool ExactFits = true;
 
+		/// <summary>The most sheet sizes one solution may use; 0 is no limit.</summary>
+		public int MaxSheetSizes;
+
 		/// <summary>nestingAngleInDegrees is the angle the problem has been turned by (the engine
 		/// frame); parts are packed in the frame of the sheets, turned back by its part that is not
 		/// a quarter turn. mirrorAxis is the axis the application mirrors a placed part about.</summary>
@@ -268,8 +271,11 @@ namespace MercuryManaged
 			solution.Remaining = new int[this.parts.Count];
 			for (int i = 0; i < this.parts.Count; i++)
 				solution.Remaining[i] = this.parts[i].Quantity;
+			int sizesUsed = 0;
 			foreach (PackSheet sheet in sorted)
 			{
+				if (this.MaxSheetSizes > 0 && sizesUsed >= this.MaxSheetSizes)
+					break;
 				for (int copy = 0; copy < sheet.Quantity && Left(solution.Remaining) > 0; copy++)
 				{
 					if (stopped())
@@ -283,6 +289,8 @@ namespace MercuryManaged
 					else
 						solution.Layouts.Add(layout);
 				}
+				if (solution.Layouts.Exists(l => l.Sheet == sheet))
+					sizesUsed++;
 			}
 			double evaluation = 0;
 			for (int i = 0; i < solution.Layouts.Count; i++)
