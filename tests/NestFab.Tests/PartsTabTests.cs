@@ -32,7 +32,7 @@ namespace NestFab.Tests
 			Directory.Delete(this.folder, true);
 		}
 
-		static List<ImportedGeometryInfo> Parts(RibbonNestControl window)
+		internal static List<ImportedGeometryInfo> Parts(RibbonNestControl window)
 		{
 			return ((NestProblem)typeof(RibbonNestControl).GetField("currentProblem", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(window)).Parts;
 		}
