@@ -266,17 +266,17 @@ namespace ControlsEnhanced
                 this.radLabelThemeSecondary.Visible = false;
                 this.radRibbonBar1.RibbonBarElement.IconPrimitive.Margin = new Padding(2);
                 this.radRibbonBarBackstageView1.Margin = new Padding(3, 1, 3, 3);
-                // The backstage handlers and the Solid Edge log controls are wired only in the
-                // Solid Edge branch.
+                // The backstage's open and tab-change handlers and the Solid Edge log controls are
+                // wired only in the Solid Edge branch; its item clicks in both, below.
                 this.radRibbonBarBackstageView1.BackstageViewOpened += this.radRibbonBarBackstageView1_BackstageViewOpened;
                 this.radRibbonBarBackstageView1.SelectedItemChanging += this.OnBackstageItemChanging;
-                this.radRibbonBarBackstageView1.ItemClicked += this.OnBackstageItemSelected;
                 this.radTextBoxSELogLocation.Enabled = Settings.SolidEdgeSettings.LogImportProcess;
                 this.radTextBoxSELogLocation.Text = Settings.SolidEdgeSettings.LogImportProcessPath;
                 this.radCheckBoxSELogImport.Checked = Settings.SolidEdgeSettings.LogImportProcess;
                 this.radCheckBoxSEReportNoFlats.Checked = Settings.SolidEdgeSettings.ReportNoFlats;
                 this.FormElement.BorderThickness = new Padding(3, 3, 3, 3);
             }
+            this.radRibbonBarBackstageView1.ItemClicked += this.OnBackstageItemSelected;
 
             ThemeResolutionService.ApplicationThemeName = text;
             // Selects the drop-down item whose Tag matches the applied theme name. If nothing

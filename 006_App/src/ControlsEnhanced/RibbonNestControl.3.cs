@@ -58,9 +58,9 @@ namespace ControlsEnhanced {
                 return;
             }
 
-            // The recent-files list goes under a registry key chosen by the product name shown on
-            // the form.
-            string key = "SOFTWARE\\Efficient Software Ltd\\NestFab\\MRU";
+            // The recent-files list goes under the registry key it is loaded from, chosen by the
+            // product name shown on the form.
+            string key = "SOFTWARE\\CyreRex Ltd\\NestFab\\MRU";
             if (radLabelProductName.Text.ToLower().Contains("solid")) {
                 key = "SOFTWARE\\" + radLabelProductName.Text + "\\MRU";
             }

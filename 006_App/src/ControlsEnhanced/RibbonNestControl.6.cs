@@ -205,18 +205,18 @@ namespace ControlsEnhanced
                 }
                 // The project commands below only run after the log-path check has passed or was
                 // not needed.
-                if (e.Item == this.backstageTabItemNew)
+                if (e.Item == this.backstageTabItemNew || e.Item == this.backstageButtonItemNew)
                 {
                     this.CreateNewProject();
                     this.ResetIntegrationSettings();
                 }
-                else if (e.Item == this.backstageTabItemOpen)
+                else if (e.Item == this.backstageTabItemOpen || e.Item == this.backstageButtonItemOpen)
                 {
                     this.OpenProjectDialog();
                     this.RefreshRecentList();
                     this.ResetIntegrationSettings();
                 }
-                else if (e.Item == this.backstageTabItemSave)
+                else if (e.Item == this.backstageTabItemSave || e.Item == this.backstageButtonItemSave)
                 {
                     // A project that was never saved, or whose file has gone from disk, falls back
                     // to Save-with-dialog. Writing straight to currentProjectPath is only used
@@ -231,7 +231,7 @@ namespace ControlsEnhanced
                     }
                     this.RefreshRecentList();
                 }
-                else if (e.Item == this.backstageTabItemSaveAs)
+                else if (e.Item == this.backstageTabItemSaveAs || e.Item == this.backstageButtonItemSaveAs)
                 {
                     this.SaveProjectAsDialog();
                     this.RefreshRecentList();

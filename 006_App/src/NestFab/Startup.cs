@@ -43,6 +43,15 @@ namespace NestFab
 			}
 			Application.EnableVisualStyles();
 			Application.SetCompatibleTextRenderingDefault(false);
+			// As under .NET: an exception that a window's event leaves unhandled shows the error dialog,
+			// where Ignore goes on and Abort quits (Mono would quit at once).
+			Application.ThreadException += (sender, e) =>
+			{
+				if (new ThreadExceptionDialog(e.Exception).ShowDialog() == DialogResult.Abort)
+				{
+					Application.Exit();
+				}
+			};
 			SplashForm splash = new SplashForm(ProgramInfo.splashImage, ProgramInfo.version, false);
 			splash.Show();
 			Application.DoEvents();
