@@ -236,7 +236,7 @@ namespace App.Geometry.References
                 importer.WindowState = System.Windows.WindowState.Minimized;
             }
 
-            // ParentForm is dereferenced here and again at the end of the method, so this
+            // ParentForm is dereferenced here and again at the end of ImportParts, so this
             // control must sit on a form when importing.
             new WindowInteropHelper(importer).Owner = this.ParentForm.Handle;
             importer.ShowInTaskbar = true;
