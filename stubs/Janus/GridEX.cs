@@ -838,12 +838,7 @@ namespace Janus.Windows.GridEX
 			int count = this.list?.Count ?? 0;
 			if (this.sortColumn != null)
 			{
-				List<int> indices = new List<int>();
-				for (int i = 0; i < count; i++)
-				{
-					indices.Add(i);
-				}
-				this.order = indices.OrderBy(i => this.ReadMember(this.list[i], this.sortColumn), Comparer<object>.Default).ToArray();
+				this.order = Enumerable.Range(0, count).OrderBy(i => this.ReadMember(this.list[i], this.sortColumn), Comparer<object>.Default).ToArray();
 			}
 			int old = this.Rows.Count;
 			if (base.Columns.Count == 0 || old == count)

@@ -113,14 +113,7 @@ namespace ControlsEnhanced
             this.CreateNewProject();
             this.radButtonElementStart.Enabled = false;
             this.radButtonElementStop.Enabled = false;
-            // Products whose label contains "solid" keep their recent-files list under a registry
-            // key named after the product label. All others use the default key.
-            string path = "SOFTWARE\\CyreRex Ltd\\NestFab\\MRU";
-            if (this.radLabelProductName.Text.ToLower().Contains("solid"))
-            {
-                path = "SOFTWARE\\" + this.radLabelProductName.Text + "\\MRU";
-            }
-            FileDetails.LoadMRUFromRegistry(path);
+            FileDetails.LoadMRUFromRegistry(this.MruRegistryKey());
             this.RefreshRecentList();
             this.pictureBoxLogo.SizeMode = PictureBoxSizeMode.AutoSize;
             this.radRibbonBar1.RibbonBarElement.ApplicationButtonElement.DisplayStyle = DisplayStyle.Text;
@@ -248,6 +241,21 @@ namespace ControlsEnhanced
         private void radButtonElementMultiplyQuantity_Click(object sender, EventArgs e)
         {
             this.shapeBrowser1.MultiplyQuantity();
+        }
+
+        /// <summary>
+        /// The registry key of the recent-files list, where it is loaded and stored. Products whose
+        /// label contains "solid" keep it under a key named after the product label. All others use
+        /// the default key.
+        /// </summary>
+        private string MruRegistryKey()
+        {
+            string path = "SOFTWARE\\CyreRex Ltd\\NestFab\\MRU";
+            if (this.radLabelProductName.Text.ToLower().Contains("solid"))
+            {
+                path = "SOFTWARE\\" + this.radLabelProductName.Text + "\\MRU";
+            }
+            return path;
         }
 
         /// <summary>

@@ -58,13 +58,7 @@ namespace ControlsEnhanced {
                 return;
             }
 
-            // The recent-files list goes under the registry key it is loaded from, chosen by the
-            // product name shown on the form.
-            string key = "SOFTWARE\\CyreRex Ltd\\NestFab\\MRU";
-            if (radLabelProductName.Text.ToLower().Contains("solid")) {
-                key = "SOFTWARE\\" + radLabelProductName.Text + "\\MRU";
-            }
-            GlobalStatic.FileDetails.StoreMRUToRegistry(key);
+            GlobalStatic.FileDetails.StoreMRUToRegistry(this.MruRegistryKey());
             // The exiting flag is set after all cancel points, so a cancelled close never leaves
             // it set.
             GlobalStatic.State.IsExiting = true;
