@@ -67,7 +67,7 @@ namespace NestFab.Tests
 		/// <summary>20 parts 450 x 200 on one "Small" 1000 x 500 sheet first, then "Large" 1200 x 600
 		/// sheets. The result has the layouts Small x1 (5 parts turned -90°), Large x2 (7 parts), Large x1
 		/// (1 part turned), side by side; with only 2 Large sheets one part stays unplaced.</summary>
-		static Result Nest(out NestProblem problem, int largeSheets = 10)
+		internal static Result Nest(out NestProblem problem, int largeSheets = 10)
 		{
 			SheetSize small = new SheetSize(1000, 500, null, false, -1, 0, 0, 0, 0);
 			SheetSize large = new SheetSize(1200, 600, null, false, -1, 0, 0, 0, 0);

@@ -94,7 +94,7 @@ namespace ControlsAdvanced
 
         public string ColorHex
         {
-            get { return _color.ToString(); }
+            get { return _color.ToString2(); }
         }
 
         public string ColorHexBlackAsWhite
@@ -107,7 +107,7 @@ namespace ControlsAdvanced
                 {
                     return "#000000";
                 }
-                return _color.ToString();
+                return _color.ToString2();
             }
         }
 
