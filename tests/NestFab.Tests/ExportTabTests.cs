@@ -153,11 +153,7 @@ namespace NestFab.Tests
 				+ "<Sheets><Sheet Name=\"S1\" Quantity=\"2\" X=\"0\" Y=\"0\"><External>" + Outline(500, 300) + "</External></Sheet></Sheets>"
 				+ "<Clusters><Cluster Name=\"A\" X=\"0\" Y=\"0\" Quantity=\"9\" CanMirror=\"false\"><Part Name=\"A\"><External>" + Outline(200, 100) + "</External></Part></Cluster></Clusters></NorriTecData>");
 			LorlaNia.NorriTecXML nestingXml = new LorlaNia.NorriTecXML(job);
-			Result found = null;
-			MercuryEnhanced mercury = new MercuryEnhanced(LayoutDirection.Horizontal, NestingStrategy.Classic, true, -1, true);
-			mercury.NewResultFound += r => found = r;
-			mercury.AnalyseProblem(nestingXml.Problem, 0.0, nestingXml.Spacing, nestingXml.SheetEdgeSpacing, nestingXml.SheetEdgeSpacing, nestingXml.SheetEdgeSpacing, nestingXml.SheetEdgeSpacing, false, 10, 10, false, false, true, true, false, 30, "", "", false, true);
-			mercury.PrepareNest();
+			Result found = NestingModelTests.Run(nestingXml.Problem, nestingXml.Spacing, nestingXml.SheetEdgeSpacing, nestingXml.SheetEdgeSpacing, nestingXml.SheetEdgeSpacing, nestingXml.SheetEdgeSpacing);
 
 			nestingXml.SaveResult(output, found);
 

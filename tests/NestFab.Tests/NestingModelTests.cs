@@ -75,12 +75,19 @@ namespace NestFab.Tests
 			problem.Parts.Add(RectanglePart("Bracket", 450, 200, 20));
 			problem.Sheets.Add(Sheet(small, "Small", 1, 0));
 			problem.Sheets.Add(Sheet(large, "Large", largeSheets, 1));
+			Result found = Run(problem, 0.0, small.LeftEdgeSpacing, small.RightEdgeSpacing, small.TopEdgeSpacing, small.BottomEdgeSpacing);
+			Assert.Equal(largeSheets > 2 ? new[] { 1, 2, 1 } : new[] { 1, 2 }, found.Layouts.Select(l => l.NestQuantity));
+			return found;
+		}
+
+		// Runs MercuryEnhanced on the problem as the ribbon starts it, and gives the result it reports.
+		internal static Result Run(NestProblem problem, double spacing, double left, double right, double top, double bottom)
+		{
 			Result found = null;
 			MercuryEnhanced mercury = new MercuryEnhanced(LayoutDirection.Horizontal, NestingStrategy.Classic, true, -1, true);
 			mercury.NewResultFound += r => found = r;
-			mercury.AnalyseProblem(problem, 0.0, 0.0, small.LeftEdgeSpacing, small.RightEdgeSpacing, small.TopEdgeSpacing, small.BottomEdgeSpacing, false, 10, 10, false, false, true, true, false, 30, "", "", false, true);
+			mercury.AnalyseProblem(problem, 0.0, spacing, left, right, top, bottom, false, 10, 10, false, false, true, true, false, 30, "", "", false, true);
 			mercury.PrepareNest();
-			Assert.Equal(largeSheets > 2 ? new[] { 1, 2, 1 } : new[] { 1, 2 }, found.Layouts.Select(l => l.NestQuantity));
 			return found;
 		}
 
