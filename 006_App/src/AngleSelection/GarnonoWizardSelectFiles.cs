@@ -116,7 +116,7 @@ namespace AngleSelection
 		{
 			for (int i = 0; i < filePaths.Length; i++)
 			{
-				string text = Path.GetDirectoryName(filePaths[i]);
+				string text = Path.GetDirectoryName(Path.GetFullPath(filePaths[i]));
 				// The list label keeps only the last folder name. For "C:\jobs\panel\a.dxf" the
 				// folder is "C:\jobs\panel", the last separator is at index 7, so the label
 				// becomes "..\panel\a".
