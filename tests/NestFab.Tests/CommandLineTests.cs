@@ -58,16 +58,8 @@ namespace NestFab.Tests
 			license.CheckLicense();
 			RibbonNestControl window = new RibbonNestControl(license, null, null, "NestFab", null, new Dictionary<string, Image>(), job, false);
 			window.WindowState = FormWindowState.Minimized;
-			using (System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer { Interval = 100 })
+			using (FormsTests.Answer(new List<string>(), "Before you go ...", "No"))
 			{
-				answer.Tick += (sender, e) =>
-				{
-					foreach (Form prompt in Application.OpenForms.Cast<Form>().Where(f => f.Text == "Before you go ...").ToList())
-					{
-						FormsTests.AllControls(prompt).OfType<Button>().Single(b => b.Text.Replace("&", "") == "No").PerformClick();
-					}
-				};
-				answer.Start();
 				window.Show();
 				DateTime end = DateTime.Now.AddSeconds(60);
 				while (!done() && !window.IsDisposed && DateTime.Now < end)

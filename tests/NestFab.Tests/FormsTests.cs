@@ -127,6 +127,27 @@ namespace NestFab.Tests
 			}
 		}
 
+		// Answers the dialogs as a user does while the timer runs: for each open dialog titled as given, it notes the
+		// dialog's texts and list items in seen, then presses the given button.
+		internal static Timer Answer(System.Collections.Generic.List<string> seen, params string[] titleThenButton)
+		{
+			Timer timer = new Timer { Interval = 100 };
+			timer.Tick += (sender, e) =>
+			{
+				foreach (Form dialog in Application.OpenForms.Cast<Form>().ToList())
+				{
+					int i = Array.IndexOf(titleThenButton, dialog.Text);
+					if (i >= 0 && i % 2 == 0)
+					{
+						seen.AddRange(AllControls(dialog).SelectMany(c => c is ListBox ? ((ListBox)c).Items.Cast<object>().Select(o => o.ToString()) : new[] { c.Text }));
+						AllControls(dialog).OfType<Button>().First(b => b.Text.Replace("&", "") == titleThenButton[i + 1]).PerformClick();
+					}
+				}
+			};
+			timer.Start();
+			return timer;
+		}
+
 		internal static System.Collections.Generic.IEnumerable<Control> AllControls(Control parent)
 		{
 			foreach (Control child in parent.Controls)

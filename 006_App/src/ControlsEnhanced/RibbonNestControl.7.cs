@@ -329,7 +329,7 @@ namespace ControlsEnhanced
 		{
 			// null means no extra converters, so the import uses only the default formats. Solid
 			// Edge is offered only when the setting is on and Solid Edge is installed.
-			if (!Persister.GetSettingBoolean("LanmeVo", "SolidEdgeSupport", false) || !this.GetSolidEdgeAdapter().HasSolidEdgeInstalled())
+			if (!Persister.GetSettingBoolean("NestFab", "SolidEdgeSupport", false) || !this.GetSolidEdgeAdapter().HasSolidEdgeInstalled())
 			{
 				return null;
 			}
@@ -341,7 +341,7 @@ namespace ControlsEnhanced
 
 		private void radButtonElementImportSolidEdge_Click(object sender, EventArgs e)
 		{
-			if (Persister.GetSettingBoolean("LanmeVo", "SolidEdgeSupport", false) && this.GetSolidEdgeAdapter().HasSolidEdgeInstalled())
+			if (Persister.GetSettingBoolean("NestFab", "SolidEdgeSupport", false) && this.GetSolidEdgeAdapter().HasSolidEdgeInstalled())
 			{
 				this.shapeBrowser1.ImportParts(null, false, this.GetSolidEdgeConverters());
 				return;
@@ -351,7 +351,7 @@ namespace ControlsEnhanced
 
 		private void radButtonElementExportSolidEdge_Click(object sender, EventArgs e)
 		{
-			if (!Persister.GetSettingBoolean("LanmeVo", "SolidEdgeSupport", false) || !this.GetSolidEdgeAdapter().HasSolidEdgeInstalled())
+			if (!Persister.GetSettingBoolean("NestFab", "SolidEdgeSupport", false) || !this.GetSolidEdgeAdapter().HasSolidEdgeInstalled())
 			{
 				MessageBox.Show("Solid Edge must be installed to export files to Solid Edge.");
 				return;

@@ -313,11 +313,11 @@ namespace SE2DNestingAdapter
                         }
                         if (models != null)
                         {
-                            Marshal.ReleaseComObject(models);
+                            ComHost.Release(models);
                         }
                         if (seDocuments != null)
                         {
-                            Marshal.ReleaseComObject(seDocuments);
+                            ComHost.Release(seDocuments);
                         }
                     }
                     catch (System.Exception exc)
@@ -494,7 +494,7 @@ namespace SE2DNestingAdapter
             {
                 // GetActiveObject throws when no Solid Edge is running. That case is caught and
                 // logged, so the check passes with 0 instead of blocking.
-                app = (Application)System.Runtime.InteropServices.Marshal.GetActiveObject("SolidEdge.Application");
+                app = (Application)ComHost.GetActive("SolidEdge.Application");
                 if(app != null)
                 {
                     SolidEdge.Framework.Interop.SolidEdgeDocument aDoc = null;
@@ -531,12 +531,12 @@ namespace SE2DNestingAdapter
                     }
                     if(docs != null)
                     {
-                        Marshal.ReleaseComObject(docs);
+                        ComHost.Release(docs);
                     }
                     docs = null;
                     if(app != null)
                     {
-                        Marshal.ReleaseComObject(app);
+                        ComHost.Release(app);
                     }
                     app = null;
                 }       
@@ -547,11 +547,11 @@ namespace SE2DNestingAdapter
                 ExceptionWriteLogInFile("CheckForOpenedFiles:" + excep.ToString());
                 if (docs != null)
                 {
-                    Marshal.ReleaseComObject(docs);
+                    ComHost.Release(docs);
                 }
                 if (app != null)
                 {
-                    Marshal.ReleaseComObject(app);
+                    ComHost.Release(app);
                 }
             }
             finally
@@ -859,7 +859,7 @@ namespace SE2DNestingAdapter
                         }
                         if (seDocuments != null)
                         {
-                            Marshal.ReleaseComObject(seDocuments);
+                            ComHost.Release(seDocuments);
                         }
                     }
                     catch (System.Exception exc)
@@ -1225,7 +1225,7 @@ namespace SE2DNestingAdapter
                 {
                     if (seDocuments != null)
                     {
-                        Marshal.ReleaseComObject(seDocuments);
+                        ComHost.Release(seDocuments);
                     }
                     UnregisterOle();
                 }
@@ -1278,7 +1278,7 @@ namespace SE2DNestingAdapter
             try
             {
                 // Call SolidEdge Properties library entry point method
-                seProperty = (SolidEdge.PropAuto.Interop.PropertySets)Activator.CreateInstance(System.Type.GetTypeFromCLSID(new System.Guid("AED8FE60-3129-11D1-BC83-0800360E1E02")));
+                seProperty = (SolidEdge.PropAuto.Interop.PropertySets)ComHost.Create("{AED8FE60-3129-11D1-BC83-0800360E1E02}");
                 try
                 {
                     ((SolidEdge.PropAuto.Interop.IJPropertySets)seProperty).Open(materialInfo.m_FileName, true);
@@ -1381,7 +1381,7 @@ namespace SE2DNestingAdapter
                     // Close and release happen in finally, so the property file is not left open
                     // when a read fails.
                     seProperty.Close();
-                    Marshal.ReleaseComObject(seProperty);
+                    ComHost.Release(seProperty);
                     seProperty = null;
                 }
             }
@@ -1516,12 +1516,7 @@ namespace SE2DNestingAdapter
             bool bReturnValue = false;
             try
             {
-                Type oType = Type.GetTypeFromProgID("SolidEdge.InstallData");
-                if (oType == null)
-                {
-                    return false;
-                }
-                if (Activator.CreateInstance(oType) != null)
+                if (ComHost.Create("SolidEdge.InstallData") != null)
                 {
                     bReturnValue = true;
                 }
@@ -1541,7 +1536,7 @@ namespace SE2DNestingAdapter
             {
                 // This quits whatever Solid Edge instance is running, including one the user
                 // started. It returns 0 when none is running or the call fails.
-                seApplication = (SolidEdge.Framework.Interop.Application)System.Runtime.InteropServices.Marshal.GetActiveObject("SolidEdge.Application");
+                seApplication = (SolidEdge.Framework.Interop.Application)ComHost.GetActive("SolidEdge.Application");
                 if (seApplication != null)
                 {
                     retValue = QuitSolidEdge(ref seApplication);
@@ -1559,7 +1554,7 @@ namespace SE2DNestingAdapter
                 // runs only when Quit was never reached.
                 if (seApplication != null)
                 {
-                    Marshal.ReleaseComObject(seApplication);
+                    ComHost.Release(seApplication);
                     seApplication = null;
                 }
             }
@@ -1584,7 +1579,7 @@ namespace SE2DNestingAdapter
                 try
                 {
                     seApplication.Quit();
-                    Marshal.ReleaseComObject(seApplication);
+                    ComHost.Release(seApplication);
                 }
                 catch (System.Exception excep)
                 {
@@ -1625,7 +1620,7 @@ namespace SE2DNestingAdapter
                 // Solid Edge are retried instead of failing. Every path that reaches this must end
                 // with UnregisterOle.
                 SeOleMessageFilter.Register();
-                seApplication = (SolidEdge.Framework.Interop.Application)System.Runtime.InteropServices.Marshal.GetActiveObject("SolidEdge.Application");
+                seApplication = (SolidEdge.Framework.Interop.Application)ComHost.GetActive("SolidEdge.Application");
             }
             catch (System.Exception excep)
             {
@@ -1634,7 +1629,7 @@ namespace SE2DNestingAdapter
                 try
                 {
                     // try create Solid Edge instead
-                    seApplication = (SolidEdge.Framework.Interop.Application)Activator.CreateInstance(Type.GetTypeFromProgID("SolidEdge.Application"));
+                    seApplication = (SolidEdge.Framework.Interop.Application)ComHost.Create("SolidEdge.Application");
                     if(seApplication != null)
                     {
                         seApplication.DoIdle();
@@ -1674,7 +1669,7 @@ namespace SE2DNestingAdapter
 
             try
             {
-                seApplication = (SolidEdge.Framework.Interop.Application)Activator.CreateInstance(Type.GetTypeFromProgID("SolidEdge.Application"));
+                seApplication = (SolidEdge.Framework.Interop.Application)ComHost.Create("SolidEdge.Application");
                 if(seApplication != null)
                 {
                     seApplication.DoIdle();
@@ -1875,7 +1870,7 @@ namespace SE2DNestingAdapter
                 // alive for the caller.
                 if (occs != null)
                 {
-                    Marshal.ReleaseComObject(occs);
+                    ComHost.Release(occs);
                 }
             }
             return retValue;
@@ -1940,7 +1935,7 @@ namespace SE2DNestingAdapter
             {
                 if (subOccObjects != null)
                 {
-                    Marshal.ReleaseComObject(subOccObjects);
+                    ComHost.Release(subOccObjects);
                 }
             }
             return retValue;
@@ -2109,7 +2104,7 @@ namespace SE2DNestingAdapter
                 // released here.
                 if (seDocument != null)
                 {
-                    Marshal.ReleaseComObject(seDocument);
+                    ComHost.Release(seDocument);
                 }
             }
             return retValue;

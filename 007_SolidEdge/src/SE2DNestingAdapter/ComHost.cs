@@ -1,0 +1,55 @@
+using System;
+using System.Reflection;
+using System.Runtime.InteropServices;
+
+namespace SE2DNestingAdapter
+{
+	// Creates, finds and releases the host's automation objects through COM. Where the environment variable
+	// SOLIDEDGE_STANDIN names an assembly, the host is the stand-in in it (its SolidEdge.StandIn.ClassTable) instead,
+	// for machines without the host's COM servers.
+	internal static class ComHost
+	{
+		private static Type StandIn
+		{
+			get
+			{
+				string path = Environment.GetEnvironmentVariable("SOLIDEDGE_STANDIN");
+				return string.IsNullOrEmpty(path) ? null : Assembly.LoadFrom(path).GetType("SolidEdge.StandIn.ClassTable", true);
+			}
+		}
+
+		// A ProgID, or a class id in braces; null when no such class is registered.
+		internal static object Create(string progIdOrClsid)
+		{
+			if (StandIn != null)
+			{
+				return CallStandIn("Create", progIdOrClsid);
+			}
+			Type type = progIdOrClsid.StartsWith("{") ? Type.GetTypeFromCLSID(new Guid(progIdOrClsid)) : Type.GetTypeFromProgID(progIdOrClsid);
+			return type == null ? null : Activator.CreateInstance(type);
+		}
+
+		internal static object GetActive(string progId)
+		{
+			return StandIn != null ? CallStandIn("GetActive", progId) : Marshal.GetActiveObject(progId);
+		}
+
+		// Only a COM object has a reference count to release.
+		internal static int Release(object o)
+		{
+			return Marshal.IsComObject(o) ? Marshal.ReleaseComObject(o) : 0;
+		}
+
+		private static object CallStandIn(string method, string name)
+		{
+			try
+			{
+				return StandIn.GetMethod(method).Invoke(null, new object[] { name });
+			}
+			catch (TargetInvocationException e)
+			{
+				throw e.InnerException;
+			}
+		}
+	}
+}
