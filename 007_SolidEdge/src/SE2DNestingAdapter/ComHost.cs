@@ -21,9 +21,10 @@ namespace SE2DNestingAdapter
 		// A ProgID, or a class id in braces; null when no such class is registered.
 		internal static object Create(string progIdOrClsid)
 		{
-			if (StandIn != null)
+			Type standIn = StandIn;
+			if (standIn != null)
 			{
-				return CallStandIn("Create", progIdOrClsid);
+				return CallStandIn(standIn, "Create", progIdOrClsid);
 			}
 			Type type = progIdOrClsid.StartsWith("{") ? Type.GetTypeFromCLSID(new Guid(progIdOrClsid)) : Type.GetTypeFromProgID(progIdOrClsid);
 			return type == null ? null : Activator.CreateInstance(type);
@@ -31,7 +32,8 @@ namespace SE2DNestingAdapter
 
 		internal static object GetActive(string progId)
 		{
-			return StandIn != null ? CallStandIn("GetActive", progId) : Marshal.GetActiveObject(progId);
+			Type standIn = StandIn;
+			return standIn != null ? CallStandIn(standIn, "GetActive", progId) : Marshal.GetActiveObject(progId);
 		}
 
 		// Only a COM object has a reference count to release.
@@ -40,11 +42,11 @@ namespace SE2DNestingAdapter
 			return Marshal.IsComObject(o) ? Marshal.ReleaseComObject(o) : 0;
 		}
 
-		private static object CallStandIn(string method, string name)
+		private static object CallStandIn(Type standIn, string method, string name)
 		{
 			try
 			{
-				return StandIn.GetMethod(method).Invoke(null, new object[] { name });
+				return standIn.GetMethod(method).Invoke(null, new object[] { name });
 			}
 			catch (TargetInvocationException e)
 			{
