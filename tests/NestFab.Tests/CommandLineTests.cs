@@ -110,7 +110,8 @@ namespace NestFab.Tests
 			Assert.False(Parser.Default.ParseArguments(new[] { "-x", "1" }, new CommandLineOptions()));
 		}
 
-		// A DXF given by a relative path, as a command line gives it, is listed in the import wizard under its folder.
+		// A DXF given by a relative path, as a command line gives it, is listed in the import wizard under its folder,
+		// and on the layer page, selecting its layer lists the file that holds it.
 		[Fact]
 		public void ImportWizardListsADxfGivenByARelativePath()
 		{
@@ -123,7 +124,13 @@ namespace NestFab.Tests
 				{
 					wizard.Show();
 
-					Assert.Contains(Path.Combine("..", Path.GetFileName(this.folder), "plate"), FormsTests.AllControls(wizard).OfType<ListView>().SelectMany(l => l.Items.Cast<ListViewItem>()).Select(i => i.Text));
+					string label = Path.Combine("..", Path.GetFileName(this.folder), "plate");
+					Assert.Contains(label, FormsTests.AllControls(wizard).OfType<ListView>().SelectMany(l => l.Items.Cast<ListViewItem>()).Select(i => i.Text));
+
+					FormsTests.AllControls(wizard).OfType<Button>().First(b => b.Visible && b.Enabled && b.Text == "Next >").PerformClick();
+					ListView[] layerPage = FormsTests.AllControls(FormsTests.AllControls(wizard).OfType<App.Grid.GarnonoWizardMapLayers>().Single()).OfType<ListView>().ToArray();
+					layerPage.SelectMany(l => l.Items.Cast<ListViewItem>()).Single(i => i.Text == "CUT").Selected = true;
+					Assert.Contains(label, layerPage.SelectMany(l => l.Items.Cast<ListViewItem>()).Select(i => i.Text));
 				}
 			}
 			finally

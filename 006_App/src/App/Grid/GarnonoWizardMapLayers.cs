@@ -320,7 +320,7 @@ namespace App.Grid
 			List<string> list = (List<string>)listView.SelectedItems[0].Tag;
 			foreach (string item in list)
 			{
-				string text = Path.GetDirectoryName(item);
+				string text = Path.GetDirectoryName(Path.GetFullPath(item));
 				// Keeps only the last folder name, e.g. C:\Jobs\A\part.dxf shows as ..\A\part.
 				int num = text.LastIndexOf(Path.DirectorySeparatorChar);
 				text = ".." + text.Remove(0, num);
