@@ -18,23 +18,19 @@ namespace NestFab.Tests
 {
 	// The command line's jobs: the arguments read into a job by CommandLineOptions.BuildJob, and that job run by the
 	// main window as Startup hands it over.
-	public class CommandLineTests : IDisposable
+	public class CommandLineTests : TestFolder
 	{
-		readonly string folder = Path.Combine(Path.GetTempPath(), "nestfab-cli-" + Guid.NewGuid().ToString("N"));
-
 		public CommandLineTests()
 		{
-			Directory.CreateDirectory(this.folder);
-			PersistSettings.Persister.Init(Path.Combine(this.folder, "settings"), false, false);
 			// Units are chosen, so the window does not ask for them; areas stay in the small units the other tests expect.
 			PersistSettings.Persister.StoreSettingString("ProgramSettings", "Units", "MM");
 			PersistSettings.Persister.StoreSettingBoolean("ProgramSettings", "LargeAreaUnits", false);
 		}
 
-		public void Dispose()
+		public override void Dispose()
 		{
 			Environment.ExitCode = 0;
-			Directory.Delete(this.folder, true);
+			base.Dispose();
 		}
 
 		static NestingSettings Job(params string[] arguments)
@@ -42,11 +38,6 @@ namespace NestFab.Tests
 			CommandLineOptions options = new CommandLineOptions();
 			Assert.True(Parser.Default.ParseArguments(arguments, options));
 			return options.BuildJob();
-		}
-
-		string PathOf(string name)
-		{
-			return Path.Combine(this.folder, name);
 		}
 
 		// Runs the job in a minimized main window with the standard licence, as Startup does, until done() holds or

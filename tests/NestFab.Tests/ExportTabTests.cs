@@ -22,22 +22,19 @@ namespace NestFab.Tests
 {
 	// The Export tab's jobs through the program's own exporters and reports, on the result of NestingModelTests:
 	// Small x1 (5 parts), Large x2 (7 parts), Large x1 (1 part).
-	public class ExportTabTests : IDisposable
+	public class ExportTabTests : TestFolder
 	{
-		readonly string folder = Path.Combine(Path.GetTempPath(), "nestfab-export-" + Guid.NewGuid().ToString("N"));
 		readonly CultureInfo culture = Thread.CurrentThread.CurrentCulture;
 
 		public ExportTabTests()
 		{
-			Directory.CreateDirectory(this.folder);
-			PersistSettings.Persister.Init(Path.Combine(this.folder, "settings"), false, false);
 			Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
 		}
 
-		public void Dispose()
+		public override void Dispose()
 		{
 			Thread.CurrentThread.CurrentCulture = this.culture;
-			Directory.Delete(this.folder, true);
+			base.Dispose();
 		}
 
 		static Result Nest()

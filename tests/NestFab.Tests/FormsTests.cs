@@ -10,21 +10,8 @@ namespace NestFab.Tests
 {
 	// The windows of the program built from their resources, and the dialogs whose code reads back the texts it
 	// filled in.
-	public class FormsTests : IDisposable
+	public class FormsTests : TestFolder
 	{
-		readonly string folder = Path.Combine(Path.GetTempPath(), "nestfab-forms-" + Guid.NewGuid().ToString("N"));
-
-		public FormsTests()
-		{
-			Directory.CreateDirectory(this.folder);
-			PersistSettings.Persister.Init(Path.Combine(this.folder, "settings"), false, false);
-		}
-
-		public void Dispose()
-		{
-			Directory.Delete(this.folder, true);
-		}
-
 		// Each window whose designer code lays it out from its resources, as the program creates it.
 		[Theory]
 		[InlineData(typeof(App.PartExport.ColourPreferencesForm))]

@@ -16,28 +16,19 @@ namespace NestFab.Tests
 {
 	// The CAD host's jobs through the host adapter, with the host's stand-in (stubs/SolidEdge/Host) switched on by the
 	// environment, as a user switches it on.
-	public class HostTests : IDisposable
+	public class HostTests : TestFolder
 	{
-		readonly string folder = Path.Combine(Path.GetTempPath(), "nestfab-host-" + Guid.NewGuid().ToString("N"));
-
 		public HostTests()
 		{
-			Directory.CreateDirectory(this.folder);
-			PersistSettings.Persister.Init(Path.Combine(this.folder, "settings"), false, false);
 			Environment.SetEnvironmentVariable("SOLIDEDGE_STANDIN", typeof(SolidEdge.StandIn.ClassTable).Assembly.Location);
 			Environment.SetEnvironmentVariable("SOLIDEDGE_STANDIN_JOURNAL", this.PathOf("journal.txt"));
 		}
 
-		public void Dispose()
+		public override void Dispose()
 		{
 			Environment.SetEnvironmentVariable("SOLIDEDGE_STANDIN", null);
 			Environment.SetEnvironmentVariable("SOLIDEDGE_STANDIN_JOURNAL", null);
-			Directory.Delete(this.folder, true);
-		}
-
-		string PathOf(string name)
-		{
-			return Path.Combine(this.folder, name);
+			base.Dispose();
 		}
 
 		// The one setting that shows the host's buttons, [NestFab] SolidEdgeSupport, also lets them reach the host.

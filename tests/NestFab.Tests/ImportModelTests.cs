@@ -19,22 +19,8 @@ namespace NestFab.Tests
 	// The import jobs through the program's own classes: the legacy Importer (layer options of the
 	// import wizard), the modern AutoCadFileHandler + PartBuilder + ImportedPartFactory chain, and the
 	// geometry XML read back for the wizard's .acd preview.
-	public class ImportModelTests : IDisposable
+	public class ImportModelTests : TestFolder
 	{
-		readonly string folder = Path.Combine(Path.GetTempPath(), "nestfab-import-" + Guid.NewGuid().ToString("N"));
-
-		public ImportModelTests()
-		{
-			Directory.CreateDirectory(this.folder);
-			// A fresh settings store, so the importer options have their defaults.
-			PersistSettings.Persister.Init(Path.Combine(this.folder, "settings"), false, false);
-		}
-
-		public void Dispose()
-		{
-			Directory.Delete(this.folder, true);
-		}
-
 		// A 100 x 50 plate on CUT with a hole of radius 10, a mark line on MARK and a dimension line on DIM.
 		const string PlateEntities =
 			"0\r\nLWPOLYLINE\r\n8\r\nCUT\r\n90\r\n4\r\n70\r\n1\r\n10\r\n0\r\n20\r\n0\r\n10\r\n100\r\n20\r\n0\r\n10\r\n100\r\n20\r\n50\r\n10\r\n0\r\n20\r\n50\r\n" +

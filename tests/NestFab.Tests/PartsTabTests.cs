@@ -17,21 +17,8 @@ namespace NestFab.Tests
 {
 	// The Parts tab's jobs through the main window's and the parts list's own code: CSV import, clone and remove,
 	// and the two part exports.
-	public class PartsTabTests : IDisposable
+	public class PartsTabTests : TestFolder
 	{
-		readonly string folder = Path.Combine(Path.GetTempPath(), "nestfab-parts-" + Guid.NewGuid().ToString("N"));
-
-		public PartsTabTests()
-		{
-			Directory.CreateDirectory(this.folder);
-			PersistSettings.Persister.Init(Path.Combine(this.folder, "settings"), false, false);
-		}
-
-		public void Dispose()
-		{
-			Directory.Delete(this.folder, true);
-		}
-
 		internal static List<ImportedGeometryInfo> Parts(RibbonNestControl window)
 		{
 			return ((NestProblem)typeof(RibbonNestControl).GetField("currentProblem", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(window)).Parts;

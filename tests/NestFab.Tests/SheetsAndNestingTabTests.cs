@@ -15,21 +15,8 @@ using Xunit;
 namespace NestFab.Tests
 {
 	// The Sheets and Nesting tabs' jobs through the program's own dialogs and main window.
-	public class SheetsAndNestingTabTests : IDisposable
+	public class SheetsAndNestingTabTests : TestFolder
 	{
-		readonly string folder = Path.Combine(Path.GetTempPath(), "nestfab-sheets-" + Guid.NewGuid().ToString("N"));
-
-		public SheetsAndNestingTabTests()
-		{
-			Directory.CreateDirectory(this.folder);
-			PersistSettings.Persister.Init(Path.Combine(this.folder, "settings"), false, false);
-		}
-
-		public void Dispose()
-		{
-			Directory.Delete(this.folder, true);
-		}
-
 		// Create sheet: a checked standard size and the custom size both become sheets, as SheetBrowser.CreateSheets
 		// takes them from the dialog.
 		[Fact]
