@@ -35,21 +35,20 @@ namespace AtlasManaged
         /// </summary>
         public unsafe ManagedSheet(SerializationInfo si, StreamingContext sc)
         {
-            // Entries 0 to 2 are skipped. Entry 3 is the outline, and each later entry is the next
-            // part, read as Member0, Member1 and so on.
+            // The outline is read by name, and the parts are read as Member0, Member1 and so on
+            // for as long as such entries exist.
             try
             {
                 parts = new List<ManagedGeometry>();
+                outline = (ManagedGeometry)si.GetValue("Outline", typeof(ManagedGeometry));
+                HashSet<string> entryNames = new HashSet<string>();
+                foreach (SerializationEntry entry in si)
+                    entryNames.Add(entry.Name);
                 int numberOfParts = 0;
-                for (int i = 3; i < si.MemberCount; i++)
+                while (entryNames.Contains("Member" + (numberOfParts).ToString()))
                 {
-                    if (i == 3)
-                        outline = (ManagedGeometry)si.GetValue("Outline", typeof(ManagedGeometry));
-                    else
-                    {
-                        parts.Add((ManagedGeometry)si.GetValue("Member" + (numberOfParts).ToString(), typeof(ManagedGeometry)));
-                        numberOfParts++;
-                    }
+                    parts.Add((ManagedGeometry)si.GetValue("Member" + (numberOfParts).ToString(), typeof(ManagedGeometry)));
+                    numberOfParts++;
                 }
                 // The sheet shares its native geometry with the outline instead of owning a
                 // separate one.
