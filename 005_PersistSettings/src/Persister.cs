@@ -13,7 +13,7 @@ public class Persister{
     static IConfigSource source = null;
 
     public static CultureInfo LoadingCulture = CultureInfo.CurrentCulture;
-    public static CultureInfo SavingCulture = CultureInfo.CurrentCulture;
+    public static CultureInfo SavingCulture = CultureInfo.InvariantCulture;
 
     public static void Init(string subfolderOrFullPathIfNotCommonAppData, bool bOverwriteSettings = false, bool useCommonAppData = true){
 
@@ -60,6 +60,8 @@ public class Persister{
                     }else if (!bOverwriteSettings){
                         Init(subfolderOrFullPathIfNotCommonAppData, true, useCommonAppData); // no backup to restore from
                         return;
+                    }else{
+                        bContinue = false;
                     }
                 }
             }
