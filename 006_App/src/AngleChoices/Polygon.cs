@@ -189,12 +189,18 @@ namespace AngleChoices
             //We have few checks here, since it is unlikely the structure we read would be incorrect, though it might
             //be invalid
             string json = reader.GetAttribute("V");
+            bool isEmpty = reader.IsEmptyElement;
 
             // Read generic geometry items into the Class
             ReadCommonAttributes(reader);
 
             // Steps from the Polygon start tag to the first segment; segments are read until the
-            // Polygon end tag. A polygon saved as an empty element would not be detected here.
+            // Polygon end tag. A polygon saved as an empty element has no segments to read.
+            if (isEmpty)
+            {
+                return;
+            }
+
             reader.Read();
 
             while (reader.Name != "Polygon")

@@ -136,10 +136,14 @@ namespace App.Importing
 		public override void ReadXml(XmlReader reader)
 		{
 			reader.GetAttribute("V");
+			bool isEmpty = reader.IsEmptyElement;
 			this.ReadCommonAttributes(reader);
 			// Moves past the start element. Child segments are then read until the reader lands on
-			// a node named OpenPath, which is the end tag. An empty element with no end tag would
-			// never reach that stop.
+			// a node named OpenPath, which is the end tag. An empty element has no segments to read.
+			if (isEmpty)
+			{
+				return;
+			}
 			reader.Read();
 			while (reader.Name != "OpenPath")
 			{
