@@ -191,7 +191,7 @@ namespace AngleDialogs
 					// infinite or NaN.
 					double usedSheetArea = sheet.Sheet.Area * (sheet.NestLength / sheet.Sheet.Width);
 					double lengthUtilisation = partArea / usedSheetArea * 100.0;
-					if (!double.IsInfinity(utilisation) && !double.IsNaN(utilisation))
+					if (!double.IsInfinity(utilisation) && !double.IsNaN(utilisation) && !double.IsInfinity(lengthUtilisation) && !double.IsNaN(lengthUtilisation))
 					{
 						text = string.Format("Nest {0} (x{1}): '{2}' ({3}% / {4}%, {5}{6})", new object[]
 						{
