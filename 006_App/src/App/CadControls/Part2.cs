@@ -592,7 +592,7 @@ namespace App.CadControls
             {
                 // Raised asynchronously on the UI context, so handlers run later on the UI thread,
                 // not inside the setter; the delegate is read again when the post runs.
-                ImportController.UiContext.Post(state => this.propertyChanged(this, new PropertyChangedEventArgs(propertyName)), null);
+                ImportController.UiContext.Post(state => { PropertyChangedEventHandler handler = this.propertyChanged; if (handler != null) { handler(this, new PropertyChangedEventArgs(propertyName)); } }, null);
             }
         }
     }
