@@ -48,12 +48,12 @@ namespace App.Editing
             string Length = indexOffset >= 0 ? str.Substring(indexOffset+1) : string.Empty;
 
             double value1 = 0, value2=0;
-            // Parsing uses the current culture, while the boxes are filled in invariant form; text
-            // that fails to parse shows as 0.
+            // Parsing and filling the boxes use the current culture, as the node text is written;
+            // text that fails to parse shows as 0.
             double.TryParse(Width,out value1);
             double.TryParse(Length, out value2);
-            this.EditorElement.TextBoxWidth.TextBoxControl.Text = value1.ToString(CultureInfo.InvariantCulture);
-            this.EditorElement.TextBoxLength.TextBoxControl.Text = value2.ToString(CultureInfo.InvariantCulture);
+            this.EditorElement.TextBoxWidth.TextBoxControl.Text = value1.ToString(CultureInfo.CurrentCulture);
+            this.EditorElement.TextBoxLength.TextBoxControl.Text = value2.ToString(CultureInfo.CurrentCulture);
             if (this.EditorElement.ButtonApply != null)
             {
                 this.EditorElement.ButtonApply.Click += EditorElement_Click;
