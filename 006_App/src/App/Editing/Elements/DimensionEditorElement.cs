@@ -43,7 +43,7 @@ namespace App.Editing.Elements
         }
         protected override void BuildLayout()
 		{
-			base.OnLoaded();
+			base.BuildLayout();
 			// Runs only while the base text box is still a child, so a repeat layout pass does not
 			// add a second panel.
 			if (base.Children.Contains(base.TextBoxItem))
