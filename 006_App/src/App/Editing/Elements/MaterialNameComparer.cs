@@ -12,7 +12,7 @@ namespace App.Editing.Elements
         {
             // Equality looks at Material only, so the same material at different thicknesses
             // counts as one.
-            return x.Material.Equals( y.Material );
+            return object.Equals( x.Material, y.Material );
         }
 
         int IEqualityComparer<MaterialThickness>.GetHashCode(MaterialThickness obj)
@@ -21,9 +21,8 @@ namespace App.Editing.Elements
 	        {
 		        return obj.Material.GetHashCode();
             }
-            // Only reached when Material is null; in that case Equals on the line above throws
-            // before any comparison.
-            return obj.Thickness.GetHashCode();
+            // Only reached when Material is null.
+            return 0;
         }
 
         #endregion
