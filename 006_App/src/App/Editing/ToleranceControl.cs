@@ -102,7 +102,7 @@ namespace App.Editing
         private void editBoxTolerance_TextChanged(object sender, EventArgs e)
         {
             // A lone "." cannot be parsed as a number.
-            if (editBoxTolerance.Value != null && editBoxTolerance.Text != ".")
+            if (editBoxTolerance.Value != null && editBoxTolerance.Text != "." && editBoxTolerance.Text != "")
             {
                 var val = Double.Parse(editBoxTolerance.Text) * 100;
                 // Detached so the slider does not write its truncated value back into the box;
@@ -133,6 +133,10 @@ namespace App.Editing
             if (!DesignMode)
             {
                 Tolerance = Settings.DXFTolerance.Tolerance;
+                if (uiCheckBoxAutoTolerance.Checked == Settings.DXFTolerance.AutoOn)
+                {
+                    uiCheckBoxAutoTolerance_CheckedChanged(uiCheckBoxAutoTolerance, EventArgs.Empty);
+                }
                 uiCheckBoxAutoTolerance.Checked = Settings.DXFTolerance.AutoOn;
             }
             // Copies the slider back into the box, so a stored value above 1, such as 1.5, shows
