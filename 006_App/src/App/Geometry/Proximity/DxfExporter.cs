@@ -88,8 +88,10 @@ namespace App.Geometry.Proximity
 					}
 				}
 				filePath = filePath + "." + extension;
-				DxfExporter.WriteDrawing(extension, imperial, dxfModel, filePath);
-				fileNames.Add(filePath);
+				if (DxfExporter.WriteDrawing(extension, imperial, dxfModel, filePath))
+				{
+					fileNames.Add(filePath);
+				}
 				index++;
 			}
 			return fileNames.ToArray();
