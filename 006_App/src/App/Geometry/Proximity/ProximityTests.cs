@@ -27,9 +27,9 @@ namespace App.Geometry.Proximity
                 num3 *= -1.0;
             }
             // SignedArea2 is half of length times perpendicular distance, so this accepts
-            // distances below 2 x tolerance. Example: line (0,0)-(10,0), tolerance 1, point
-            // (5,1.5) gives area 7.5, which is below 10.
-            double num4 = num2 * tolerance;
+            // distances below tolerance. Example: line (0,0)-(10,0), tolerance 1, point
+            // (5,1.5) gives area 7.5, which is not below 5.
+            double num4 = num2 * tolerance * 0.5;
             if (num3 < num4)
             {
                 if (result)
