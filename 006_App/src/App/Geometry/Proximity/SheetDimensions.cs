@@ -165,8 +165,8 @@ namespace App.Geometry.Proximity
 			// A missing or non-positive remembered size falls back to a default of 1000 mm.
 			if (SheetWidth <= 0 || SheetLength <= 0)
 			{
-				SheetWidth = UnitSystem.MMValToUnitVal(1000);
-				SheetLength = UnitSystem.MMValToUnitVal(1000);
+				SheetWidth = 1000;
+				SheetLength = 1000;
 			}
 
 			// Rewrites both boxes as formatted text in the current unit, after the values above
