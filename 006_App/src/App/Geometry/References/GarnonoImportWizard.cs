@@ -279,6 +279,10 @@ namespace App.Geometry.References
 		/// </summary>
 		private void ImportWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
+			if (e.Cancelled || e.Error != null)
+			{
+				return;
+			}
 			List<ImportExport.Importer.ImportResult> result = (List<ImportExport.Importer.ImportResult>)e.Result;
 			garnonoWizardReport1.LoadImportResults(result);
 			garnonoWizardReport1.SelectFirstSucceededNode();
