@@ -89,7 +89,25 @@ namespace App.Geometry.References
                     CollectPaths(member, targetGroup);
                 }
             }
-            else
+            else if (geometry is ManagedPath)
+            {
+                List<ManagedGeometry> run = new List<ManagedGeometry>();
+                foreach (ManagedGeometry member in (geometry as ManagedPath).Members)
+                {
+                    ManagedLine line = member as ManagedLine;
+                    if (line != null && line.IsFullyCommonLined())
+                    {
+                        if (run.Count > 0)
+                            targetGroup.AddMember(CreatePath(run));
+                        run = new List<ManagedGeometry>();
+                    }
+                    else
+                        run.Add(member);
+                }
+                if (run.Count > 0)
+                    targetGroup.AddMember(CreatePath(run));
+            }
+            else if (!(geometry is ManagedLine && (geometry as ManagedLine).IsFullyCommonLined()))
                 targetGroup.AddMember(geometry);
         }
         /// <summary>
@@ -145,12 +163,17 @@ namespace App.Geometry.References
                 }
                 else
                 {
-                    // Arcs are appended to the current path without any continuity check.
+                    // Arcs start a new path when they do not begin where the last member ended.
                     if (!(managedGeometry is ManagedArc))
                     {
                         throw new Exception("GetPaths - only line and arc supported");
                     }
                     ManagedArc managedArc = managedGeometry as ManagedArc;
+                    if ((managedArc.StartPoint.X != lastX || managedArc.StartPoint.Y != lastY) && managedPath.Members.Count > 0)
+                    {
+                        list.Add(managedPath);
+                        managedPath = new ManagedPath();
+                    }
                     managedPath.AddMember(managedArc);
                     lastX = managedArc.GetEndPointX();
                     lastY = managedArc.GetEndPointY();
