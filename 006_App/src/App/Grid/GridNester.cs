@@ -185,7 +185,7 @@ namespace App.Grid
         {
             foreach (TileNester tileCalc in ((GridNester)autoSquareTileFinderObject).tCalcList)
             {
-                tileCalc.StopTiling();
+                tileCalc.StartTiling();
             }
         }
     }
