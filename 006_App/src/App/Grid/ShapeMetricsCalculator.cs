@@ -154,7 +154,7 @@ namespace App.Grid
                         item3.Count++;
                     }
                 }
-                previousAngle = currentAngle;
+                previousAngle = (managedGeometry is ManagedArc) ? (managedGeometry as ManagedArc).EndAngle + 1.5707963267948966 : currentAngle;
             }
         }
         /// <summary>
