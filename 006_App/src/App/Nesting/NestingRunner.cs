@@ -140,6 +140,11 @@ namespace App.Nesting
 		public void Stop()
 		{
 			this.stopped = true;
+			if (this.timer != null)
+			{
+				this.timer.Stop();
+				this.timer.Dispose();
+			}
 			this.mercury.StopNesting();
 		}
 
@@ -202,18 +207,26 @@ namespace App.Nesting
 			}
 			this.nestProblem.Sheets.Add(importedGeometryInfo);
 			this.nestProblem.ApplyKitQuantities();
-			// Handlers are attached on every start, so repeated starts on one runner add them
-			// again and each event fires once per start.
+			// Handlers are detached before being attached, so repeated starts on one runner do
+			// not add them again.
 			if (!this.mercury.Running)
 			{
 				this.error = false;
 				this.stopped = false;
+				this.mercury.NewResultFound -= this.OnNewResultFound;
+				this.mercury.StatusChanged -= this.OnStatusChanged;
+				this.mercury.Stopped -= this.OnStopped;
+				this.mercury.ErrorOccurred -= this.OnErrorOccurred;
 				this.mercury.NewResultFound += this.OnNewResultFound;
 				this.mercury.StatusChanged += this.OnStatusChanged;
 				this.mercury.Stopped += this.OnStopped;
 				this.mercury.ErrorOccurred += this.OnErrorOccurred;
 				this.mercury.AnalyseProblem(this.nestProblem, 0.0, nesting.PartSpacing, sheetSize.LeftEdgeSpacing, sheetSize.RightEdgeSpacing, sheetSize.TopEdgeSpacing, sheetSize.BottomEdgeSpacing, false, 2, 2, false, this.thoroughSearch, this.thoroughSearch, true, true, this.nestSeconds, "", "", this.nestMode == NestMode.FillSheet, this.nestMode == NestMode.Normal);
 				this.mercury.PrepareNest();
+				if (this.timer != null)
+				{
+					this.timer.Dispose();
+				}
 				// Timer interval is in milliseconds: 30 seconds gives 30000.
 				this.timer = new Timer((double)this.nestSeconds * 1000.0);
 				this.timer.Elapsed += this.Timer_Elapsed;
@@ -227,6 +240,10 @@ namespace App.Nesting
 		/// </summary>
 		private void Timer_Elapsed(object sender, ElapsedEventArgs e)
 		{
+			if (sender != this.timer)
+			{
+				return;
+			}
 			this.timer.Stop();
 			this.mercury.StopNesting();
 		}
