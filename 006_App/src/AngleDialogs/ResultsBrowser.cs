@@ -639,6 +639,10 @@ namespace AngleDialogs
 
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing)
+			{
+				global::UnitsHelper.UnitSystem.OnUnitsChanged -= this.UnitSystem_OnUnitsChanged;
+			}
 			if (disposing && this.components != null)
 			{
 				this.components.Dispose();

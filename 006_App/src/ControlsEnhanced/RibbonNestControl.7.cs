@@ -391,6 +391,10 @@ namespace ControlsEnhanced
 
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing)
+			{
+				UnitsHelper.UnitSystem.OnUnitsChanged -= this.RefreshSpacingDisplays;
+			}
 			if (disposing && this.components != null)
 			{
 				this.components.Dispose();

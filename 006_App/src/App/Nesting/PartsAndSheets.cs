@@ -94,8 +94,8 @@ namespace App.Nesting
 			this.sheetBrowser1.ChangeMade += this.OnChangeMade;
 			this.sheetBrowser1.ResultSelected += this.detailedPartPreview1.Preview.UpdateScene;
 			this.sheetBrowser1.QuantitiesChanged += this.OnSheetsCountChanged;
-			// The static unit event holds a reference to this control, and nothing shown
-			// unsubscribes it, not even Dispose.
+			// The static unit event holds a reference to this control until Dispose
+			// unsubscribes it.
 			UnitsHelper.UnitSystem.OnUnitsChanged += this.OnUnitsChanged;
 		}
 
@@ -219,6 +219,10 @@ namespace App.Nesting
 
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing)
+			{
+				UnitsHelper.UnitSystem.OnUnitsChanged -= this.OnUnitsChanged;
+			}
 			if (disposing && this.components != null)
 			{
 				this.components.Dispose();
