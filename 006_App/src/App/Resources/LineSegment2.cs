@@ -26,7 +26,7 @@ namespace App.Resources
 
 		/// <summary>
 		/// When the foot of the perpendicular lies strictly inside the segment, the result is the
-		/// perpendicular distance and is never squared. Otherwise the result is the distance to the
+		/// perpendicular distance, squared if 'squared' is true. Otherwise the result is the distance to the
 		/// nearer endpoint, and it is squared only if 'squared' is true.
 		/// </summary>
 		public double DistanceTo(global::Geometry.Point2 point, bool squared = false)
@@ -40,14 +40,14 @@ namespace App.Resources
 			double result;
 			if (num3 > 0.0 && num3 < num4)
 			{
-				double num5 = global::Geometry.RegionContainment.SignedArea2(this.StartPoint.X, this.StartPoint.Y, this.EndPoint.X, this.EndPoint.Y, point.X, point.Y);
+				double num5 = 2.0 * global::Geometry.RegionContainment.SignedArea2(this.StartPoint.X, this.StartPoint.Y, this.EndPoint.X, this.EndPoint.Y, point.X, point.Y);
 				if (num5 < 0.0)
 				{
 					num5 *= -1.0;
 				}
 				// The absolute doubled triangle area divided by the base length gives the height.
 				// For example, a segment from (0,0) to (4,0) and the point (2,3) give 12 / 4 = 3.
-				result = num5 / Math.Sqrt(num4);
+				result = squared ? num5 * num5 / num4 : num5 / Math.Sqrt(num4);
 			}
 			else
 			{
