@@ -25,6 +25,7 @@ namespace App.Resources
         {
             InitializeComponent();
             UnitSystem.OnUnitsChanged += new UnitSystem.UnitsChanged(UpdateUnits);
+            this.Disposed += delegate { UnitSystem.OnUnitsChanged -= new UnitSystem.UnitsChanged(UpdateUnits); };
         }
 
         private void UpdateUnits(UnitSystem.UnitType oldUnits, UnitSystem.UnitType newUnits, UnitConverter converter)
