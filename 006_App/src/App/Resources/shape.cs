@@ -170,9 +170,12 @@ namespace App.Resources
             ReadCommonAttributes(reader);
 
             // Two reads skip past the Shape start tag and the Loops start tag; the outer loop then
-            // runs until the Loops end tag.
+            // runs until the Loops end tag. An empty Loops element is not skipped, so no loop runs.
             reader.Read();
-            reader.Read();
+            if (!reader.IsEmptyElement)
+            {
+                reader.Read();
+            }
 
             while (reader.Name != "Loops")
             {
@@ -191,6 +194,9 @@ namespace App.Resources
                 // Moves past the Loop end tag to the next Loop or to the Loops end tag.
                 reader.Read();
             }
+
+            // Moves from the Loops end tag, or the empty Loops element, to the Shape end tag.
+            reader.Read();
         }
 
         protected override void UpdateBounds()
