@@ -46,8 +46,8 @@ namespace AtlasManaged
         private Dictionary<int, ManagedGeometry> instanceIdMap = new Dictionary<int, ManagedGeometry>();
         public CadScene() { }
         /// <summary>
-        /// The instance map is not copied, so SelectInstance and FillInstances on the copy find no
-        /// ids until geometry is added again.
+        /// The instance map is rebuilt to point at the copied outlines, so SelectInstance and
+        /// FillInstances on the copy toggle the copy's own shapes.
         /// </summary>
         public CadScene(CadScene scene)
         {
@@ -72,6 +72,11 @@ namespace AtlasManaged
             _yMax = scene._yMax;
             _xMin = scene._xMin;
             _yMin = scene._yMin;
+            foreach (KeyValuePair<int, ManagedGeometry> pair in scene.instanceIdMap)
+            {
+                int index = scene._nonLayerGeometry.IndexOf(pair.Value);
+                if (index >= 0) instanceIdMap.Add(pair.Key, _nonLayerGeometry[index]);
+            }
         }
 		/// <summary>
 		/// Every element of the list must be a ManagedGeometry, or the cast in the loop throws.
