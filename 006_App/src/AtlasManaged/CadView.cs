@@ -378,6 +378,8 @@ namespace AtlasManaged
                 }
             }
             geom.Clear();
+            if (xmin > xmax || ymin > ymax)
+                return;
             SetViewBounds(xmin, ymin, xmax, ymax);
         }
 
