@@ -79,11 +79,11 @@ namespace AtlasManaged
                 SerializationInfoEnumerator serInfEnum = si.GetEnumerator();
                 while (serInfEnum.MoveNext())
                 {
-                    // Geometry entries are matched by their runtime type name rather than by key,
+                    // Geometry entries are matched by their runtime type rather than by key,
                     // so their "Geometry0", "Geometry1" keys only set the order they come back in.
                     // Name checks use Contains, so a key that merely includes "Visible" or
                     // "LayerName" also matches.
-                    if (serInfEnum.ObjectType.FullName == "AtlasManaged.ManagedGeometry")
+                    if (serInfEnum.Value is ManagedGeometry)
                         this.Geometries.Add((ManagedGeometry)serInfEnum.Value);
                     else if (serInfEnum.Name.Contains("Visible"))
                         this.Visible = (bool)serInfEnum.Value;
