@@ -93,7 +93,7 @@ namespace AtlasManaged
             }
             catch (Exception ex)
             {
-                string message = ex.Message;
+                throw new SerializationException(ex.Message, ex);
             }
         }
 

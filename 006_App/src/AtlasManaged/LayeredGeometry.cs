@@ -147,14 +147,13 @@ namespace AtlasManaged
                 while (serInfEnum.MoveNext())
                 {
                     // Checked before the type test: "NestingGeometry" is also a ManagedGeometry
-                    // and would otherwise land in the framed list. "FramedNestingGeometry…" keys
-                    // also contain "Nesting", so framed entries are assigned to nestGeometry here
-                    // too, and the last such entry read wins.
-                    if (serInfEnum.Name.Contains("Nesting"))
+                    // and would otherwise land in the framed list. Only the exact key matches, so
+                    // "FramedNestingGeometry…" entries fall through to the framed list.
+                    if (serInfEnum.Name == "NestingGeometry")
                     {
                         this.nestGeometry = (ManagedGeometry)serInfEnum.Value;
                     }
-                    else if(serInfEnum.ObjectType.FullName=="AtlasManaged.ManagedGeometry")
+                    else if (serInfEnum.Value is ManagedGeometry)
                     {
                         this.listFramedNestGeometry.Add((ManagedGeometry)serInfEnum.Value);
                     }
@@ -172,7 +171,7 @@ namespace AtlasManaged
             }
             catch (Exception ex)
             {
-                string eggs = ex.Message;
+                throw new SerializationException(ex.Message, ex);
             }
         }
 
@@ -381,13 +380,6 @@ namespace AtlasManaged
             bool.TryParse(isFillerString, out this.isFiller);
 
             string name = xmlReader.GetAttribute("NameID");
-            if(!string.IsNullOrEmpty(name))
-            {
-                // Name is applied to the current nestGeometry before the element below replaces
-                // it, so it is lost unless nestGeometry was already set. It also throws if
-                // nestGeometry is still null.
-                this.nestGeometry.Name = name;
-            }
             string kitItem = xmlReader.GetAttribute("KitID");
             if (!string.IsNullOrEmpty(kitItem))
             {
@@ -399,6 +391,10 @@ namespace AtlasManaged
             {
                 this.nestGeometry = (ManagedGeometry)GeometryFactory.CreateByName(xmlReader.LocalName);
                 nestGeometry.ReadXml(xmlReader, cultureInfo);
+            }
+            if (!string.IsNullOrEmpty(name) && this.nestGeometry != null)
+            {
+                this.nestGeometry.Name = name;
             }
             // These reads step over the end of the nesting block and into FramedNestGeometry. The
             // exact count of Read calls mirrors the element layout written by WriteXml, and
@@ -487,7 +483,7 @@ namespace AtlasManaged
 
         void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
         {
-            // The key name must keep containing "Nesting", because the deserialization constructor
+            // The key name must stay "NestingGeometry", because the deserialization constructor
             // matches on that.
             info.AddValue("NestingGeometry", this.nestGeometry);
             for (int i = 0; i < this.listFramedNestGeometry.Count; i++)

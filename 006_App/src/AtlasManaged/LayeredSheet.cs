@@ -245,8 +245,7 @@ namespace AtlasManaged
             }
             catch (Exception ex)
             {
-                // catch any exceptions during de-serialization here
-                string exM = ex.Message;
+                throw new SerializationException(ex.Message, ex);
             }
         }
         public void RemovePart(LayeredGeometry part)
