@@ -235,11 +235,11 @@ namespace AtlasManaged
                 while (sie.MoveNext())
                 {
                     // Any entry whose name contains "Sheet" is taken as the sheet; parts are
-                    // recognised by their type name rather than by the "Part" keys GetObjectData
+                    // recognised by their type rather than by the "Part" keys GetObjectData
                     // writes.
                     if (sie.Name.Contains("Sheet"))
                         sheetGeometry = (ManagedGeometry)sie.Value;
-                    else if (sie.ObjectType.FullName == "AtlasControls.LayeredGeometry")
+                    else if (sie.Value is LayeredGeometry)
                         parts.Add((LayeredGeometry)sie.Value);
                 }
             }
@@ -495,9 +495,10 @@ namespace AtlasManaged
                             break;
                         }
                     }
-                    // If no template id matches, lGeom stays null and null is still added to
-                    // parts.
-                    parts.Add(lGeom);
+                    // If no template id matches, lGeom stays null and the placement is
+                    // skipped.
+                    if (lGeom != null)
+                        parts.Add(lGeom);
 
                     reader.Read();
                 }
