@@ -255,6 +255,22 @@ namespace NestFab.Tests
 			Assert.Empty(best.UnplacedParts);
 		}
 
+		// A sheet size with none in stock, listed first, is not the one the layout is repeated on.
+		[Fact]
+		public void SingleIrregularPartIsRepeatedOnlyOnASheetInStock()
+		{
+			NestProblem problem = new NestProblem();
+			ImportedGeometryInfo l = LShape(10, 90, true);
+			problem.Parts.Add(l);
+			Sheet(problem, 1000, 1000, 0);
+			Sheet(problem, 500, 500, 3);
+			Run run = new Run(problem, 5, 10, 10, 10, 10, false, true, 2);
+			Assert.True(run.Stopped.WaitOne(10000), "the run did not end at its time");
+
+			Dictionary<int, int> placed = Check(run.Last, problem, 5, 10, 10, 10, 10);
+			Assert.Equal(10, placed[l.LayeredGeometry.NestGeometry.GeomID]);
+		}
+
 		// The managed single-part paths: one circle, one rectangle.
 		[Fact]
 		public void SingleCircleAndSingleRectangleAreLaidOutInsideTheSheetApart()

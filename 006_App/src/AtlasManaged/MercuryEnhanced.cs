@@ -56,6 +56,7 @@ namespace AtlasManaged
 		private Mutex solutionMutex = new Mutex();
 		private Mutex nestMutex = new Mutex();
 		private double bestEvaluation = double.MaxValue;
+		private double bestUtilisation = double.MinValue;
 		private int fewestUnplaced = int.MaxValue;
 		private Dictionary<int, MercuryManaged.MercuryNET> engines = new Dictionary<int, MercuryManaged.MercuryNET>();
 		private bool running;
@@ -707,7 +708,10 @@ namespace AtlasManaged
             improvementsAnnounced = false;
             NestProblem singleSheetProblem = workingProblem.CloneProblem(false);
             singleSheetProblem.Parts[0].LayeredGeometry.NestGeometry.Quantity = singleSheetQuantity;
-            singleSheetProblem.Sheets[0].LayeredSheet.Sheet.Quantity = 1;
+            for (int s = 0; s < singleSheetProblem.Sheets.Count; s++)
+            {
+                singleSheetProblem.Sheets[s].LayeredSheet.Sheet.Quantity = (workingProblem.Sheets[s].LayeredSheet == layeredSheet) ? 1 : 0;
+            }
             if (primaryDefinition != null)
             {
                 primaryDefinition.Dispose();
@@ -1347,9 +1351,9 @@ namespace AtlasManaged
                 cnsProblem.NestingAngle = -nestingAngle / 360.0 * 2.0 * Math.PI;
                 cnsProblem.RotateAroundReferencePoints();
             }
-			// The CNS path uses utilisation in bestEvaluation, so the value is reset to the lowest
+			// The CNS path uses utilisation in bestUtilisation, so the value is reset to the lowest
 			// possible. Any earlier Mercury value must not carry over.
-			bestEvaluation = double.MinValue;
+			bestUtilisation = double.MinValue;
 			StartCns();
 		}
 
@@ -1443,7 +1447,7 @@ namespace AtlasManaged
 
 		/// <summary>
 		/// Takes CNS results. Unlike the Mercury paths, every result is reported without
-		/// comparison. bestEvaluation holds the straight-line utilisation here, which is a
+		/// comparison. bestUtilisation holds the straight-line utilisation here, which is a
 		/// different measure from the Mercury paths. PrepareCns sets its start value to
 		/// double.MinValue.
 		/// </summary>
@@ -1469,7 +1473,7 @@ namespace AtlasManaged
 				result.Evaluation = result.TotalNestLength + unplacedLength;
 				double straightLineUtilisation = result.StraightLineUtilisation;
 				int totalUnplacedQuantity = result.TotalUnplacedCount;
-				this.bestEvaluation = straightLineUtilisation;
+				this.bestUtilisation = straightLineUtilisation;
 				this.fewestUnplaced = totalUnplacedQuantity;
 
 
