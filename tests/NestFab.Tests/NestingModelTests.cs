@@ -167,7 +167,24 @@ namespace NestFab.Tests
 			Assert.Equal(offcutOffset, result.Offcuts[2].Geometry.MinX - result.Layouts[2].Sheet.MinX, 6);
 		}
 
-		// ---- NestProblem.SaveToFile / LoadFromFile ----
+		// ---- NestProblem.CloneProblem, SaveToFile / LoadFromFile ----
+
+		// The engine nests a clone, which keeps the spacings and settings.
+		[Fact]
+		public void CloneKeepsTheSpacingsAndSettings()
+		{
+			NestProblem problem;
+			Nest(out problem);
+			problem.PartSpacing = 5.0;
+			problem.SheetSpacingLeft = 12.5;
+			problem.Settings.Add("Material", "Steel");
+
+			NestProblem clone = problem.CloneProblem(false);
+
+			Assert.Equal(5.0, clone.PartSpacing);
+			Assert.Equal(12.5, clone.SheetSpacingLeft);
+			Assert.Equal("Steel", clone.Settings["Material"]);
+		}
 
 		string ProjectFile
 		{

@@ -679,6 +679,18 @@ namespace AtlasManaged
         public NestProblem CloneProblem(bool includeResults = false)
         {
             NestProblem nestProblem = new NestProblem();
+            nestProblem.partSpacing = this.partSpacing;
+            nestProblem.sheetSpacing = this.sheetSpacing;
+            nestProblem.sheetSpacingLeft = this.sheetSpacingLeft;
+            nestProblem.sheetSpacingRight = this.sheetSpacingRight;
+            nestProblem.sheetSpacingTop = this.sheetSpacingTop;
+            nestProblem.sheetSpacingBottom = this.sheetSpacingBottom;
+            nestProblem.usingCommonLines = this.usingCommonLines;
+            nestProblem.globalRotation = this.globalRotation;
+            nestProblem.globalMirror = this.globalMirror;
+            nestProblem.globalTilt = this.globalTilt;
+            nestProblem.nestingAngle = this.nestingAngle;
+            nestProblem.settings = new NameValueCollection(this.settings);
             foreach (ImportedGeometryInfo part in this.parts)
             {
                 nestProblem.parts.Add(part.Clone());
@@ -807,7 +819,7 @@ namespace AtlasManaged
                 result = false;
                 return result;
             }
-            return true;
+            return succeeded;
         }
         public static MemoryStream SerializeToCompressedStream(NestProblem nestProblem, out bool succeeded, out string message, ICipherProvider cipher = null)
         {
