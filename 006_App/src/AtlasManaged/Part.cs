@@ -518,6 +518,7 @@ namespace AtlasManaged
 		public Part(ImportedGeometryInfo igi, string name, bool isShape, int quantity = 1, string material = "", string thickness = "", string dxfFilePath = "", string cuttingProcess = "")
 		{
 			Initialise(igi, isShape, 1.0);
+			Name = name;
 			this.dxfFilePath = dxfFilePath;
 			if (importedGeometry.LayeredGeometry.NestGeometry.GeomID == -100000)
 			{
@@ -551,6 +552,10 @@ namespace AtlasManaged
 				importedGeometry.Name = Name;
 				importedGeometry.LayeredGeometry.NestGeometry.Name = Name;
 				importedGeometry.LayeredGeometry.NestGeometry.LineColour = Color.White;
+				importedGeometry.LayeredGeometry.NestGeometry.Quantity = quantity;
+				importedGeometry.LayeredGeometry.NestGeometry.Mirror = mirror;
+				importedGeometry.LayeredGeometry.NestGeometry.AvailableAngles = (int)angle;
+				importedGeometry.LayeredGeometry.AnyAngle = (angle == AngleSetting.const_3);
 				// The colour is switched to light grey only while the preview renders, then
 				// restored so the nest colour is unchanged.
 				Color colour = importedGeometry.LayeredGeometry.NestGeometry.Colour;
@@ -677,8 +682,10 @@ namespace AtlasManaged
 		{
 			angle = AngleSetting.const_3;
 			mirror = importedGeometry.LayeredGeometry.NestGeometry.Mirror;
-			Width = UnitsHelper.UnitSystem.MMValToUnitVal(importedGeometry.LayeredGeometry.NestGeometry.Height);
-			Length = UnitsHelper.UnitSystem.MMValToUnitVal(importedGeometry.LayeredGeometry.NestGeometry.Width);
+			double newWidth = UnitsHelper.UnitSystem.MMValToUnitVal(importedGeometry.LayeredGeometry.NestGeometry.Height);
+			double newLength = UnitsHelper.UnitSystem.MMValToUnitVal(importedGeometry.LayeredGeometry.NestGeometry.Width);
+			Width = newWidth;
+			Length = newLength;
 			UpdateDimensions();
 			Color colour = importedGeometry.LayeredGeometry.NestGeometry.Colour;
 			importedGeometry.LayeredGeometry.NestGeometry.Colour = Color.LightGray;
