@@ -52,18 +52,19 @@ namespace AtlasManaged
                 SerializationInfoEnumerator entries = si.GetEnumerator();
                 while (entries.MoveNext())
                 {
-                    if (entries.ObjectType.FullName == "AtlasManaged.ManagedSheet")
+                    if (entries.Value is LayeredSheet)
                     {
                         layouts.Add((LayeredSheet)entries.Value);
                     }
                     else
                     {
-                        evaluation = (double)entries.Value;
+                        evaluation = Convert.ToDouble(entries.Value);
                     }
                 }
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
