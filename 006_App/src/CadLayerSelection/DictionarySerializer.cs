@@ -9,7 +9,7 @@ namespace CadLayerSelection
     /// XmlSerializer cannot write a Dictionary directly, so the dictionary is saved and loaded as a
     /// list of key/value entries.
     /// </summary>
-    internal sealed class DictionarySerializer<T, U>
+    public sealed class DictionarySerializer<T, U>
     {
         public void Serialize(Dictionary<T, U> dictionary, System.Xml.XmlWriter xmlWriter)
         {
