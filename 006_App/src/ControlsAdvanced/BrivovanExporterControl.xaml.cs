@@ -35,7 +35,7 @@ namespace ControlsAdvanced
                 LayeredSheet sheet = _result.Layouts[i];
                 NestInfo ni = new NestInfo();
                 ni.Nest = sheet.Duplicate();
-                ni.Nest.Translate(-ni.Nest.Sheet.MinX, ni.Nest.Sheet.MinY);
+                ni.Nest.Translate(-ni.Nest.Sheet.MinX, -ni.Nest.Sheet.MinY);
                 ni.NestID = "Nest " + (i + 1).ToString();
                 ni.NestQuantity = "x" + sheet.NestQuantity.ToString();
                 ni.SheetSize = "(" + UnitsHelper.UnitSystem.MMValToUnitValStr(sheet.Sheet.Width) + " x " + UnitsHelper.UnitSystem.MMValToUnitValStr(sheet.Sheet.Height) + ")";
