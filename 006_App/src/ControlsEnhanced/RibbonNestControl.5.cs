@@ -781,7 +781,7 @@ namespace ControlsEnhanced
 
             if (endpointPool != null)
             {
-                var text = currentEndpoint.FilePath;
+                var text = currentEndpoint != null ? currentEndpoint.FilePath : null;
                 currentEndpoint = null;
                 var num = 0;
                 // Deleting the consumed input file is retried while it still exists, waiting 50 ms
