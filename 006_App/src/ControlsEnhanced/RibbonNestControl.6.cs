@@ -162,7 +162,7 @@ namespace ControlsEnhanced
             FolderBrowserDialog dialog = new FolderBrowserDialog();
             if (dialog.ShowDialog() == DialogResult.OK)
             {
-                this.radTextBoxSELogLocation.Text = dialog.SelectedPath;
+                this.radTextBoxSELogLocation.Text = Path.Combine(dialog.SelectedPath, "ImportLog.txt");
             }
         }
 
@@ -189,11 +189,11 @@ namespace ControlsEnhanced
                 {
                     try
                     {
-                        // Creating and closing the file at once checks that the location can be
-                        // written before the path is accepted. Any exception keeps the old stored
+                        // Opening the file for append and closing it at once checks that the location
+                        // can be written before the path is accepted. Any exception keeps the old stored
                         // path and blocks navigation the same way as an empty path, and the return
                         // skips the New/Open/Save action for this selection.
-                        File.Create(this.radTextBoxSELogLocation.Text).Close();
+                        File.Open(this.radTextBoxSELogLocation.Text, FileMode.Append).Close();
                     }
                     catch (Exception)
                     {
