@@ -157,7 +157,7 @@ namespace ControlsStandard
 			Label label = new Label();
 			label.Content = layerName;
 			grid.Children.Add(label);
-			MakeRadioButtons(out RadioButton radioButtonIgnore, out RadioButton radioButtonCut, out RadioButton radioButtonAttach, treeViewItem, layerAssignment, bChild: true);
+			MakeRadioButtons(out RadioButton radioButtonIgnore, out RadioButton radioButtonCut, out RadioButton radioButtonAttach, treeViewItem, layerAssignment, bChild: false);
 			grid.Children.Add(radioButtonIgnore);
 			grid.Children.Add(radioButtonCut);
 			grid.Children.Add(radioButtonAttach);
