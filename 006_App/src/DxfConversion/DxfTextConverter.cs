@@ -189,10 +189,11 @@ namespace DxfConversion
 			for (int i = 0; i < parts.Length; i++)
 			{
 				string part = parts[i];
-				bool isHeightCode = part.StartsWith("\\H");
+				int heightIndex = part.LastIndexOf("\\H", StringComparison.Ordinal);
+				bool isHeightCode = heightIndex >= 0;
 				if (isHeightCode)
 				{
-					string s = part.Substring(2);
+					string s = part.Substring(heightIndex + 2);
 					double height = -1.0;
 
 					// Invariant culture matches the "." decimal in MText codes whatever the
@@ -202,8 +203,9 @@ namespace DxfConversion
 					if (parsed)
 					{
 						height *= factor;
+						stringBuilder.Append(part.Substring(0, heightIndex));
 						stringBuilder.Append("\\H");
-						stringBuilder.Append(height.ToString("F4"));
+						stringBuilder.Append(height.ToString("F4", CultureInfo.InvariantCulture));
 						// A scaled code always gets its ";" back, even when it was the last
 						// segment.
 						stringBuilder.Append(";");
