@@ -601,7 +601,11 @@ namespace Import
             {
                 ImportController.UiContext.Post(delegate
                 {
-                    this.propertyChanged(this, new PropertyChangedEventArgs(propertyName));
+                    PropertyChangedEventHandler handler = this.propertyChanged;
+                    if (handler != null)
+                    {
+                        handler(this, new PropertyChangedEventArgs(propertyName));
+                    }
                 }, null);
             }
         }
