@@ -66,6 +66,10 @@ namespace Import
 			// This copy does not allocate XAxis and ZAxis; their components are assigned into the
 			// fields. Lines is appended element by element, so this copy gets its own list.
 			this.InsertionPoint = other.InsertionPoint.Clone();
+			if (other.AlignmentPoint != null)
+			{
+				this.AlignmentPoint = other.AlignmentPoint.Clone();
+			}
 			this.Height = other.Height;
 			this.HorizontalAlignment = other.HorizontalAlignment;
 			this.VerticalAlignment = other.VerticalAlignment;
@@ -327,16 +331,25 @@ namespace Import
 			// Steps past the start element and into the Lines content before collecting Line
 			// children. The order must match the structure WriteXml produces.
 			reader.Read();
+			reader.MoveToContent();
+			bool emptyLines = reader.IsEmptyElement;
 			reader.Read();
-			while (reader.Name != "Lines")
+			while (!emptyLines && reader.Name != "Lines")
 			{
 				if (reader.Name == "Line")
 				{
 					string item = reader.ReadElementContentAsString();
 					this.Lines.Add(item);
 				}
+				else
+				{
+					reader.Read();
+				}
 			}
-			reader.Read();
+			if (!emptyLines)
+			{
+				reader.Read();
+			}
 			double x = double.Parse(posX, CultureInfo.InvariantCulture);
 			double y = double.Parse(posY, CultureInfo.InvariantCulture);
 			this.InsertionPoint = new Point2(x, y, 0.0);
