@@ -194,6 +194,21 @@ namespace NestFab.Tests
 			Assert.Equal(DArea, Math.Abs(outline.Area), 3);
 		}
 
+		// A vertex repeated before the bulge: the arc starts at the later copy, so the right edge is a half circle
+		// of radius 25 out to x 125.
+		[Fact]
+		public void LegacyImportKeepsTheBulgeOfARepeatedVertex()
+		{
+			string path = this.WriteDxf("repeated.dxf",
+				"0\r\nLWPOLYLINE\r\n8\r\nCUT\r\n90\r\n5\r\n70\r\n1\r\n10\r\n0\r\n20\r\n0\r\n10\r\n100\r\n20\r\n0\r\n10\r\n100\r\n20\r\n0\r\n42\r\n1\r\n10\r\n100\r\n20\r\n50\r\n10\r\n0\r\n20\r\n50\r\n");
+
+			Importer.ImportResult result = Importer.ImportFiles(new[] { path }, WizardLayers(), true, false, true, false).Single();
+
+			ManagedGeometry outline = result.Source.PrimaryGeometries.Single().LayeredGeometry.NestGeometry;
+			Assert.Equal(new[] { 0.0, 0.0, 125.0, 50.0 }, Bounds(outline));
+			Assert.Equal(5000.0 + Math.PI * 312.5, Math.Abs(outline.Area), 3);
+		}
+
 		// The plate with an elliptical hole: centre (50,25), radii 20 and 10.
 		const string EllipsePlate =
 			"0\r\nLWPOLYLINE\r\n8\r\nCUT\r\n90\r\n4\r\n70\r\n1\r\n10\r\n0\r\n20\r\n0\r\n10\r\n100\r\n20\r\n0\r\n10\r\n100\r\n20\r\n50\r\n10\r\n0\r\n20\r\n50\r\n" +

@@ -1017,14 +1017,14 @@ namespace ImportExport
         private static void AddPolyline(DxfEntity entity, List<ManagedGeometry> geometries, ref ManagedGeometry managedGeometry, List<IVertex2D> vertices, ref bool closed, bool flipped)
         {
             // Walks backwards so that RemoveAt does not shift vertices still to be checked. Of two
-            // coincident vertices, the earlier one is kept along with its bulge.
+            // coincident vertices, the later one is kept along with its bulge.
             for (int i = vertices.Count - 2; i > -1; i--)
             {
                 IVertex2D vertex = vertices[i];
                 IVertex2D nextVertex = vertices[i + 1];
                 if (vertex.Position.X == nextVertex.Position.X && vertex.Position.Y == nextVertex.Position.Y)
                 {
-                    vertices.RemoveAt(i + 1);
+                    vertices.RemoveAt(i);
                 }
             }
             // Fewer than two distinct vertices cannot form a segment, so nothing is added.
