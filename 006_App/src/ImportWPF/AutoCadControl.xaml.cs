@@ -137,6 +137,7 @@ namespace ImportWPF
             if (cadViewModel.method_12() != null)
             {
                 e.Handled = cadViewModel.method_12().ProcessMouseButtonUp(new CanonicalMouseEventArgs(e, containerGrid), GetInteractionContext(containerGrid));
+                cadViewModel.method_12().Deactivate();
             }
             SendViewChanged();
             _bExternalPanController = false;
