@@ -343,9 +343,16 @@ namespace ImportWPF
 							importFile.IsMM = false;
 						}
 
-						// Unlike LoadFileNames, an IOException here is not caught and ends the
-						// folder import.
-						importFile.FileStream = File.OpenRead(file);
+						// As in LoadFileNames, a drawing open for writing elsewhere can still be
+						// read, and one that cannot be opened is skipped.
+						try
+						{
+							importFile.FileStream = File.Open(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+						}
+						catch (IOException)
+						{
+							continue;
+						}
                         LoadFile(importFile);
 
                         if (!importFile.HasError)
