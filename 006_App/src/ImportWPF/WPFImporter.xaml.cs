@@ -25,9 +25,7 @@ namespace ImportWPF
             get
             {
                 // Without an owner there is no handle, so zero is returned.
-                if (Parent == null) return IntPtr.Zero;
-                WindowInteropHelper wih = new WindowInteropHelper(Parent as Window);
-                return wih.Handle;
+                return new WindowInteropHelper(this).Owner;
             }
         }
 
