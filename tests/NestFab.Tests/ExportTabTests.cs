@@ -167,6 +167,22 @@ namespace NestFab.Tests
 			Assert.Equal("1", (string)written.Descendants("Unplaced").Single(u => (string)u.Attribute("Name") == "A").Attribute("Quantity"));
 		}
 
+		// A round part whose outline is one full-circle arc is read as a part.
+		[Fact]
+		public void XmlJobReadsAPartOutlinedByOneArc()
+		{
+			string job = Path.Combine(this.folder, "round.xml");
+			File.WriteAllText(job, "<NorriTecData ID=\"Generic\" Version=\"1.0\"><Job Units=\"mm\" InitialSpacing=\"5\" EdgeSpacing=\"10\"/>"
+				+ "<Sheets><Sheet Name=\"S1\" Quantity=\"1\" X=\"0\" Y=\"0\"><External>" + Outline(500, 300) + "</External></Sheet></Sheets>"
+				+ "<Clusters><Cluster Name=\"D\" X=\"0\" Y=\"0\" Quantity=\"1\" CanMirror=\"false\"><Part Name=\"D\"><External><Arc X1=\"50\" Y1=\"0\" CX=\"0\" CY=\"0\" Offset=\"6.283185307179586\"/></External></Part></Cluster></Clusters></NorriTecData>");
+
+			LorlaNia.NorriTecXML nestingXml = new LorlaNia.NorriTecXML(job);
+
+			ManagedGeometry disc = nestingXml.Problem.Parts.Single().LayeredGeometry.NestGeometry;
+			Assert.Equal(100.0, disc.Width, 3);
+			Assert.Equal(Math.PI * 2500.0, Math.Abs(disc.Area), 1);
+		}
+
 		static string Outline(int width, int height)
 		{
 			return string.Format("<Line X1=\"0\" Y1=\"0\" X2=\"{0}\" Y2=\"0\"/><Line X1=\"{0}\" Y1=\"0\" X2=\"{0}\" Y2=\"{1}\"/><Line X1=\"{0}\" Y1=\"{1}\" X2=\"0\" Y2=\"{1}\"/><Line X1=\"0\" Y1=\"{1}\" X2=\"0\" Y2=\"0\"/>", width, height);

@@ -1201,9 +1201,9 @@ namespace LorlaNia
 			{
 				return ManagedGeometricAlgorithms.CreateManagedGroup(segments);
 			}
-			// A single segment, or none, returns null here; callers treat a null External as
+			// No segments returns null here; callers treat a null External as
 			// invalid and drop the whole part or sheet, while a null Internal is just skipped.
-			if (segments.Count > 1)
+			if (segments.Count > 0)
 			{
 				CadScene cadScene = new CadScene();
 				foreach (ManagedGeometry segment in segments)
