@@ -167,6 +167,21 @@ namespace NestFab.Tests
 			Assert.Equal(offcutOffset, result.Offcuts[2].Geometry.MinX - result.Layouts[2].Sheet.MinX, 6);
 		}
 
+		// A nest along the top edge from side to side leaves the strip below it as the offcut.
+		[Fact]
+		public void OffcutOfANestAlongTheTopIsTheStripBelowIt()
+		{
+			Result result = new Result();
+			LayeredSheet layout = new LayeredSheet(new ManagedRectangle(0.0, 0.0, 1000.0, 500.0).GetPolygonClone());
+			layout.Parts.Add(new LayeredGeometry(new ManagedRectangle(0.0, 300.0, 1000.0, 200.0).GetPolygonClone()));
+			result.Layouts.Add(layout);
+
+			Offcut.ComputeOffcuts(result, OffcutPreference.CoveringBoundingRectangle, 1.0);
+
+			Assert.Equal(new[] { 0.0, 0.0, 1000.0, 300.0 }, new[] { result.Offcuts[0].Geometry.MinX, result.Offcuts[0].Geometry.MinY, result.Offcuts[0].Geometry.MaxX, result.Offcuts[0].Geometry.MaxY });
+			Assert.Equal(0.6, result.Offcuts[0].SheetFractionUsed, 6);
+		}
+
 		// ---- NestProblem.CloneProblem, SaveToFile / LoadFromFile ----
 
 		// The engine nests a clone, which keeps the spacings and settings.

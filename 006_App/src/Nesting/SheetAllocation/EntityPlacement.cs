@@ -662,7 +662,7 @@ namespace App.Editing.Elements
             }
             else if (top && right && left)
             {
-                polyClone = new ManagedRectangle(layeredSheet.Sheet.MinX, layeredSheet.Sheet.MinY, layeredSheet.Sheet.Width, (maxY - layeredSheet.Sheet.MinY)).GetPolygonClone();
+                polyClone = new ManagedRectangle(layeredSheet.Sheet.MinX, layeredSheet.Sheet.MinY, layeredSheet.Sheet.Width, (minY - layeredSheet.Sheet.MinY)).GetPolygonClone();
             }
             else if (bottom && right && left)
             {
