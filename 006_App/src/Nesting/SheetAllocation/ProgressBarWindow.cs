@@ -6,8 +6,8 @@ using System.Windows.Forms;
 namespace Nesting.SheetAllocation
 {
     /// <summary>
-    /// Modal dialog that runs a BackgroundWorker. Completion closes the dialog with OK, and Cancel
-    /// closes it with Cancel.
+    /// Modal dialog that runs a BackgroundWorker. Successful completion closes the dialog with OK,
+    /// a failed run closes it with Abort, and Cancel closes it with Cancel.
     /// </summary>
     internal sealed class ProgressBarWindow : Form
     {
@@ -34,7 +34,7 @@ namespace Nesting.SheetAllocation
             progressBar1.Style = ProgressBarStyle.Continuous;
             progressBar1.Value = progressBar1.Maximum;
             // Setting DialogResult on a modal form closes it.
-            DialogResult = System.Windows.Forms.DialogResult.OK;
+            DialogResult = e.Error != null ? System.Windows.Forms.DialogResult.Abort : System.Windows.Forms.DialogResult.OK;
         }
 
         private void ProgressBarWindow_Load(object sender, EventArgs e)

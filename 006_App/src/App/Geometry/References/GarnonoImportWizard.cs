@@ -263,9 +263,9 @@ namespace App.Geometry.References
 				ProgressBarWindow progressBarWindow = new ProgressBarWindow(backgroundWorker, "Please Wait ... Identifying Parts in Files");
 				progressBarWindow.StartPosition = FormStartPosition.CenterParent;
 				progressBarWindow.ShowDialog();
-				// On cancel the wizard stays on the mapping page, because returning false skips
-				// the page increment.
-				if (progressBarWindow.DialogResult == DialogResult.Cancel)
+				// On cancel or a failed import the wizard stays on the mapping page, because
+				// returning false skips the page increment.
+				if (progressBarWindow.DialogResult != DialogResult.OK)
 				{
 					return false;
 				}
