@@ -157,8 +157,8 @@ namespace Nesting.SheetAllocation
             explorerBarItem9.Text = "Live Cam!";
             explorerBarGroup4.Items.AddRange(new Janus.Windows.ExplorerBar.ExplorerBarItem[2]
             {
-                explorerBarItem10,
-                explorerBarItem11
+                explorerBarItem8,
+                explorerBarItem9
             });
             explorerBarGroup4.Key = "Group5";
             explorerBarGroup4.Text = "Stock Control";
