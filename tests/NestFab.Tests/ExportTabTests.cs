@@ -121,6 +121,7 @@ namespace NestFab.Tests
 			Assert.Equal(3, Regex.Matches(File.ReadAllText(pdf), @"/Type\s*/Page\b").Count);
 			Assert.Equal(3, Regex.Matches(File.ReadAllText(shown), @",Bracket,").Count);
 			Assert.DoesNotContain("Bracket", File.ReadAllText(hidden));
+			Assert.All(provider.GetSheetReportsOrSample().SelectMany(s => s.PartInfo), p => Assert.Equal(p.TotalInJob - p.TotalRemaining, p.TotalMadeSoFar));
 		}
 
 		// Summary report: the layouts of one sheet size are added up, and each part counts what the layouts

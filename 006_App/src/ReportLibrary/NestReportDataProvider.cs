@@ -261,9 +261,9 @@ namespace ReportLibrary
                     // production.
                     remaining[current.NestGeometry.GeomID] -= layout.NestQuantity;
                     item.TotalRemaining = remaining[current.NestGeometry.GeomID];
-                    // Both operands are the same value here, so this always sets 0; only later
-                    // repeats on the sheet recompute it from TotalInJob.
-                    item.TotalMadeSoFar = item.TotalRemaining - remaining[current.NestGeometry.GeomID];
+                    // Made so far is the total in the job less what is still remaining, as for
+                    // later repeats on the sheet.
+                    item.TotalMadeSoFar = _producedCounts[current.NestGeometry.GeomID] - remaining[current.NestGeometry.GeomID];
                     item.GeomID = current.NestGeometry.GeomID;
                     item.ID = reportIds[current.NestGeometry.GeomID];
                     if (labelType == PartLabelType.IdNumber)
