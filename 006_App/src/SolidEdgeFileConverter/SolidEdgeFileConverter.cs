@@ -158,7 +158,12 @@ namespace SolidEdgeFileConverter
             {
                 // Joined without a separator, so tempOutputDirectory must end with one. The source
                 // extension is kept, e.g. "out\" + "a.par" + ".dxf" gives "out\a.par.dxf".
-                extractables.Add(new FilesWithMaterialThicknessAndQuantity(file, "", "", occContainsFlatPatterns[file], tempOutputDirectory + Path.GetFileName(file) + GetSupportedTargetFileExtension()));
+                // A part whose file name is already taken by a part from another folder gets a
+                // numbered name, e.g. "out\a_1.par.dxf".
+                var targetPath = tempOutputDirectory + Path.GetFileName(file) + GetSupportedTargetFileExtension();
+                for (int n = 1; extractables.Any(x => string.Equals(x.TargetPath, targetPath, StringComparison.OrdinalIgnoreCase)); n++)
+                    targetPath = tempOutputDirectory + Path.GetFileNameWithoutExtension(file) + "_" + n + Path.GetExtension(file) + GetSupportedTargetFileExtension();
+                extractables.Add(new FilesWithMaterialThicknessAndQuantity(file, "", "", occContainsFlatPatterns[file], targetPath));
             }
 
             foreach (var file in occNotContainsFlatPatterns)
