@@ -24,6 +24,8 @@ namespace Transforms
 				this.initialLength = x;
 				this.initialWidth = y;
 				this.hasInitialSize = true;
+				this.SheetLength = this.initialLength;
+				this.SheetWidth = this.initialWidth;
 			}
 			this.radCommandBar1.Visible = false;
 			this.radTreeViewSheetSizes.AllowDragDrop = false;
