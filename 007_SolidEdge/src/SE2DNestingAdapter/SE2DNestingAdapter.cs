@@ -201,9 +201,12 @@ namespace SE2DNestingAdapter
                                                         out outedge, out outvertex))
                             {
                                 errorStrings.Add(inputSolidEdgeFilePaths[i] + ": no flat pattern present");
-                                // The document is closed whenever the file has no flat pattern,
-                                // whether or not it was already open.
-                                apDoc.Close(false, System.Type.Missing, System.Type.Missing);
+                                // The document is closed when the file has no flat pattern,
+                                // unless it was already open.
+                                if (!alreadyOpen)
+                                {
+                                    apDoc.Close(false, System.Type.Missing, System.Type.Missing);
+                                }
                                 // call the onFileConverted for progress reporting
                                 if (onFileConverted != null)
                                 {
@@ -2015,6 +2018,18 @@ namespace SE2DNestingAdapter
                                 // totals, so a later occurrence of the same file can reuse the
                                 // tables without opening it again.
                                 occsNotContainsFlatPattern.Add(filename, occsNotContainsFlatPatternsByAsm[strchildAsmFile][filename]);
+                            }
+                        }
+                        this.GetSubOccurrences(occObj, ref subOcc);
+                        foreach (object childOcc in subOcc)
+                        {
+                            SolidEdge.Assembly.Interop.SubOccurrence childSubOcc = childOcc as SolidEdge.Assembly.Interop.SubOccurrence;
+                            if (childSubOcc != null && childSubOcc.Subassembly)
+                            {
+                                this.ReadAssemblyOccs(childOcc, strchildAsmFile,
+                                                         ref occsContainsFlatPatternsByAsm, ref occsNotContainsFlatPatternsByAsm,
+                                                         ref occsContainsFlatPattern, ref occsNotContainsFlatPattern,
+                                                         ref subAssemblyOccs, trackingFileNamePath, onFileProcessing);
                             }
                         }
                     }
