@@ -582,7 +582,7 @@ namespace AngleDialogs
 				else
 				{
 					AtlasManaged.Result expanded = result.Clone();
-					AtlasManaged.Result.ArrangeLayouts(expanded, LayoutDirection.const_0, NestingStrategy.const_1);
+					AtlasManaged.Result.ArrangeLayouts(expanded, LayoutDirection.Horizontal, NestingStrategy.Individual);
 					foreach (AtlasManaged.LayeredSheet sheet in expanded.Layouts)
 					{
 						sheet.Sheet.SheetID = sheet.NestID;

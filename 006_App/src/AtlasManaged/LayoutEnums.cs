@@ -8,7 +8,6 @@ namespace AtlasManaged
 	{
 		Horizontal = 0,
 		Vertical = 1,
-		const_0 = Horizontal,
 		Default = Horizontal,
 		Length = Horizontal,
 		GridRightLong = Horizontal,
@@ -23,8 +22,6 @@ namespace AtlasManaged
 	{
 		Grouped = 0,
 		Individual = 1,
-		const_0 = Grouped,
-		const_1 = Individual,
 		Default = Grouped,
 		Classic = Grouped,
 		Ordered = Grouped,

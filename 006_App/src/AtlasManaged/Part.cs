@@ -27,7 +27,7 @@ namespace AtlasManaged
 
 		private double scale = 1.0;
 
-		private AngleSetting angle = AngleSetting.const_3;
+		private AngleSetting angle = AngleSetting.RotateAny;
 
 		private TimeSpan cuttingTime = TimeSpan.FromSeconds(0.0);
 
@@ -402,14 +402,14 @@ namespace AtlasManaged
 				return angle;
 			}
 			// Pushes the setting to the geometry as its integer value. AnyAngle is true only for
-			// const_3.
+			// RotateAny.
 			set
 			{
 				angle = value;
 				if (importedGeometry != null)
 				{
 					importedGeometry.LayeredGeometry.NestGeometry.AvailableAngles = (int)value;
-					importedGeometry.LayeredGeometry.AnyAngle = (value == AngleSetting.const_3);
+					importedGeometry.LayeredGeometry.AnyAngle = (value == AngleSetting.RotateAny);
 				}
 				OnPropertyChanged("Angle");
 			}
@@ -555,7 +555,7 @@ namespace AtlasManaged
 				importedGeometry.LayeredGeometry.NestGeometry.Quantity = quantity;
 				importedGeometry.LayeredGeometry.NestGeometry.Mirror = mirror;
 				importedGeometry.LayeredGeometry.NestGeometry.AvailableAngles = (int)angle;
-				importedGeometry.LayeredGeometry.AnyAngle = (angle == AngleSetting.const_3);
+				importedGeometry.LayeredGeometry.AnyAngle = (angle == AngleSetting.RotateAny);
 				// The colour is switched to light grey only while the preview renders, then
 				// restored so the nest colour is unchanged.
 				Color colour = importedGeometry.LayeredGeometry.NestGeometry.Colour;
@@ -661,7 +661,7 @@ namespace AtlasManaged
 			importedGeometry = geometry;
 			Name = geometry.Name;
 			geometry.LayeredGeometry.NestGeometry.Name = geometry.Name;
-			angle = AngleSetting.const_3;
+			angle = AngleSetting.RotateAny;
 			mirror = geometry.LayeredGeometry.NestGeometry.Mirror;
 			scale = initialScale;
 			Width = UnitsHelper.UnitSystem.MMValToUnitVal(geometry.LayeredGeometry.NestGeometry.Height);
@@ -675,12 +675,12 @@ namespace AtlasManaged
 		}
 
 		/// <summary>
-		/// Resets the angle to const_3 and re-reads mirror and size from the current geometry. Use
+		/// Resets the angle to RotateAny and re-reads mirror and size from the current geometry. Use
 		/// this after the geometry has been edited in place.
 		/// </summary>
 		public void RefreshFromGeometry()
 		{
-			angle = AngleSetting.const_3;
+			angle = AngleSetting.RotateAny;
 			mirror = importedGeometry.LayeredGeometry.NestGeometry.Mirror;
 			double newWidth = UnitsHelper.UnitSystem.MMValToUnitVal(importedGeometry.LayeredGeometry.NestGeometry.Height);
 			double newLength = UnitsHelper.UnitSystem.MMValToUnitVal(importedGeometry.LayeredGeometry.NestGeometry.Width);

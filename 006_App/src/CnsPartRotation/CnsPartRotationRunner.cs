@@ -142,7 +142,7 @@ namespace CnsPartRotation
         /// <summary>
         /// Uses 2 where the plain runner uses 1 in the nester setup.
         /// </summary>
-        private MercuryEnhanced nester = new MercuryEnhanced(LayoutDirection.const_0, NestingStrategy.const_0, false, 2, true);
+        private MercuryEnhanced nester = new MercuryEnhanced(LayoutDirection.Horizontal, NestingStrategy.Grouped, false, 2, true);
 
         private NestProblem problem;
 

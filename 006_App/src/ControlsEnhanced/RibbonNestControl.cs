@@ -258,7 +258,7 @@ namespace ControlsEnhanced
 		private RadButtonElement radButtonElementMultiplyQuantity;
 		private NestProblem currentProblem = new NestProblem();
 		private NestProblem latestNestProblem = new NestProblem();
-		private MercuryEnhanced mercuryEnhanced = new MercuryEnhanced(LayoutDirection.const_0, NestingStrategy.const_0, true, -1, true);
+		private MercuryEnhanced mercuryEnhanced = new MercuryEnhanced(LayoutDirection.Horizontal, NestingStrategy.Grouped, true, -1, true);
 		private System.Windows.Forms.Timer nestTimeoutTimer = new System.Windows.Forms.Timer();
 		private System.Windows.Forms.Timer elapsedTimer = new System.Windows.Forms.Timer();
 		/// <summary>

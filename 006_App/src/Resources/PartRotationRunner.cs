@@ -104,7 +104,7 @@ namespace Resources
         /// <summary>
         /// Each runner owns its own nester, so runners can run in parallel without sharing state.
         /// </summary>
-        private MercuryEnhanced nester = new MercuryEnhanced(LayoutDirection.const_0, NestingStrategy.const_0, false, 1, true);
+        private MercuryEnhanced nester = new MercuryEnhanced(LayoutDirection.Horizontal, NestingStrategy.Grouped, false, 1, true);
 
         private NestProblem problem;
 

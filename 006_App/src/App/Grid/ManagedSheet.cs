@@ -32,8 +32,7 @@ namespace App.Grid
         [Description("Any")]
         RotateAny = 15,
         [Description("Free")]
-        RotateFree = -1,
-        const_3 = RotateAny
+        RotateFree = -1
     }
 
 }

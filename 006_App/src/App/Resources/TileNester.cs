@@ -15,7 +15,7 @@ namespace App.Resources
 	{
 		internal delegate void TileResultHandler(Result result, double tileXDim, double tileYDim);
 
-		private MercuryEnhanced nester = new MercuryEnhanced(LayoutDirection.const_0, NestingStrategy.const_0, true, -1, true);
+		private MercuryEnhanced nester = new MercuryEnhanced(LayoutDirection.Horizontal, NestingStrategy.Grouped, true, -1, true);
 
 		private double tileWidth;
 
