@@ -2,7 +2,7 @@
  * Stand-in for the native licensor jutil3 (a licence server's client library, not rebuilt).
  * It always refuses: start-up reports that no licence server answers, so no feature is ever
  * checked out. Built into libjutil3.so beside the program, where Mono's DllImport of
- * "jutil3.dll" finds it (006_App/App.csproj).
+ * "jutil3.dll" finds it (App/App.csproj).
  */
 #define REFUSED 1
 #define DONE 0

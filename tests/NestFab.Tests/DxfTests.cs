@@ -12,8 +12,7 @@ using Xunit;
 
 namespace NestFab.Tests
 {
-    // The WW.Cad stand-in (stubs/WW.Cad): DXF read, write and read back. 006's Importer does not compile yet,
-    // so the file is read through the reader alone.
+    // The WW.Cad stand-in (stubs/WW.Cad): DXF read, write and read back, through the reader alone.
     public class DxfTests
     {
         private static string Dxf(params string[] codesAndValues)

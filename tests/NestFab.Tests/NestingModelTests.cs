@@ -12,7 +12,7 @@ using Xunit;
 namespace NestFab.Tests
 {
 	/// <summary>
-	/// The rules of the 006 model classes for the jobs: Result.ArrangeLayouts, NestProblem save and
+	/// The rules of the App model classes for the jobs: Result.ArrangeLayouts, NestProblem save and
 	/// load (.nfb), Result.ExportCsv. The result comes from a MercuryEnhanced run as the ribbon
 	/// starts it: one rectangular part type, so the engine lays it out directly and reports the
 	/// result before PrepareNest returns.

@@ -1,4 +1,4 @@
-// Stand-in for the CAD host's automation interfaces (SolidEdge.*.Interop) that 007_SolidEdge does not hold:
+// Stand-in for the CAD host's automation interfaces (SolidEdge.*.Interop) that SolidEdge does not hold:
 // plain interfaces with the members that SE2DNestingAdapter calls, implemented by the stand-in host in ../Host.
 // They carry no COM identity, so they describe the stand-in only, not a real installed host.
 using System.Collections;
