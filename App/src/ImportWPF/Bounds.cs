@@ -54,8 +54,7 @@ namespace ImportWPF
 			this._minY = minY;
 			this._maxX = maxX;
 			this._maxY = maxY;
-			bool flag = this._changedHandler != null;
-			if (flag)
+			if (this._changedHandler != null)
 			{
 				// Handlers run on every call, even when the new values equal the old ones.
 				this._changedHandler(copy);

@@ -68,8 +68,7 @@ namespace ImportWPF
 
 		private void part_PropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
-			bool flag = e.PropertyName == "IsSelected";
-			if (flag)
+			if (e.PropertyName == "IsSelected")
 			{
 				Part2 part = sender as Part2;
 				// Finds the canvas path tagged with the changed part and sets its fill to match
@@ -77,15 +76,12 @@ namespace ImportWPF
 				foreach (object obj in this.drawingCanvas.Children)
 				{
 					Path element = obj as Path;
-					bool flag2 = element != null;
-					if (flag2)
+					if (element != null)
 					{
 						Part2 elementPart = element.Tag as Part2;
-						bool flag3 = elementPart != null;
-						if (flag3)
+						if (elementPart != null)
 						{
-							bool flag4 = elementPart == part;
-							if (flag4)
+							if (elementPart == part)
 							{
 								bool isSelected = part.IsSelected;
 								if (isSelected)
@@ -129,8 +125,7 @@ namespace ImportWPF
 
 		private void RenderModel(double lineThickness)
 		{
-			bool flag = this._partsModel != null;
-			if (flag)
+			if (this._partsModel != null)
 			{
 				List<Path> paths = PartGeometryBuilder.BuildPartPaths(this._partsModel, lineThickness);
 				// Clearing also removes the highlight and the drag rectangle, so both are added
@@ -144,8 +139,7 @@ namespace ImportWPF
 				// This thickness lasts only until the next left press, which resets it to 2 screen
 				// pixels.
 				this._dragRectangle.StrokeThickness = lineThickness * 4.0;
-				bool flag2 = this._partHighlight != null;
-				if (flag2)
+				if (this._partHighlight != null)
 				{
 					this.drawingCanvas.Children.Add(this._partHighlight);
 				}
@@ -182,15 +176,13 @@ namespace ImportWPF
 		{
 			// A move with the right button held is passed to the host for panning and never
 			// resizes the drag rectangle, even during a left drag.
-			bool flag = e.RightButton == MouseButtonState.Pressed && this.MouseMove != null;
-			if (flag)
+			if (e.RightButton == MouseButtonState.Pressed && this.MouseMove != null)
 			{
 				this.MouseMove(e, this.containerGrid);
 			}
 			else
 			{
-				bool flag2 = double.IsNaN(this._mouseDownPointInCanvas.X);
-				if (!flag2)
+				if (!double.IsNaN(this._mouseDownPointInCanvas.X))
 				{
 					Point _mouseMovePointInCanvas = e.GetPosition(this.drawingCanvas);
 					this._dragRectangle.Width = Math.Abs(_mouseMovePointInCanvas.X - this._mouseDownPointInCanvas.X);
@@ -205,8 +197,7 @@ namespace ImportWPF
 		{
 			// Without a recorded left press (X is NaN) the release is ignored, so a stray
 			// button-up changes no selection.
-			bool flag = double.IsNaN(this._mouseDownPointInCanvas.X);
-			if (!flag)
+			if (!double.IsNaN(this._mouseDownPointInCanvas.X))
 			{
 				this.drawingCanvas.ReleaseMouseCapture();
 				this._mouseUpPointInCanvas = e.GetPosition(this.drawingCanvas);
@@ -219,8 +210,7 @@ namespace ImportWPF
 				// Squared drag length in screen pixels, since canvas deltas were multiplied by
 				// scale. Under 100 means the pointer moved less than 10 pixels, which counts as a
 				// click. Example: a 6 by 6 pixel move gives 72 and is a click.
-				bool flag2 = delta < 100.0;
-				if (flag2)
+				if (delta < 100.0)
 				{
 					VisualTreeHelper.HitTest(this.drawingCanvas, null, new HitTestResultCallback(this.HitTestCallback), new PointHitTestParameters(mouseUpPointInHits));
 					testForClick = true;
@@ -235,8 +225,7 @@ namespace ImportWPF
 				foreach (Path path in this.elements)
 				{
 					Part2 part = path.Tag as Part2;
-					bool flag3 = part != null;
-					if (flag3)
+					if (part != null)
 					{
 						if (testForClick)
 						{
@@ -249,8 +238,7 @@ namespace ImportWPF
 							// A box selects a part only if its whole extent lies inside the box.
 							// Parts the box merely touches are hit but keep their state, and a box
 							// never deselects.
-							bool flag4 = part.MinX >= testRect.Left && part.MinY >= testRect.Top && part.MaxX <= testRect.Right && part.MaxY <= testRect.Bottom;
-							if (flag4)
+							if (part.MinX >= testRect.Left && part.MinY >= testRect.Top && part.MaxX <= testRect.Right && part.MaxY <= testRect.Bottom)
 							{
 								part.IsSelected = true;
 							}
@@ -292,8 +280,7 @@ namespace ImportWPF
 			// Capturing the grid keeps right-drag moves and the release coming here even when the
 			// pointer leaves the control.
 			this.containerGrid.CaptureMouse();
-			bool flag = this.RightMouseDown != null;
-			if (flag)
+			if (this.RightMouseDown != null)
 			{
 				this.RightMouseDown(e, this.containerGrid);
 			}
@@ -302,8 +289,7 @@ namespace ImportWPF
 		private void drawingCanvas_MouseRightButtonUp(object sender, MouseButtonEventArgs e)
 		{
 			this.containerGrid.ReleaseMouseCapture();
-			bool flag = this.RightMouseUp != null;
-			if (flag)
+			if (this.RightMouseUp != null)
 			{
 				this.RightMouseUp(e, this.containerGrid);
 			}
@@ -312,8 +298,7 @@ namespace ImportWPF
 		private HitTestResultBehavior HitTestCallback(HitTestResult result)
 		{
 			Path path = result.VisualHit as Path;
-			bool flag = path != null;
-			if (flag)
+			if (path != null)
 			{
 				this.elements.Add(path);
 			}
@@ -330,8 +315,7 @@ namespace ImportWPF
 			{
 				// If the matrix values are unchanged, the transform and stroke widths are left
 				// alone.
-				bool flag = this._matrix.Matrix == value.Matrix;
-				if (!flag)
+				if (!(this._matrix.Matrix == value.Matrix))
 				{
 					this._matrix = value;
 					this.drawingCanvas.RenderTransform = value;
@@ -343,12 +327,10 @@ namespace ImportWPF
 					double thickness = 0.5 / this.scale;
 					foreach (UIElement element in this.drawingCanvas.Children)
 					{
-						bool flag2 = element is Path;
-						if (flag2)
+						if (element is Path)
 						{
 							Path path = element as Path;
-							bool flag3 = path == this._partHighlight;
-							if (flag3)
+							if (path == this._partHighlight)
 							{
 								path.StrokeThickness = thickness * 4.0;
 							}
@@ -364,8 +346,7 @@ namespace ImportWPF
 
 		internal void ClearHighlight()
 		{
-			bool flag = this._partHighlight != null;
-			if (flag)
+			if (this._partHighlight != null)
 			{
 				// Only collapsed, not removed: RenderModel adds it back still collapsed, and a
 				// later SetHighlight replaces it.

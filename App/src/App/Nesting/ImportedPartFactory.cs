@@ -21,9 +21,8 @@ namespace App.Nesting
         /// </summary>
         public static ImportedGeometryInfo CreateImportedGeometry(List<Part2> parts, Guid id)
         {
-            bool flag = parts.Count == 1;
             ImportedGeometryInfo result;
-            if (flag)
+            if (parts.Count == 1)
             {
                 Part2 part = parts[0];
                 ImportedGeometryInfo importedGeometryInfo = new ImportedGeometryInfo();
@@ -39,8 +38,7 @@ namespace App.Nesting
             }
             else
             {
-                flag = (parts.Count > 1);
-                if (flag)
+                if (parts.Count > 1)
                 {
                     ManagedGroup managedGroup = new ManagedGroup();
                     foreach (Part2 groupPart in parts)
@@ -77,9 +75,8 @@ namespace App.Nesting
         private static ManagedGeometry BuildLoopGeometry(ClosedLoop externalLoop, List<ClosedLoop> internalLoops)
         {
             ManagedGeometry managedGeometry = ConvertLoop(externalLoop);
-            bool flag = internalLoops.Count == 0;
             ManagedGeometry result;
-            if (flag)
+            if (internalLoops.Count == 0)
             {
                 result = managedGeometry;
             }
@@ -92,8 +89,7 @@ namespace App.Nesting
                     ManagedGeometry managedGeometry2 = ConvertLoop(internalLoop);
                     // Holes whose area or perimeter is NaN are left out, while the outer loop is
                     // kept whatever its values.
-                    bool flag2 = !double.IsNaN(managedGeometry2.Area) && !double.IsNaN(managedGeometry2.PerimeterLength);
-                    if (flag2)
+                    if (!double.IsNaN(managedGeometry2.Area) && !double.IsNaN(managedGeometry2.PerimeterLength))
                     {
                         managedShape.AddMember(managedGeometry2);
                     }
@@ -120,16 +116,14 @@ namespace App.Nesting
         /// </summary>
         private static ManagedGeometry ConvertLoop(ClosedLoop loop)
         {
-            bool flag = loop is Circle;
             ManagedGeometry result;
-            if (flag)
+            if (loop is Circle)
             {
                 result = ConvertCircle((Circle)loop);
             }
             else
             {
-                flag = !(loop is Polygon);
-                if (flag)
+                if (!(loop is Polygon))
                 {
                     throw new Exception("Unexpected type during model conversion");
                 }
@@ -144,57 +138,49 @@ namespace App.Nesting
         private static ManagedGeometry ConvertEntity(DrawingEntity entity)
         {
             ManagedGeometry result = null;
-            bool flag = entity is LineSegment2;
-            if (flag)
+            if (entity is LineSegment2)
             {
                 result = ConvertLine(entity as LineSegment2);
             }
             else
             {
-                flag = (entity is ArcPrimitive);
-                if (flag)
+                if (entity is ArcPrimitive)
                 {
                     result = ConvertArc(entity as ArcPrimitive);
                 }
                 else
                 {
-                    flag = (entity is Circle);
-                    if (flag)
+                    if (entity is Circle)
                     {
                         result = ConvertCircle(entity as Circle);
                     }
                     else
                     {
-                        flag = (entity is OpenPath);
-                        if (flag)
+                        if (entity is OpenPath)
                         {
                             result = ConvertPath(entity as OpenPath);
                         }
                         else
                         {
-                            flag = (entity is Polygon);
-                            if (flag)
+                            if (entity is Polygon)
                             {
                                 result = ConvertPolygon(entity as Polygon);
                             }
                             else
                             {
-                                flag = (entity is Shape);
-                                if (flag)
+                                if (entity is Shape)
                                 {
                                     result = ConvertShape(entity as Shape);
                                 }
                                 else
                                 {
-                                    flag = (entity is Import.Text);
-                                    if (flag)
+                                    if (entity is Import.Text)
                                     {
                                         result = ConvertText(entity as Import.Text);
                                     }
                                     else
                                     {
-                                        flag = (entity is Point2);
-                                        if (flag)
+                                        if (entity is Point2)
                                         {
                                             result = ConvertPoint(entity as Point2);
                                         }
@@ -207,8 +193,7 @@ namespace App.Nesting
             }
             // Colour and layer are applied after conversion, so every entity type gets them even
             // where its converter already set them.
-            bool flag2 = result != null;
-            if (flag2)
+            if (result != null)
             {
                 result.Colour = ToColor(entity.Color);
                 result.DxfLayerName = entity.LayerName;
@@ -252,8 +237,7 @@ namespace App.Nesting
             managedPath.DxfLayerName = path.LayerName;
             foreach (Segment segment in path.Segments)
             {
-                bool flag = segment is ArcPrimitive;
-                if (flag)
+                if (segment is ArcPrimitive)
                 {
                     managedPath.AddMember(ConvertArc(segment as ArcPrimitive));
                 }
@@ -274,8 +258,7 @@ namespace App.Nesting
             managedPolygon.DxfLayerName = polygon.LayerName;
             foreach (Segment segment in polygon.Edges)
             {
-                bool flag = segment is ArcPrimitive;
-                if (flag)
+                if (segment is ArcPrimitive)
                 {
                     managedPolygon.AddMember(ConvertArc(segment as ArcPrimitive));
                 }
@@ -297,15 +280,13 @@ namespace App.Nesting
             for (int i = num; i <= num2; i++)
             {
                 text += sourceText.Lines[i];
-                bool flag = i + 1 != sourceText.Lines.Count;
-                if (flag)
+                if (i + 1 != sourceText.Lines.Count)
                 {
                     text += Environment.NewLine;
                 }
             }
             ManagedText managedText = null;
-            bool flag2 = sourceText.AlignmentPoint == null;
-            if (flag2)
+            if (sourceText.AlignmentPoint == null)
             {
                 managedText = new ManagedText(text, new FontFamily("Arial"), sourceText.Height, sourceText.LineSpacingFactor, sourceText.InsertionPoint.X, sourceText.InsertionPoint.Y, sourceText.Rotation, sourceText.IsMText);
             }
@@ -315,8 +296,7 @@ namespace App.Nesting
             }
             // A normal pointing along negative Z marks mirrored text. The two flips at pi and pi/2
             // rotations, then a shift of one text height, bring it back to its reading position.
-            bool flag3 = sourceText.ZAxis.Z == -1.0;
-            if (flag3)
+            if (sourceText.ZAxis.Z == -1.0)
             {
                 managedText.Flip(managedText.GetStartPointX(), managedText.GetStartPointY(), 3.141592653589793);
                 managedText.Flip(managedText.GetStartPointX(), managedText.GetStartPointY(), 1.5707963267948966);
@@ -363,8 +343,7 @@ namespace App.Nesting
                 managedDxfText2.HorizontalAlignment = sourceText.HorizontalAlignment.ToString();
                 managedDxfText2.VerticalAlignment = sourceText.VerticalAlignment.ToString();
                 // Centre vertical alignment is written out as "Middle" for the exported text.
-                bool flag4 = managedDxfText2.VerticalAlignment == "Center";
-                if (flag4)
+                if (managedDxfText2.VerticalAlignment == "Center")
                 {
                     managedDxfText2.VerticalAlignment = "Middle";
                 }
