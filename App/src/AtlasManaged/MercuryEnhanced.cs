@@ -733,7 +733,7 @@ namespace AtlasManaged
             
             ExpandRectangularSheets(workingProblem);
             ExpandRectangularSheets(singleSheetProblem);
-            workingProblem.NestingAngle = -nestingAngle / 360.0 * 2.0 * 3.1415926535897931;
+            workingProblem.NestingAngle = -nestingAngle / 360.0 * 2.0 * Math.PI;
             workingProblem.RotateAroundReferencePoints();
             double scaleFactor = workingProblem.CalculateScaleFactor();
             // Spacing passed to the engine is never below the problem's scale factor.
@@ -992,7 +992,7 @@ namespace AtlasManaged
                     geometry = preplaced;
                 }
 			}
-			workingProblem.NestingAngle = -nestingAngle / 360.0 * 2.0 * 3.1415926535897931;
+			workingProblem.NestingAngle = -nestingAngle / 360.0 * 2.0 * Math.PI;
 			workingProblem.RotateAroundReferencePoints();
             primaryDefinition = new ProblemDefinitionNET(geometry, workingProblem.NestSheets, -nestingAngle, straightLinesOnly, spacing, partSpacing, priority, timeOut);
 			primaryDefinition.ShapeSpacing = spacing;
@@ -1125,7 +1125,7 @@ namespace AtlasManaged
 			improvementsAnnounced = false;
 			ExpandRectangularSheets(workingProblem);
 
-            workingProblem.NestingAngle = -nestingAngle / 360.0 * 2.0 * 3.1415926535897931;
+            workingProblem.NestingAngle = -nestingAngle / 360.0 * 2.0 * Math.PI;
 			workingProblem.RotateAroundReferencePoints();
 			NestProblem fineProblem = workingProblem.CloneProblem(false);
 

@@ -73,7 +73,7 @@ namespace CnsPartRotation
         {
             this.Index = index;
             this.AngleDegrees = angleDegrees;
-            this.AngleRadians = (angleDegrees * 2.0 * 3.1415926535897931) / 360.0;
+            this.AngleRadians = (angleDegrees * 2.0 * Math.PI) / 360.0;
             this.problem = sourceProblem.CloneProblem(false);
             // Rotates about the part's reference point, so the placed parts already carry the
             // rotation in their geometry.

@@ -69,7 +69,7 @@ namespace PartEditing
 		private void uiButtonRotatePartCW_Click(object sender, EventArgs e)
 		{
 			// Degrees to radians, negated for clockwise: a 45.0 step gives -0.785 rad.
-			double num = -(double)numericEditBox1.Value * 2.0 * 3.1415926535897931 / 360.0;
+			double num = -(double)numericEditBox1.Value * 2.0 * Math.PI / 360.0;
 			foreach (ImportedGeometryInfo importedGeometryInfo in _part_lst)
 			{
 				importedGeometryInfo.LayeredGeometry.Rotate(0.0, 0.0, num);
@@ -79,7 +79,7 @@ namespace PartEditing
 
 		private void uiButtonRotatePartCCW_Click(object sender, EventArgs e)
 		{
-			double num = (double)numericEditBox1.Value * 2.0 * 3.1415926535897931 / 360.0;
+			double num = (double)numericEditBox1.Value * 2.0 * Math.PI / 360.0;
 			foreach (ImportedGeometryInfo importedGeometryInfo in _part_lst)
 			{
 				importedGeometryInfo.LayeredGeometry.Rotate(0.0, 0.0, num);
@@ -106,7 +106,7 @@ namespace PartEditing
 				importedGeometryInfo.LayeredGeometry.MirrorAboutReference(1.57079632679489661);
 				// Mirroring across the vertical axis and then turning by 180 degrees gives the
 				// flip across the horizontal axis.
-				importedGeometryInfo.LayeredGeometry.Rotate(0.0, 0.0, 3.14159265358979312);
+				importedGeometryInfo.LayeredGeometry.Rotate(0.0, 0.0, Math.PI);
 				importedGeometryInfo.LayeredGeometry.IsMirrored = false;
 			}
 			RefreshPreview();

@@ -46,7 +46,7 @@ namespace Resources
             this.Index = index;
             this.AngleDegrees = angleDegrees;
             // Degrees to radians, e.g. 90 becomes about 1.5708.
-            this.AngleRadians = (angleDegrees * 2.0 * 3.1415926535897931) / 360.0;
+            this.AngleRadians = (angleDegrees * 2.0 * Math.PI) / 360.0;
             this.problem = sourceProblem.CloneProblem(false);
             // The rotation is applied through the nest angle, not the geometry. This is why the
             // batch runner later writes 2π minus this angle back onto the placed parts.

@@ -165,7 +165,7 @@ namespace App.Grid
         {
             double normalizedFirst = NormalizeAngle(firstAngle);
             double difference = Math.Abs(NormalizeAngle(secondAngle) - normalizedFirst);
-            if (difference > 3.141592653589793)
+            if (difference > Math.PI)
             {
                 difference = 6.283185307179586 - difference;
             }

@@ -298,7 +298,7 @@ namespace App.Nesting
             // rotations, then a shift of one text height, bring it back to its reading position.
             if (sourceText.ZAxis.Z == -1.0)
             {
-                managedText.Flip(managedText.GetStartPointX(), managedText.GetStartPointY(), 3.141592653589793);
+                managedText.Flip(managedText.GetStartPointX(), managedText.GetStartPointY(), Math.PI);
                 managedText.Flip(managedText.GetStartPointX(), managedText.GetStartPointY(), 1.5707963267948966);
                 ManagedLine lnGuideY = new ManagedLine(managedText.GetStartPointX(), managedText.GetStartPointY(), managedText.GetEndPointX(), managedText.GetEndPointY());
                 lnGuideY.OffsetLineRight(-managedText.TextHeight);

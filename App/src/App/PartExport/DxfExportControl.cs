@@ -365,7 +365,7 @@ namespace App.PartExport
 			}
 			if (this.comboBoxNestOrientation.Text == "180°")
 			{
-				return 3.141592653589793;
+				return Math.PI;
 			}
 			if (this.comboBoxNestOrientation.Text == "270°")
 			{

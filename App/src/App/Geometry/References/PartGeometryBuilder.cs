@@ -242,7 +242,7 @@ namespace App.Geometry.References
 				}
 				// The large-arc flag is set when the sweep exceeds π. For example, an offset angle
 				// of 4.0 rad picks the longer of the two possible arcs between the endpoints.
-				bool isLargeArc = Math.Abs(arc.OffsetAngle) > 3.141592653589793;
+				bool isLargeArc = Math.Abs(arc.OffsetAngle) > Math.PI;
 				ArcSegment arcSegment = new ArcSegment();
 				arcSegment.Point = new System.Windows.Point(arc.End.X, arc.End.Y);
 				arcSegment.Size = new System.Windows.Size(arc.Radius, arc.Radius);
@@ -296,8 +296,8 @@ namespace App.Geometry.References
 				Circle circle = loop as Circle;
 				// A circle becomes two half arcs, 0→π and π→0. A single arc whose start and end
 				// points are equal would not render in WPF.
-				ArcPrimitive firstHalf = new ArcPrimitive(circle.Center.X, circle.Center.Y, circle.Center.Z, 0.0, 3.141592653589793, circle.Radius);
-				ArcPrimitive secondHalf = new ArcPrimitive(circle.Center.X, circle.Center.Y, circle.Center.Z, 3.141592653589793, 0.0, circle.Radius);
+				ArcPrimitive firstHalf = new ArcPrimitive(circle.Center.X, circle.Center.Y, circle.Center.Z, 0.0, Math.PI, circle.Radius);
+				ArcPrimitive secondHalf = new ArcPrimitive(circle.Center.X, circle.Center.Y, circle.Center.Z, Math.PI, 0.0, circle.Radius);
 				PartGeometryBuilder.AddSegmentToFigure(firstHalf, pathFigure, true);
 				PartGeometryBuilder.AddSegmentToFigure(secondHalf, pathFigure, false);
 				return;
@@ -336,8 +336,8 @@ namespace App.Geometry.References
 			// a dot.
 			double radius = 0.01;
 			pathFigure.StartPoint = new System.Windows.Point(point.X + radius, point.Y);
-			ArcPrimitive firstHalf = new ArcPrimitive(point.X, point.Y, point.Z, 0.0, 3.141592653589793, radius);
-			ArcPrimitive secondHalf = new ArcPrimitive(point.X, point.Y, point.Z, 3.141592653589793, 0.0, radius);
+			ArcPrimitive firstHalf = new ArcPrimitive(point.X, point.Y, point.Z, 0.0, Math.PI, radius);
+			ArcPrimitive secondHalf = new ArcPrimitive(point.X, point.Y, point.Z, Math.PI, 0.0, radius);
 			PartGeometryBuilder.AddSegmentToFigure(firstHalf, pathFigure, true);
 			PartGeometryBuilder.AddSegmentToFigure(secondHalf, pathFigure, false);
 		}
@@ -556,7 +556,7 @@ namespace App.Geometry.References
 				{
 					sweepDirection = SweepDirection.Clockwise;
 				}
-				bool isLargeArc = Math.Abs(arc.OffsetAngle) > 3.141592653589793;
+				bool isLargeArc = Math.Abs(arc.OffsetAngle) > Math.PI;
 				streamGeometryContext.ArcTo(new System.Windows.Point(arc.End.X, arc.End.Y), new System.Windows.Size(arc.Radius, arc.Radius), 0.0, isLargeArc, sweepDirection, true, true);
 			}
 		}
@@ -566,8 +566,8 @@ namespace App.Geometry.References
 			if (loop is Circle)
 			{
 				Circle circle = loop as Circle;
-				ArcPrimitive firstHalf = new ArcPrimitive(circle.Center.X, circle.Center.Y, circle.Center.Z, 0.0, 3.141592653589793, circle.Radius);
-				ArcPrimitive secondHalf = new ArcPrimitive(circle.Center.X, circle.Center.Y, circle.Center.Z, 3.141592653589793, 0.0, circle.Radius);
+				ArcPrimitive firstHalf = new ArcPrimitive(circle.Center.X, circle.Center.Y, circle.Center.Z, 0.0, Math.PI, circle.Radius);
+				ArcPrimitive secondHalf = new ArcPrimitive(circle.Center.X, circle.Center.Y, circle.Center.Z, Math.PI, 0.0, circle.Radius);
 				PartGeometryBuilder.AddSegmentToStream(firstHalf, streamGeometryContext, true);
 				PartGeometryBuilder.AddSegmentToStream(secondHalf, streamGeometryContext, false);
 				return;
@@ -604,8 +604,8 @@ namespace App.Geometry.References
 		{
 			// Radius 0.01 is the same dot size used in AddPointToFigure.
 			double radius = 0.01;
-			ArcPrimitive firstHalf = new ArcPrimitive(point.X, point.Y, point.Z, 0.0, 3.141592653589793, radius);
-			ArcPrimitive secondHalf = new ArcPrimitive(point.X, point.Y, point.Z, 3.141592653589793, 0.0, radius);
+			ArcPrimitive firstHalf = new ArcPrimitive(point.X, point.Y, point.Z, 0.0, Math.PI, radius);
+			ArcPrimitive secondHalf = new ArcPrimitive(point.X, point.Y, point.Z, Math.PI, 0.0, radius);
 			PartGeometryBuilder.AddSegmentToStream(firstHalf, streamGeometryContext, true);
 			PartGeometryBuilder.AddSegmentToStream(secondHalf, streamGeometryContext, false);
 		}
