@@ -113,14 +113,14 @@ namespace AngleDialogs
 			string text = (string)this.layersList.Items[e.Index];
 		}
 
-		public void LoadLayers(Result result_0)
+		public void LoadLayers(Result result)
 		{
 			List<string> list = new List<string>();
 			// Clearing first makes a repeated call replace the list rather than append to it.
 			layersList.Items.Clear();
 			checked
 			{
-				foreach (LayeredSheet layeredSheet in result_0.Layouts)
+				foreach (LayeredSheet layeredSheet in result.Layouts)
 				{
 					foreach (LayeredGeometry layeredGeometry in layeredSheet.Parts)
 					{

@@ -51,103 +51,103 @@ namespace AngleDialogs
 		}
 
 		// Background colour of the plot.
-		public void method_0(Color colour)
+		public void SetPlotBackColour(Color colour)
 		{
 			this.plotBackColour = colour;
 			this.Invalidate();
 		}
 
 		// Border colour of the plot.
-		public void method_1(Color colour)
+		public void SetBorderColour(Color colour)
 		{
 			this.borderColour = colour;
 			this.Invalidate();
 		}
 
 		// Grid colour.
-		public void method_2(Color colour)
+		public void SetGridColour(Color colour)
 		{
 			this.gridColour = colour;
 			this.Invalidate();
 		}
 
 		// Line colour.
-		public void method_3(Color colour)
+		public void SetLineColour(Color colour)
 		{
 			this.lineColour = colour;
 			this.Invalidate();
 		}
 
 		// Text colour.
-		public void method_4(Color colour)
+		public void SetTextColour(Color colour)
 		{
 			this.textColour = colour;
 			this.Invalidate();
 		}
 
 		// Grid cell size in pixels.
-		public void method_5(int size)
+		public void SetGridSize(int size)
 		{
 			this.gridSize = Math.Max(1, size);
 			this.Invalidate();
 		}
 
 		// Horizontal distance between two points in pixels.
-		public void method_6(int step)
+		public void SetPointStep(int step)
 		{
 			this.pointStep = Math.Max(1, step);
 			this.Invalidate();
 		}
 
-		public void method_7(double value)
+		public void SetMinimum(double value)
 		{
 			this.minimum = value;
 			this.Invalidate();
 		}
 
-		public void method_8(double value)
+		public void SetMaximum(double value)
 		{
 			this.maximum = value;
 			this.Invalidate();
 		}
 
 		// Text at the bottom left (the minimum).
-		public void method_9(string text)
+		public void SetMinimumText(string text)
 		{
 			this.minimumText = text ?? "";
 			this.Invalidate();
 		}
 
 		// Text at the top left (the maximum).
-		public void method_10(string text)
+		public void SetMaximumText(string text)
 		{
 			this.maximumText = text ?? "";
 			this.Invalidate();
 		}
 
 		// Text at the top right (the latest value).
-		public void method_11(string text)
+		public void SetValueText(string text)
 		{
 			this.valueText = text ?? "";
 			this.Invalidate();
 		}
 
 		// Line width in pixels.
-		public void method_12(int width)
+		public void SetLineWidth(int width)
 		{
 			this.lineWidth = Math.Max(1, width);
 			this.Invalidate();
 		}
 
 		// Space between the control's edge and the plot in pixels.
-		public void method_13(int space)
+		public void SetPlotInset(int space)
 		{
 			this.plotInset = Math.Max(0, space);
 			this.Invalidate();
 		}
 
 		// Removes every point.
-		public void method_14()
+		public void ClearPoints()
 		{
 			this.values.Clear();
 			this.lastLabel = "";
@@ -155,7 +155,7 @@ namespace AngleDialogs
 		}
 
 		// Adds a point at the right; older points that no longer fit are dropped.
-		public void method_15(double value, string label)
+		public void AddPoint(double value, string label)
 		{
 			this.values.Add(value);
 			this.lastLabel = label ?? "";
@@ -167,7 +167,7 @@ namespace AngleDialogs
 			this.Invalidate();
 		}
 
-		public void method_17(double min, double max)
+		public void SetRange(double min, double max)
 		{
 			this.minimum = min;
 			this.maximum = max;

@@ -440,8 +440,8 @@ namespace AngleDialogs
 			this.selectedResult = null;
 			treeView1.Nodes.Clear();
 			treeView1.Update();
-			garnonoGraph1.method_14();
-			garnonoGraph1.method_17(0.0, 100.0);
+			garnonoGraph1.ClearPoints();
+			garnonoGraph1.SetRange(0.0, 100.0);
 			this.graphMinimum = 0.0;
 			this.graphMaximum = 100.0;
 			this.tickCount = 0;
@@ -468,32 +468,32 @@ namespace AngleDialogs
 				// utilisation and spans 2 points, capped at 100. For example, 83.7 gives 83 to 85.
 				this.graphMinimum = (int)straightLineUtilisation;
 				this.graphMaximum = Math.Min(this.graphMinimum + 2.0, 100.0);
-				this.garnonoGraph1.method_17(this.graphMinimum, this.graphMaximum);
-				this.garnonoGraph1.method_9(((int)this.graphMinimum).ToString("F2") + "%");
-				this.garnonoGraph1.method_10(((int)this.graphMaximum).ToString("F2") + "%");
-				this.garnonoGraph1.method_11(latest.ToString("F2") + "%");
+				this.garnonoGraph1.SetRange(this.graphMinimum, this.graphMaximum);
+				this.garnonoGraph1.SetMinimumText(((int)this.graphMinimum).ToString("F2") + "%");
+				this.garnonoGraph1.SetMaximumText(((int)this.graphMaximum).ToString("F2") + "%");
+				this.garnonoGraph1.SetValueText(latest.ToString("F2") + "%");
 				if (straightLineUtilisation != latest)
 				{
-					this.garnonoGraph1.method_15(straightLineUtilisation, "");
+					this.garnonoGraph1.AddPoint(straightLineUtilisation, "");
 				}
 				this.graphInitialised = true;
 			}
 			else
 			{
-				this.garnonoGraph1.method_11(latest.ToString("F2") + "%");
+				this.garnonoGraph1.SetValueText(latest.ToString("F2") + "%");
 				// Once the latest value comes within 1 point of the top, the ceiling moves up to 2
 				// points above the larger of the two values, capped at 100. For example, latest
 				// 84.2 with a top of 85 gives a new top of 86.2.
 				if (latest > this.graphMaximum - 1.0)
 				{
 					this.graphMaximum = Math.Min(Math.Max(latest, this.graphMaximum) + 2.0, 100.0);
-					this.garnonoGraph1.method_8(this.graphMaximum);
-					this.garnonoGraph1.method_10(((int)this.graphMaximum).ToString("F2") + "%");
+					this.garnonoGraph1.SetMaximum(this.graphMaximum);
+					this.garnonoGraph1.SetMaximumText(((int)this.graphMaximum).ToString("F2") + "%");
 				}
 			}
 			// The timer fires every 500 ms, so two ticks make one second of the label. Ticks still
 			// count while there are no results.
-			this.garnonoGraph1.method_15(latest, this.tickCount / 2 + "s");
+			this.garnonoGraph1.AddPoint(latest, this.tickCount / 2 + "s");
 		}
 
 		public void StopTimer()
@@ -743,21 +743,21 @@ namespace AngleDialogs
 			this.uiGroupBox3.Name = "uiGroupBox3";
 			this.uiGroupBox3.VisualStyle = global::Janus.Windows.UI.Dock.PanelVisualStyle.Office2007;
 			this.uiGroupBox3.Paint += this.uiGroupBox3_Paint;
-			this.garnonoGraph1.method_1(Color.FromArgb(0, 85, 0));
-			this.garnonoGraph1.method_13(2);
-			this.garnonoGraph1.method_11("");
+			this.garnonoGraph1.SetBorderColour(Color.FromArgb(0, 85, 0));
+			this.garnonoGraph1.SetPlotInset(2);
+			this.garnonoGraph1.SetValueText("");
 			this.garnonoGraph1.Cursor = Cursors.Default;
 			componentResourceManager.ApplyResources(this.garnonoGraph1, "garnonoGraph1");
-			this.garnonoGraph1.method_2(Color.FromArgb(0, 60, 0));
-			this.garnonoGraph1.method_5(12);
-			this.garnonoGraph1.method_10("");
-			this.garnonoGraph1.method_8(100.0);
-			this.garnonoGraph1.method_9("");
-			this.garnonoGraph1.method_7(0.0);
+			this.garnonoGraph1.SetGridColour(Color.FromArgb(0, 60, 0));
+			this.garnonoGraph1.SetGridSize(12);
+			this.garnonoGraph1.SetMaximumText("");
+			this.garnonoGraph1.SetMaximum(100.0);
+			this.garnonoGraph1.SetMinimumText("");
+			this.garnonoGraph1.SetMinimum(0.0);
 			this.garnonoGraph1.Name = "garnonoGraph1";
-			this.garnonoGraph1.method_6(3);
-			this.garnonoGraph1.method_12(2);
-			this.garnonoGraph1.method_4(Color.White);
+			this.garnonoGraph1.SetPointStep(3);
+			this.garnonoGraph1.SetLineWidth(2);
+			this.garnonoGraph1.SetTextColour(Color.White);
 			base.AutoScaleMode = AutoScaleMode.None;
 			this.BackColor = Color.Transparent;
 			componentResourceManager.ApplyResources(this, "$this");

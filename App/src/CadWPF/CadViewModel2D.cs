@@ -50,35 +50,35 @@ namespace CadWPF
 		}
 
 		// The view whose CompleteTransform the control reads.
-		public CadViewModel2D method_6()
+		public CadViewModel2D GetActiveView()
 		{
 			return this;
 		}
 
 		// The extents of the drawing shown, fitted by vmethod_1.
-		public void method_8(Bounds3D bounds)
+		public void SetModelBounds(Bounds3D bounds)
 		{
 			this.modelBounds = bounds ?? new Bounds3D();
 		}
 
 		// The wheel zoom.
-		public IInteractor method_9()
+		public IInteractor GetZoomInteractor()
 		{
 			return this.zoomInteractor;
 		}
 
-		// The interactor that takes the right-button drags (the pan unless replaced through method_13).
-		public IInteractor method_12()
+		// The interactor that takes the right-button drags (the pan unless replaced through SetMouseInteractor).
+		public IInteractor GetMouseInteractor()
 		{
 			return this.mouseInteractor;
 		}
 
-		public void method_13(IInteractor interactor)
+		public void SetMouseInteractor(IInteractor interactor)
 		{
 			this.mouseInteractor = interactor;
 		}
 
-		public void method_15(ArgbColor color)
+		public void SetBackColor(ArgbColor color)
 		{
 			this.backColor = color;
 		}

@@ -39,7 +39,7 @@ namespace CadWPF
 
 		public void Refresh()
 		{
-			this.method_1();
+			this.Redraw();
 		}
 
 		public void SetViewModel(CadViewModel2D viewModel)
@@ -57,7 +57,7 @@ namespace CadWPF
 		}
 
 		// Shows a layout of the drawing; this view draws every layout as the model space.
-		public void method_0(DxfModel model, DxfLayout layout, object viewport, Matrix4D transform)
+		public void ShowLayout(DxfModel model, DxfLayout layout, object viewport, Matrix4D transform)
 		{
 			this.vmethod_0(model, transform);
 		}
@@ -67,11 +67,11 @@ namespace CadWPF
 		{
 			this.model = model;
 			this.transform = transform;
-			this.method_1();
+			this.Redraw();
 		}
 
 		// Draws the drawing again (after its entities were shown or hidden).
-		public void method_1()
+		public void Redraw()
 		{
 			this.canvas.Children.Clear();
 			if (this.model == null)

@@ -326,11 +326,11 @@ namespace ControlsEnhanced
         /// spacings in the file are clamped to 0 before they reach the edit boxes. The stored
         /// values are in millimetres and are shown in the current display units.
         /// </summary>
-        private bool LoadNestProblem(string string_0)
+        private bool LoadNestProblem(string filePath)
         {
             NestProblem nestProblem;
             string str;
-            bool flag = NestProblem.LoadFromFile(string_0, out nestProblem, out str, null);
+            bool flag = NestProblem.LoadFromFile(filePath, out nestProblem, out str, null);
             if (flag)
             {
                 this.nestingXml = null;
@@ -462,19 +462,19 @@ namespace ControlsEnhanced
             }
         }
 
-        public void StartFolderWatch(string string_0, string string_1)
+        public void StartFolderWatch(string inputFolder, string outputFolder)
         {
-            if (!Directory.Exists(string_0))
+            if (!Directory.Exists(inputFolder))
             {
-                System.Windows.Forms.MessageBox.Show("Input Folder does not exist: " + string_0);
+                System.Windows.Forms.MessageBox.Show("Input Folder does not exist: " + inputFolder);
             }
-            else if (!Directory.Exists(string_1))
+            else if (!Directory.Exists(outputFolder))
             {
-                System.Windows.Forms.MessageBox.Show("Output Folder does not exist: " + string_1);
+                System.Windows.Forms.MessageBox.Show("Output Folder does not exist: " + outputFolder);
             }
             else
             {
-                this.endpointPool = new FolderWatcher(string_0, string_1);
+                this.endpointPool = new FolderWatcher(inputFolder, outputFolder);
                 this.endpointPool.FileDeleted += new FolderWatcher.FileDeletedHandler(this.OnMonitoredFileChanged);
             }
         }
@@ -484,36 +484,36 @@ namespace ControlsEnhanced
         /// is removed from the recent list so it is not offered again; a good load moves it into
         /// the list through AddMRUEntry and resets the changed and new flags.
         /// </summary>
-        private bool OpenProjectFile(string string_0)
+        private bool OpenProjectFile(string filePath)
         {
             if (this.ConfirmSaveChanges() == DialogResult.Cancel)
             {
                 return true;
             }
-            if (File.Exists(string_0))
+            if (File.Exists(filePath))
             {
                 this.StopNesting();
                 this.nestingXml = null;
                 this.ResetNestSession(true);
-                bool flag = this.LoadNestProblem(string_0);
+                bool flag = this.LoadNestProblem(filePath);
                 if (flag)
                 {
                     GlobalStatic.FileDetails.bNewProject = false;
                     GlobalStatic.FileDetails.bProjectOpen = true;
-                    GlobalStatic.FileDetails.currentProjectPath = string_0;
-                    GlobalStatic.FileDetails.currentProjectName = Path.GetFileName(string_0);
+                    GlobalStatic.FileDetails.currentProjectPath = filePath;
+                    GlobalStatic.FileDetails.currentProjectName = Path.GetFileName(filePath);
                     GlobalStatic.FileDetails.bProjectChanged = false;
                     this.UpdateWindowTitle();
-                    GlobalStatic.FileDetails.AddMRUEntry(string_0);
+                    GlobalStatic.FileDetails.AddMRUEntry(filePath);
                 }
                 else
                 {
-                    GlobalStatic.FileDetails.RemoveMRUEntry(string_0);
+                    GlobalStatic.FileDetails.RemoveMRUEntry(filePath);
                 }
                 return flag;
             }
             System.Windows.Forms.MessageBox.Show(ResourceAccessor.General_Str_FileNotFoundMovedDeleted, ResourceAccessor.General_Str_FileNotFound, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
-            GlobalStatic.FileDetails.RemoveMRUEntry(string_0);
+            GlobalStatic.FileDetails.RemoveMRUEntry(filePath);
             return false;
         }
 
@@ -570,7 +570,7 @@ namespace ControlsEnhanced
         /// writing, so the file always holds what the ribbon shows. A failed write removes the path
         /// from the recent list and leaves the changed flag set.
         /// </summary>
-        private bool SaveProjectToFile(string string_0)
+        private bool SaveProjectToFile(string filePath)
         {
             this.ApplyGlobalPartSettings(this.currentProblem);
             this.currentProblem.PartSpacing = Settings.NestSettings.MinSpacing;
@@ -580,18 +580,18 @@ namespace ControlsEnhanced
             this.currentProblem.SheetSpacingTop = Settings.NestSettings.ExtendedSheetSpacingTop;
             this.currentProblem.SheetSpacingBottom = Settings.NestSettings.ExtendedSheetSpacingBottom;
             string str2;
-            bool flag = NestProblem.SaveToFile(string_0, this.currentProblem, out str2, null);
+            bool flag = NestProblem.SaveToFile(filePath, this.currentProblem, out str2, null);
             if (flag)
             {
                 GlobalStatic.FileDetails.bProjectChanged = false;
                 GlobalStatic.FileDetails.bNewProject = false;
-                GlobalStatic.FileDetails.currentProjectPath = string_0;
-                GlobalStatic.FileDetails.currentProjectName = Path.GetFileName(string_0);
+                GlobalStatic.FileDetails.currentProjectPath = filePath;
+                GlobalStatic.FileDetails.currentProjectName = Path.GetFileName(filePath);
                 this.UpdateWindowTitle();
-                GlobalStatic.FileDetails.AddMRUEntry(string_0);
+                GlobalStatic.FileDetails.AddMRUEntry(filePath);
                 return flag;
             }
-            GlobalStatic.FileDetails.RemoveMRUEntry(string_0);
+            GlobalStatic.FileDetails.RemoveMRUEntry(filePath);
             return flag;
         }
 
@@ -799,9 +799,9 @@ namespace ControlsEnhanced
         /// When angle editing is allowed, the tilt is taken from the job and the tilt box is
         /// locked.
         /// </summary>
-        public void LoadNestingXml(string string_0)
+        public void LoadNestingXml(string path)
         {
-            this.nestingXml = new NorriTecXML(string_0);
+            this.nestingXml = new NorriTecXML(path);
             foreach (ImportedGeometryInfo info in this.nestingXml.Problem.Parts)
             {
                 if (info.LayeredGeometry.NestGeometry.AvailableAngles < -1E-13)
@@ -827,7 +827,7 @@ namespace ControlsEnhanced
             this.radMaskedEditBoxSpacingRight.Text = this.nestingXml.NestingDirection.ToString(CultureInfo.InvariantCulture);
         }
 
-        public void HandleNestingEvent(string string_0)
+        public void HandleNestingEvent(string message)
         {
         }
 

@@ -371,7 +371,7 @@ namespace ControlsEnhanced
             }
         }
 
-        private void timer_1_Tick(object sender, EventArgs e)
+        private void elapsedTimer_Tick(object sender, EventArgs e)
         {
             // The countdown stops at zero, while the count-up has no upper bound.
             if (elapsedTimeVisible)
@@ -427,7 +427,7 @@ namespace ControlsEnhanced
             return num;
         }
 
-        private void timer_0_Tick(object sender, EventArgs e)
+        private void nestTimeoutTimer_Tick(object sender, EventArgs e)
         {
             // Stopping the timer makes the timeout fire only once per run.
             nestTimeoutTimer.Stop();

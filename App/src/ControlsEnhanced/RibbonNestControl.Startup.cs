@@ -154,10 +154,10 @@ namespace ControlsEnhanced
                 this.radGridViewPartStats.TableElement.ForeColor = Color.Black;
                 this.sheetBrowser1.GridBackgroundColour = Color.White;
                 this.sheetBrowser1.GridTextColour = Color.Black;
-                this.layout1.ResultsBrowser.Graph.method_0(Color.White);
-                this.layout1.ResultsBrowser.Graph.method_3(Color.Black);
-                this.layout1.ResultsBrowser.Graph.method_4(Color.Black);
-                this.layout1.ResultsBrowser.Graph.method_2(Color.Gray);
+                this.layout1.ResultsBrowser.Graph.SetPlotBackColour(Color.White);
+                this.layout1.ResultsBrowser.Graph.SetLineColour(Color.Black);
+                this.layout1.ResultsBrowser.Graph.SetTextColour(Color.Black);
+                this.layout1.ResultsBrowser.Graph.SetGridColour(Color.Gray);
             }
             else
             {
@@ -320,10 +320,10 @@ namespace ControlsEnhanced
         }
 
         /// <summary>
-        /// Starts the external updater. "/checknow" is used only when bool_7 is true; otherwise
-        /// "/silent" is used after a one-second pause. string_0 is appended to the update query.
+        /// Starts the external updater. "/checknow" is used only when checkNow is true; otherwise
+        /// "/silent" is used after a one-second pause. serialNumber is appended to the update query.
         /// </summary>
-        public static void CheckForUpdates(string string_0, bool bool_7 = false)
+        public static void CheckForUpdates(string serialNumber, bool checkNow = false)
         {
             string arguments = "/checknow";
             try
@@ -352,7 +352,7 @@ namespace ControlsEnhanced
                 ErrorReporter.ReportException(ex);
             }
 
-            if (!bool_7)
+            if (!checkNow)
             {
                 arguments = "/silent";
                 Thread.Sleep(1000);
@@ -362,7 +362,7 @@ namespace ControlsEnhanced
             {
                 // The process handle is closed at once; the updater is not waited on. A failure to
                 // start it is reported and not rethrown.
-                Process.Start(Path.Combine(Application.StartupPath, "updater.exe"), arguments + " -url \"http://www.licensing.example/api/updates/" + string_0 + "\"").Close();
+                Process.Start(Path.Combine(Application.StartupPath, "updater.exe"), arguments + " -url \"http://www.licensing.example/api/updates/" + serialNumber + "\"").Close();
             }
             catch (Exception ex)
             {

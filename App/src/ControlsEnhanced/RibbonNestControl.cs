@@ -363,10 +363,10 @@ namespace ControlsEnhanced
 			mercuryEnhanced.StatusChanged += new StatusChangedHandler(OnNestStatusChanged);
 			mercuryEnhanced.Stopped += OnNestStopped;
 			mercuryEnhanced.ErrorOccurred += new ErrorOccurredHandler(OnNestErrorOccurred);
-			nestTimeoutTimer.Tick += timer_0_Tick;
+			nestTimeoutTimer.Tick += nestTimeoutTimer_Tick;
 			// One-second ticks drive the elapsed-time display.
 			elapsedTimer.Interval = 1000;
-			elapsedTimer.Tick += timer_1_Tick;
+			elapsedTimer.Tick += elapsedTimer_Tick;
 		}
 
 		/// <summary>

@@ -28,7 +28,7 @@ namespace Import
 		/// <summary>
 		/// The extents of the drawing, which the WPF view fits into its window.
 		/// </summary>
-		public Bounds3D method_0()
+		public Bounds3D GetBounds()
 		{
 			BoundsCalculator calculator = new BoundsCalculator();
 			calculator.GetBounds(this.DxfModel);

@@ -49,14 +49,14 @@ namespace ImportWPF
                 // direction. A new args object is built because Delta cannot be set.
                 e = new MouseWheelEventArgs(e.MouseDevice, e.Timestamp, -e.Delta);
             }
-            // The wheel is handled only while the method_12 object is missing or inactive, so it
-            // does nothing during a right-button drag. method_9 is activated for this single event
-            // and then deactivated again.
-            if (cadViewModel.method_12() == null || !cadViewModel.method_12().IsActive)
+            // The wheel is handled only while the mouse interactor (GetMouseInteractor) is missing or
+            // inactive, so it does nothing during a right-button drag. The zoom interactor
+            // (GetZoomInteractor) is activated for this single event and then deactivated again.
+            if (cadViewModel.GetMouseInteractor() == null || !cadViewModel.GetMouseInteractor().IsActive)
             {
-                cadViewModel.method_9().Activate();
-                cadViewModel.method_9().ProcessMouseWheel(new CanonicalMouseEventArgs(e, drawingContainer), GetInteractionContext(drawingContainer));
-                cadViewModel.method_9().Deactivate();
+                cadViewModel.GetZoomInteractor().Activate();
+                cadViewModel.GetZoomInteractor().ProcessMouseWheel(new CanonicalMouseEventArgs(e, drawingContainer), GetInteractionContext(drawingContainer));
+                cadViewModel.GetZoomInteractor().Deactivate();
             }
             AdjustStrokeThickness();
             SendViewChanged();
@@ -64,11 +64,11 @@ namespace ImportWPF
 
         internal void ProcessExternalMouseWheel(MouseWheelEventArgs e, Grid containerGrid)
         {
-            if (cadViewModel.method_12() == null || !cadViewModel.method_12().IsActive)
+            if (cadViewModel.GetMouseInteractor() == null || !cadViewModel.GetMouseInteractor().IsActive)
             {
-                cadViewModel.method_9().Activate();
-                cadViewModel.method_9().ProcessMouseWheel(new CanonicalMouseEventArgs(e, containerGrid), GetInteractionContext(containerGrid));
-                cadViewModel.method_9().Deactivate();
+                cadViewModel.GetZoomInteractor().Activate();
+                cadViewModel.GetZoomInteractor().ProcessMouseWheel(new CanonicalMouseEventArgs(e, containerGrid), GetInteractionContext(containerGrid));
+                cadViewModel.GetZoomInteractor().Deactivate();
             }
             AdjustStrokeThickness();
             SendViewChanged();
@@ -83,7 +83,7 @@ namespace ImportWPF
             {
                 if (element is System.Windows.Shapes.Path)
                 {
-                    (element as System.Windows.Shapes.Path).StrokeThickness = 0.5 / cadViewModel.method_6().CompleteTransform.M00;
+                    (element as System.Windows.Shapes.Path).StrokeThickness = 0.5 / cadViewModel.GetActiveView().CompleteTransform.M00;
                 }
             }
         }
@@ -91,11 +91,11 @@ namespace ImportWPF
         private void Canvas_RightButtonDown(object sender, MouseButtonEventArgs e)
         {
             // Capture makes moves and the button-up reach this grid even when the cursor leaves
-            // it. Releasing the capture raises LostMouseCapture, which deactivates the method_12
-            // object.
+            // it. Releasing the capture raises LostMouseCapture, which deactivates the mouse interactor
+            // (GetMouseInteractor).
             drawingContainer.CaptureMouse();
-            cadViewModel.method_12().Activate();
-            e.Handled = cadViewModel.method_12().ProcessMouseButtonDown(new CanonicalMouseEventArgs(e, drawingContainer), GetInteractionContext(drawingContainer));
+            cadViewModel.GetMouseInteractor().Activate();
+            e.Handled = cadViewModel.GetMouseInteractor().ProcessMouseButtonDown(new CanonicalMouseEventArgs(e, drawingContainer), GetInteractionContext(drawingContainer));
             SendViewChanged();
         }
 
@@ -105,8 +105,8 @@ namespace ImportWPF
             // return early. Only ProcessExternalRightButtonUp clears it, so the host must forward
             // the matching button-up.
             _bExternalPanController = true;
-            cadViewModel.method_12().Activate();
-            e.Handled = cadViewModel.method_12().ProcessMouseButtonDown(new CanonicalMouseEventArgs(e, containerGrid), GetInteractionContext(containerGrid));
+            cadViewModel.GetMouseInteractor().Activate();
+            e.Handled = cadViewModel.GetMouseInteractor().ProcessMouseButtonDown(new CanonicalMouseEventArgs(e, containerGrid), GetInteractionContext(containerGrid));
             SendViewChanged();
         }
 
@@ -115,7 +115,7 @@ namespace ImportWPF
             // The bounds come from the grid that received the event. Forwarded events therefore
             // map against the host grid's size, not this control's.
             return new InteractionContext(new WW.Math.Geometry.Rectangle2D(0, 0, grid.ActualWidth, grid.ActualHeight),
-                (cadViewModel.method_6()).CompleteTransform, false, new ArgbColor((int)ColourScheme.ColourScheme.GSCADBackground.R, (int)ColourScheme.ColourScheme.GSCADBackground.G, (int)ColourScheme.ColourScheme.GSCADBackground.B));
+                (cadViewModel.GetActiveView()).CompleteTransform, false, new ArgbColor((int)ColourScheme.ColourScheme.GSCADBackground.R, (int)ColourScheme.ColourScheme.GSCADBackground.G, (int)ColourScheme.ColourScheme.GSCADBackground.B));
         }
 
         private void Canvas_RightButtonUp(object sender, MouseButtonEventArgs e)
@@ -124,20 +124,20 @@ namespace ImportWPF
             {
                 return;
             }
-            if (cadViewModel.method_12() != null)
+            if (cadViewModel.GetMouseInteractor() != null)
             {
                 drawingContainer.ReleaseMouseCapture();
-                e.Handled = cadViewModel.method_12().ProcessMouseButtonUp(new CanonicalMouseEventArgs(e, drawingContainer), GetInteractionContext(drawingContainer));
+                e.Handled = cadViewModel.GetMouseInteractor().ProcessMouseButtonUp(new CanonicalMouseEventArgs(e, drawingContainer), GetInteractionContext(drawingContainer));
             }
             SendViewChanged();
         }
 
         internal void ProcessExternalRightButtonUp(MouseButtonEventArgs e, Grid containerGrid)
         {
-            if (cadViewModel.method_12() != null)
+            if (cadViewModel.GetMouseInteractor() != null)
             {
-                e.Handled = cadViewModel.method_12().ProcessMouseButtonUp(new CanonicalMouseEventArgs(e, containerGrid), GetInteractionContext(containerGrid));
-                cadViewModel.method_12().Deactivate();
+                e.Handled = cadViewModel.GetMouseInteractor().ProcessMouseButtonUp(new CanonicalMouseEventArgs(e, containerGrid), GetInteractionContext(containerGrid));
+                cadViewModel.GetMouseInteractor().Deactivate();
             }
             SendViewChanged();
             _bExternalPanController = false;
@@ -149,32 +149,32 @@ namespace ImportWPF
             {
                 return;
             }
-            if (cadViewModel.method_12() != null)
+            if (cadViewModel.GetMouseInteractor() != null)
             {
-                cadViewModel.method_12().ProcessMouseMove(new CanonicalMouseEventArgs(e, drawingContainer), GetInteractionContext(drawingContainer));
+                cadViewModel.GetMouseInteractor().ProcessMouseMove(new CanonicalMouseEventArgs(e, drawingContainer), GetInteractionContext(drawingContainer));
             }
             SendViewChanged();
         }
 
         internal void ProcessExternalMouseMove(MouseEventArgs e, Grid containerGrid)
         {
-            if (cadViewModel.method_12() != null)
+            if (cadViewModel.GetMouseInteractor() != null)
             {
-                cadViewModel.method_12().ProcessMouseMove(new CanonicalMouseEventArgs(e, containerGrid), GetInteractionContext(containerGrid));
+                cadViewModel.GetMouseInteractor().ProcessMouseMove(new CanonicalMouseEventArgs(e, containerGrid), GetInteractionContext(containerGrid));
             }
             SendViewChanged();
         }
 
         private void Canvas_LostMouseCapture(object sender, MouseEventArgs e)
         {
-            if (cadViewModel.method_12() != null)
+            if (cadViewModel.GetMouseInteractor() != null)
             {
-                cadViewModel.method_12().Deactivate();
+                cadViewModel.GetMouseInteractor().Deactivate();
                 // Puts back the saved interactor and then clears the field, so it is restored only
                 // once.
                 if (beforeOverrideInteractor != null)
                 {
-                    cadViewModel.method_13(beforeOverrideInteractor);
+                    cadViewModel.SetMouseInteractor(beforeOverrideInteractor);
                     beforeOverrideInteractor = null;
                 }
             }
@@ -200,13 +200,13 @@ namespace ImportWPF
                     && !editDxfModel.Header.ShowModelSpace)
                 {
                     DxfLayout layout = editDxfModel.ActiveLayout;
-                    cadViewModel.method_8(autoCadModel.method_0());
+                    cadViewModel.SetModelBounds(autoCadModel.GetBounds());
                     cadViewModel.vmethod_1();
-                    canvasCadView.method_0(editDxfModel, layout, null, WW.Math.Matrix4D.Identity);
+                    canvasCadView.ShowLayout(editDxfModel, layout, null, WW.Math.Matrix4D.Identity);
                 }
                 else
                 {
-                    cadViewModel.method_8(autoCadModel.method_0());
+                    cadViewModel.SetModelBounds(autoCadModel.GetBounds());
                     cadViewModel.vmethod_1();
                     canvasCadView.vmethod_0(editDxfModel, WW.Math.Matrix4D.Identity);
                     AdjustStrokeThickness();
@@ -222,7 +222,7 @@ namespace ImportWPF
         {
             if (ViewChanged != null)
             {
-                ViewChanged((cadViewModel.method_6()).CompleteTransform);
+                ViewChanged((cadViewModel.GetActiveView()).CompleteTransform);
             }
         }
 
@@ -232,7 +232,7 @@ namespace ImportWPF
 
         public void Redraw()
         {
-            canvasCadView.method_1();
+            canvasCadView.Redraw();
         }
 
         public ICadView2D CurrentCadView
@@ -279,7 +279,7 @@ namespace ImportWPF
         {
             // drawingContainer is assigned in InitializeComponent, so this must run after it.
             cadViewModel = new CadViewModel2D(drawingContainer);
-            cadViewModel.method_15(ArgbColor.FromRgb((int)ColourScheme.ColourScheme.GSCADBackground.R, (int)ColourScheme.ColourScheme.GSCADBackground.G, (int)ColourScheme.ColourScheme.GSCADBackground.B));
+            cadViewModel.SetBackColor(ArgbColor.FromRgb((int)ColourScheme.ColourScheme.GSCADBackground.R, (int)ColourScheme.ColourScheme.GSCADBackground.G, (int)ColourScheme.ColourScheme.GSCADBackground.B));
             cadViewModel.vmethod_0();
             canvasCadView = new CanvasCadView2D();
             CurrentCadView = canvasCadView;

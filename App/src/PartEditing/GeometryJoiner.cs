@@ -96,8 +96,8 @@ namespace PartEditing
 						chain.Layers.Add(node);
 						chain.IsDirty = false;
 						int linkCount;
-						// Walks forward from the chain's current tail. bool_1 says which end of
-						// the last node is free: list_1 holds links from its end, list_0 from its
+						// Walks forward from the chain's current tail. IsActive says which end of
+						// the last node is free: Faces holds links from its end, Edges from its
 						// start.
 						while ((linkCount = chain.IsActive ? chain.Layers.Last<GeometryNode>().Faces.Count : chain.Layers.Last<GeometryNode>().Edges.Count) != 0)
 						{
@@ -144,8 +144,8 @@ namespace PartEditing
 							nextNode.IsVisible = true;
 							chain.Layers.Add(nextNode);
 							// Joining to the neighbour's start (IsOption4) leaves its end free, so
-							// the walk continues from list_1. Joining to its end continues from
-							// list_0.
+							// the walk continues from Faces. Joining to its end continues from
+							// Edges.
 							if (bestLink.IsOption4)
 							{
 								chain.IsActive = true;
@@ -190,8 +190,8 @@ namespace PartEditing
 								{
 									break;
 								}
-								// Links are inserted at the front so list_1[i-1] keeps joining
-								// list_0[i-1] to list_0[i].
+								// Links are inserted at the front so Segments[i-1] keeps joining
+								// Layers[i-1] to Layers[i].
 								chain.Segments.Insert(0, bestLink);
 								if (bestLink.SecondIndex == chain.Priority)
 								{
@@ -202,7 +202,7 @@ namespace PartEditing
 								previousNode.IsVisible = true;
 								chain.Layers.Insert(0, previousNode);
 								// Reached at the neighbour's start, the neighbour's end now faces
-								// the chain, so its start becomes the new free head end (bool_0
+								// the chain, so its start becomes the new free head end (IsLocked
 								// false).
 								if (bestLink.IsOption4)
 								{
@@ -606,7 +606,7 @@ namespace PartEditing
 		}
 
 		/// <summary>
-		/// Like BuildPolygon, but for an open chain. When the head's free end is its start (bool_0
+		/// Like BuildPolygon, but for an open chain. When the head's free end is its start (IsLocked
 		/// false), members are linked end-to-start in the reverse direction and flipped afterwards.
 		/// </summary>
 		private static ManagedGeometry BuildPath(GeometryChain chain)

@@ -23,11 +23,11 @@ namespace App.Editing
 			set
 			{
 				// Read only on Load, so set this before the dialog is shown.
-				string_0 = value;
+				licenseAgreementPath = value;
 			}
 		}
 
-		private string string_0 = "";
+		private string licenseAgreementPath = "";
 
 		public LicenseAgreementViewer()
 		{
@@ -74,7 +74,7 @@ namespace App.Editing
 			{
 				// LoadFile on a path parses the file as RTF; an empty path, missing file or
 				// non-RTF content throws and lands in the catch below.
-				richTextBox1.LoadFile(string_0);
+				richTextBox1.LoadFile(licenseAgreementPath);
 			}
 			catch
 			{
