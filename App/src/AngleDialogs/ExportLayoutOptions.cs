@@ -16,11 +16,11 @@ namespace AngleDialogs
 {
 	internal sealed class ExportLayoutOptions : Form
 	{
-		private IContainer icontainer_0;
+		private IContainer components;
 
-		private OfficeFormAdorner officeFormAdorner_0;
+		private OfficeFormAdorner officeFormAdorner;
 
-		private VisualStyleManager visualStyleManager_0;
+		private VisualStyleManager visualStyleManager;
 
 		private UIGroupBox uiGroupBox1;
 
@@ -166,7 +166,7 @@ namespace AngleDialogs
 				{
 					return;
 				}
-				ThemeHelper.ApplyColourScheme(this.visualStyleManager_0, this.officeFormAdorner_0, this);
+				ThemeHelper.ApplyColourScheme(this.visualStyleManager, this.officeFormAdorner, this);
 				this.uiCheckBoxOutputSheets.Checked = Settings.DXFExportOptions.OutputSheet;
 				// Setting Checked to the value it already has raises no CheckedChanged, so the
 				// edit box is disabled here directly when sheet output is off.
@@ -203,9 +203,9 @@ namespace AngleDialogs
 		{
 			checked
 			{
-				if (disposing && this.icontainer_0 != null)
+				if (disposing && this.components != null)
 				{
-					this.icontainer_0.Dispose();
+					this.components.Dispose();
 				}
 				base.Dispose(disposing);
 			}
@@ -213,13 +213,13 @@ namespace AngleDialogs
 
 		private void InitializeComponent()
 		{
-			this.icontainer_0 = new System.ComponentModel.Container();
+			this.components = new System.ComponentModel.Container();
 			Janus.Windows.Common.JanusColorScheme janusColorScheme = new Janus.Windows.Common.JanusColorScheme();
 			Janus.Windows.Common.JanusColorScheme janusColorScheme2 = new Janus.Windows.Common.JanusColorScheme();
 			Janus.Windows.Common.JanusColorScheme janusColorScheme3 = new Janus.Windows.Common.JanusColorScheme();
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ExportLayoutOptions));
-			this.officeFormAdorner_0 = new Janus.Windows.Ribbon.OfficeFormAdorner(this.icontainer_0);
-			this.visualStyleManager_0 = new Janus.Windows.Common.VisualStyleManager(this.icontainer_0);
+			this.officeFormAdorner = new Janus.Windows.Ribbon.OfficeFormAdorner(this.components);
+			this.visualStyleManager = new Janus.Windows.Common.VisualStyleManager(this.components);
 			this.uiGroupBox1 = new Janus.Windows.EditControls.UIGroupBox();
 			this.uiGroupBoxUnits = new Janus.Windows.EditControls.UIGroupBox();
 			this.uiRadioButtonUnitsIN = new Janus.Windows.EditControls.UIRadioButton();
@@ -235,7 +235,7 @@ namespace AngleDialogs
 			this.layersList = new System.Windows.Forms.CheckedListBox();
 			this.uiButtonCancel = new Janus.Windows.EditControls.UIButton();
 			this.uiButtonExport = new Janus.Windows.EditControls.UIButton();
-			((System.ComponentModel.ISupportInitialize)this.officeFormAdorner_0).BeginInit();
+			((System.ComponentModel.ISupportInitialize)this.officeFormAdorner).BeginInit();
 			((System.ComponentModel.ISupportInitialize)this.uiGroupBox1).BeginInit();
 			this.uiGroupBox1.SuspendLayout();
 			((System.ComponentModel.ISupportInitialize)this.uiGroupBoxUnits).BeginInit();
@@ -247,8 +247,8 @@ namespace AngleDialogs
 			((System.ComponentModel.ISupportInitialize)this.uiGroupBoxChooseLayers).BeginInit();
 			this.uiGroupBoxChooseLayers.SuspendLayout();
 			base.SuspendLayout();
-			this.officeFormAdorner_0.Form = this;
-			this.officeFormAdorner_0.Office2007CustomColor = System.Drawing.Color.Empty;
+			this.officeFormAdorner.Form = this;
+			this.officeFormAdorner.Office2007CustomColor = System.Drawing.Color.Empty;
 			janusColorScheme.HighlightTextColor = System.Drawing.SystemColors.HighlightText;
 			janusColorScheme.Name = "Blue";
 			janusColorScheme.Office2007ColorScheme = Janus.Windows.Common.Office2007ColorScheme.Blue;
@@ -264,10 +264,10 @@ namespace AngleDialogs
 			janusColorScheme3.Office2007ColorScheme = Janus.Windows.Common.Office2007ColorScheme.Black;
 			janusColorScheme3.Office2007CustomColor = System.Drawing.Color.Empty;
 			janusColorScheme3.VisualStyle = Janus.Windows.Common.VisualStyle.Office2010;
-			this.visualStyleManager_0.ColorSchemes.Add(janusColorScheme);
-			this.visualStyleManager_0.ColorSchemes.Add(janusColorScheme2);
-			this.visualStyleManager_0.ColorSchemes.Add(janusColorScheme3);
-			this.visualStyleManager_0.DefaultColorScheme = "Blue";
+			this.visualStyleManager.ColorSchemes.Add(janusColorScheme);
+			this.visualStyleManager.ColorSchemes.Add(janusColorScheme2);
+			this.visualStyleManager.ColorSchemes.Add(janusColorScheme3);
+			this.visualStyleManager.DefaultColorScheme = "Blue";
 			this.uiGroupBox1.BackgroundStyle = Janus.Windows.EditControls.BackgroundStyle.Panel;
 			this.uiGroupBox1.Controls.Add(this.uiGroupBoxUnits);
 			this.uiGroupBox1.Controls.Add(this.uiGroupBoxSheetLayer);
@@ -280,7 +280,7 @@ namespace AngleDialogs
 			this.uiGroupBox1.Name = "uiGroupBox1";
 			this.uiGroupBox1.Office2007ColorScheme = Janus.Windows.UI.Office2007ColorScheme.Blue;
 			this.uiGroupBox1.VisualStyle = Janus.Windows.UI.Dock.PanelVisualStyle.Office2003;
-			this.uiGroupBox1.VisualStyleManager = this.visualStyleManager_0;
+			this.uiGroupBox1.VisualStyleManager = this.visualStyleManager;
 			this.uiGroupBoxUnits.BackColor = System.Drawing.Color.Transparent;
 			this.uiGroupBoxUnits.Controls.Add(this.uiRadioButtonUnitsIN);
 			this.uiGroupBoxUnits.Controls.Add(this.uiRadioButtonUnitsMM);
@@ -288,17 +288,17 @@ namespace AngleDialogs
 			this.uiGroupBoxUnits.Name = "uiGroupBoxUnits";
 			this.uiGroupBoxUnits.Office2007ColorScheme = Janus.Windows.UI.Office2007ColorScheme.Blue;
 			this.uiGroupBoxUnits.VisualStyle = Janus.Windows.UI.Dock.PanelVisualStyle.Office2003;
-			this.uiGroupBoxUnits.VisualStyleManager = this.visualStyleManager_0;
+			this.uiGroupBoxUnits.VisualStyleManager = this.visualStyleManager;
 			resources.ApplyResources(this.uiRadioButtonUnitsIN, "uiRadioButtonUnitsIN");
 			this.uiRadioButtonUnitsIN.Name = "uiRadioButtonUnitsIN";
 			this.uiRadioButtonUnitsIN.Office2007ColorScheme = Janus.Windows.UI.Office2007ColorScheme.Blue;
-			this.uiRadioButtonUnitsIN.VisualStyleManager = this.visualStyleManager_0;
+			this.uiRadioButtonUnitsIN.VisualStyleManager = this.visualStyleManager;
 			this.uiRadioButtonUnitsMM.Checked = true;
 			resources.ApplyResources(this.uiRadioButtonUnitsMM, "uiRadioButtonUnitsMM");
 			this.uiRadioButtonUnitsMM.Name = "uiRadioButtonUnitsMM";
 			this.uiRadioButtonUnitsMM.Office2007ColorScheme = Janus.Windows.UI.Office2007ColorScheme.Blue;
 			this.uiRadioButtonUnitsMM.TabStop = true;
-			this.uiRadioButtonUnitsMM.VisualStyleManager = this.visualStyleManager_0;
+			this.uiRadioButtonUnitsMM.VisualStyleManager = this.visualStyleManager;
 			this.uiGroupBoxSheetLayer.BackColor = System.Drawing.Color.Transparent;
 			this.uiGroupBoxSheetLayer.Controls.Add(this.labelSheetLayerName);
 			this.uiGroupBoxSheetLayer.Controls.Add(this.uiCheckBoxOutputSheets);
@@ -307,14 +307,14 @@ namespace AngleDialogs
 			this.uiGroupBoxSheetLayer.Name = "uiGroupBoxSheetLayer";
 			this.uiGroupBoxSheetLayer.Office2007ColorScheme = Janus.Windows.UI.Office2007ColorScheme.Blue;
 			this.uiGroupBoxSheetLayer.VisualStyle = Janus.Windows.UI.Dock.PanelVisualStyle.Office2003;
-			this.uiGroupBoxSheetLayer.VisualStyleManager = this.visualStyleManager_0;
+			this.uiGroupBoxSheetLayer.VisualStyleManager = this.visualStyleManager;
 			resources.ApplyResources(this.labelSheetLayerName, "labelSheetLayerName");
 			this.labelSheetLayerName.Name = "labelSheetLayerName";
 			this.uiCheckBoxOutputSheets.BackColor = System.Drawing.Color.Transparent;
 			resources.ApplyResources(this.uiCheckBoxOutputSheets, "uiCheckBoxOutputSheets");
 			this.uiCheckBoxOutputSheets.Name = "uiCheckBoxOutputSheets";
 			this.uiCheckBoxOutputSheets.Office2007ColorScheme = Janus.Windows.UI.Office2007ColorScheme.Blue;
-			this.uiCheckBoxOutputSheets.VisualStyleManager = this.visualStyleManager_0;
+			this.uiCheckBoxOutputSheets.VisualStyleManager = this.visualStyleManager;
 			this.uiCheckBoxOutputSheets.CheckedChanged += new System.EventHandler(this.uiCheckBoxOutputSheets_CheckedChanged);
 			resources.ApplyResources(this.editBoxSheetLayerName, "editBoxSheetLayerName");
 			this.editBoxSheetLayerName.Name = "editBoxSheetLayerName";
@@ -325,24 +325,24 @@ namespace AngleDialogs
 			this.uiGroupBoxMultiSheet.Name = "uiGroupBoxMultiSheet";
 			this.uiGroupBoxMultiSheet.Office2007ColorScheme = Janus.Windows.UI.Office2007ColorScheme.Blue;
 			this.uiGroupBoxMultiSheet.VisualStyle = Janus.Windows.UI.Dock.PanelVisualStyle.Office2003;
-			this.uiGroupBoxMultiSheet.VisualStyleManager = this.visualStyleManager_0;
+			this.uiGroupBoxMultiSheet.VisualStyleManager = this.visualStyleManager;
 			resources.ApplyResources(this.uiRadioButtonMultipleToManyDXF, "uiRadioButtonMultipleToManyDXF");
 			this.uiRadioButtonMultipleToManyDXF.Name = "uiRadioButtonMultipleToManyDXF";
 			this.uiRadioButtonMultipleToManyDXF.Office2007ColorScheme = Janus.Windows.UI.Office2007ColorScheme.Blue;
-			this.uiRadioButtonMultipleToManyDXF.VisualStyleManager = this.visualStyleManager_0;
+			this.uiRadioButtonMultipleToManyDXF.VisualStyleManager = this.visualStyleManager;
 			this.uiRadioButtonMultipleToSameDXF.Checked = true;
 			resources.ApplyResources(this.uiRadioButtonMultipleToSameDXF, "uiRadioButtonMultipleToSameDXF");
 			this.uiRadioButtonMultipleToSameDXF.Name = "uiRadioButtonMultipleToSameDXF";
 			this.uiRadioButtonMultipleToSameDXF.Office2007ColorScheme = Janus.Windows.UI.Office2007ColorScheme.Blue;
 			this.uiRadioButtonMultipleToSameDXF.TabStop = true;
-			this.uiRadioButtonMultipleToSameDXF.VisualStyleManager = this.visualStyleManager_0;
+			this.uiRadioButtonMultipleToSameDXF.VisualStyleManager = this.visualStyleManager;
 			this.uiGroupBoxChooseLayers.BackColor = System.Drawing.Color.Transparent;
 			this.uiGroupBoxChooseLayers.Controls.Add(this.layersList);
 			resources.ApplyResources(this.uiGroupBoxChooseLayers, "uiGroupBoxChooseLayers");
 			this.uiGroupBoxChooseLayers.Name = "uiGroupBoxChooseLayers";
 			this.uiGroupBoxChooseLayers.Office2007ColorScheme = Janus.Windows.UI.Office2007ColorScheme.Blue;
 			this.uiGroupBoxChooseLayers.VisualStyle = Janus.Windows.UI.Dock.PanelVisualStyle.Office2003;
-			this.uiGroupBoxChooseLayers.VisualStyleManager = this.visualStyleManager_0;
+			this.uiGroupBoxChooseLayers.VisualStyleManager = this.visualStyleManager;
 			this.layersList.BackColor = System.Drawing.Color.FromArgb(253, 253, 253);
 			this.layersList.CheckOnClick = true;
 			resources.ApplyResources(this.layersList, "layersList");
@@ -354,13 +354,13 @@ namespace AngleDialogs
 			this.uiButtonCancel.Name = "uiButtonCancel";
 			this.uiButtonCancel.Office2007ColorScheme = Janus.Windows.UI.Office2007ColorScheme.Blue;
 			this.uiButtonCancel.VisualStyle = Janus.Windows.UI.VisualStyle.Office2010;
-			this.uiButtonCancel.VisualStyleManager = this.visualStyleManager_0;
+			this.uiButtonCancel.VisualStyleManager = this.visualStyleManager;
 			this.uiButtonExport.DialogResult = System.Windows.Forms.DialogResult.OK;
 			resources.ApplyResources(this.uiButtonExport, "uiButtonExport");
 			this.uiButtonExport.Name = "uiButtonExport";
 			this.uiButtonExport.Office2007ColorScheme = Janus.Windows.UI.Office2007ColorScheme.Blue;
 			this.uiButtonExport.VisualStyle = Janus.Windows.UI.VisualStyle.Office2010;
-			this.uiButtonExport.VisualStyleManager = this.visualStyleManager_0;
+			this.uiButtonExport.VisualStyleManager = this.visualStyleManager;
 			this.uiButtonExport.Click += new System.EventHandler(this.uiButtonExport_Click);
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
 			resources.ApplyResources(this, "$this");
@@ -368,7 +368,7 @@ namespace AngleDialogs
 			base.Controls.Add(this.uiGroupBox1);
 			this.Name = "ExportLayoutOptions";
 			this.Load += new System.EventHandler(this.ExportLayoutOptions_Load);
-			((System.ComponentModel.ISupportInitialize)this.officeFormAdorner_0).EndInit();
+			((System.ComponentModel.ISupportInitialize)this.officeFormAdorner).EndInit();
 			((System.ComponentModel.ISupportInitialize)this.uiGroupBox1).EndInit();
 			this.uiGroupBox1.ResumeLayout(false);
 			((System.ComponentModel.ISupportInitialize)this.uiGroupBoxUnits).EndInit();

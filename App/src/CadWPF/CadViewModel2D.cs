@@ -55,7 +55,7 @@ namespace CadWPF
 			return this;
 		}
 
-		// The extents of the drawing shown, fitted by vmethod_1.
+		// The extents of the drawing shown, fitted by FitExtents.
 		public void SetModelBounds(Bounds3D bounds)
 		{
 			this.modelBounds = bounds ?? new Bounds3D();
@@ -84,14 +84,14 @@ namespace CadWPF
 		}
 
 		// Creates the interactors.
-		public void vmethod_0()
+		public void CreateInteractors()
 		{
 			this.zoomInteractor = new ZoomInteractor(this);
 			this.mouseInteractor = new PanInteractor(this);
 		}
 
 		// Fits the extents into the element, now or as soon as it has a size.
-		public void vmethod_1()
+		public void FitExtents()
 		{
 			double width = this.container.ActualWidth;
 			double height = this.container.ActualHeight;
@@ -113,7 +113,7 @@ namespace CadWPF
 		{
 			if (this.fitPending)
 			{
-				this.vmethod_1();
+				this.FitExtents();
 			}
 		}
 

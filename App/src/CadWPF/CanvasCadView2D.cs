@@ -59,11 +59,11 @@ namespace CadWPF
 		// Shows a layout of the drawing; this view draws every layout as the model space.
 		public void ShowLayout(DxfModel model, DxfLayout layout, object viewport, Matrix4D transform)
 		{
-			this.vmethod_0(model, transform);
+			this.ShowModel(model, transform);
 		}
 
 		// Shows the model space of the drawing.
-		public void vmethod_0(DxfModel model, Matrix4D transform)
+		public void ShowModel(DxfModel model, Matrix4D transform)
 		{
 			this.model = model;
 			this.transform = transform;

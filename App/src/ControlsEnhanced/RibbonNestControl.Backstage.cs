@@ -28,7 +28,7 @@ namespace ControlsEnhanced
 
     public sealed partial class RibbonNestControl : RadRibbonForm, INestingHost
     {
-        private void RefreshSpacingDisplays(UnitsHelper.UnitSystem.UnitType unitType_0, UnitsHelper.UnitSystem.UnitType unitType_1, UnitsHelper.UnitConverter unitConverter_0)
+        private void RefreshSpacingDisplays(UnitsHelper.UnitSystem.UnitType oldUnits, UnitsHelper.UnitSystem.UnitType newUnits, UnitsHelper.UnitConverter converter)
         {
             shapeBrowser1.RefreshBindings();
             sheetBrowser1.RefreshBindings();

@@ -10,9 +10,9 @@ namespace DxfConversion
 	/// </summary>
 	internal sealed class ContactDetailsForm : Form
 	{
-		private System.ComponentModel.IContainer icontainer_0;
+		private System.ComponentModel.IContainer components;
 
-		private Janus.Windows.Common.VisualStyleManager visualStyleManager_0;
+		private Janus.Windows.Common.VisualStyleManager visualStyleManager;
 
 		private Janus.Windows.EditControls.UIGroupBox uiGroupBox1;
 
@@ -68,7 +68,7 @@ namespace DxfConversion
 
 		private Janus.Windows.EditControls.UIButton uiButton1;
 
-		private Janus.Windows.Ribbon.OfficeFormAdorner officeFormAdorner_0;
+		private Janus.Windows.Ribbon.OfficeFormAdorner officeFormAdorner;
 
 		public ContactDetailsForm()
 		{
@@ -81,7 +81,7 @@ namespace DxfConversion
 			// happen only at run time.
 			if (!DesignMode)
 			{
-				ThemeHelper.ApplyColourScheme(visualStyleManager_0, officeFormAdorner_0, this);
+				ThemeHelper.ApplyColourScheme(visualStyleManager, officeFormAdorner, this);
 				// Any value other than "" counts as licensed and locks the box. The designer
 				// starts the box read-only, so the else branch must clear ReadOnly explicitly.
 				if (GlobalStatic.ProgramInfo.name != "")
@@ -142,21 +142,21 @@ namespace DxfConversion
 		/// </summary>
 		protected override void Dispose(bool disposing)
 		{
-			if (disposing && icontainer_0 != null)
+			if (disposing && components != null)
 			{
-				icontainer_0.Dispose();
+				components.Dispose();
 			}
 			base.Dispose(disposing);
 		}
 
 		private void InitializeComponent()
 		{
-			icontainer_0 = new System.ComponentModel.Container();
+			components = new System.ComponentModel.Container();
 			Janus.Windows.Common.JanusColorScheme janusColorScheme = new Janus.Windows.Common.JanusColorScheme();
 			Janus.Windows.Common.JanusColorScheme janusColorScheme2 = new Janus.Windows.Common.JanusColorScheme();
 			Janus.Windows.Common.JanusColorScheme janusColorScheme3 = new Janus.Windows.Common.JanusColorScheme();
 			System.ComponentModel.ComponentResourceManager componentResourceManager = new System.ComponentModel.ComponentResourceManager(typeof(ContactDetailsForm));
-			visualStyleManager_0 = new Janus.Windows.Common.VisualStyleManager(icontainer_0);
+			visualStyleManager = new Janus.Windows.Common.VisualStyleManager(components);
 			uiGroupBox1 = new Janus.Windows.EditControls.UIGroupBox();
 			uiButton1 = new Janus.Windows.EditControls.UIButton();
 			uiButtonCancel = new Janus.Windows.EditControls.UIButton();
@@ -184,12 +184,12 @@ namespace DxfConversion
 			editBoxPostcode = new Janus.Windows.GridEX.EditControls.EditBox();
 			editBoxAddress = new Janus.Windows.GridEX.EditControls.EditBox();
 			editBoxName = new Janus.Windows.GridEX.EditControls.EditBox();
-			officeFormAdorner_0 = new Janus.Windows.Ribbon.OfficeFormAdorner(icontainer_0);
+			officeFormAdorner = new Janus.Windows.Ribbon.OfficeFormAdorner(components);
 			uiGroupBox1.BeginInit();
 			uiGroupBox1.SuspendLayout();
 			uiGroupBox2.BeginInit();
 			uiGroupBox2.SuspendLayout();
-			officeFormAdorner_0.BeginInit();
+			officeFormAdorner.BeginInit();
 			SuspendLayout();
 			janusColorScheme.HighlightTextColor = System.Drawing.SystemColors.HighlightText;
 			janusColorScheme.Name = "Blue";
@@ -206,10 +206,10 @@ namespace DxfConversion
 			janusColorScheme3.Office2007ColorScheme = Janus.Windows.Common.Office2007ColorScheme.Black;
 			janusColorScheme3.Office2007CustomColor = System.Drawing.Color.Empty;
 			janusColorScheme3.VisualStyle = Janus.Windows.Common.VisualStyle.Office2007;
-			visualStyleManager_0.ColorSchemes.Add(janusColorScheme);
-			visualStyleManager_0.ColorSchemes.Add(janusColorScheme2);
-			visualStyleManager_0.ColorSchemes.Add(janusColorScheme3);
-			visualStyleManager_0.DefaultColorScheme = "Blue";
+			visualStyleManager.ColorSchemes.Add(janusColorScheme);
+			visualStyleManager.ColorSchemes.Add(janusColorScheme2);
+			visualStyleManager.ColorSchemes.Add(janusColorScheme3);
+			visualStyleManager.DefaultColorScheme = "Blue";
 			componentResourceManager.ApplyResources(uiGroupBox1, "uiGroupBox1");
 			uiGroupBox1.BackgroundStyle = Janus.Windows.EditControls.BackgroundStyle.Panel;
 			uiGroupBox1.Controls.Add(uiButton1);
@@ -220,22 +220,22 @@ namespace DxfConversion
 			uiGroupBox1.Name = "uiGroupBox1";
 			uiGroupBox1.Office2007ColorScheme = Janus.Windows.UI.Office2007ColorScheme.Blue;
 			uiGroupBox1.VisualStyle = Janus.Windows.UI.Dock.PanelVisualStyle.Office2007;
-			uiGroupBox1.VisualStyleManager = visualStyleManager_0;
+			uiGroupBox1.VisualStyleManager = visualStyleManager;
 			componentResourceManager.ApplyResources(uiButton1, "uiButton1");
 			uiButton1.DialogResult = System.Windows.Forms.DialogResult.OK;
 			uiButton1.Name = "uiButton1";
 			uiButton1.Office2007ColorScheme = Janus.Windows.UI.Office2007ColorScheme.Blue;
-			uiButton1.VisualStyleManager = visualStyleManager_0;
+			uiButton1.VisualStyleManager = visualStyleManager;
 			componentResourceManager.ApplyResources(uiButtonCancel, "uiButtonCancel");
 			uiButtonCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
 			uiButtonCancel.Name = "uiButtonCancel";
 			uiButtonCancel.Office2007ColorScheme = Janus.Windows.UI.Office2007ColorScheme.Blue;
-			uiButtonCancel.VisualStyleManager = visualStyleManager_0;
+			uiButtonCancel.VisualStyleManager = visualStyleManager;
 			componentResourceManager.ApplyResources(uiButtonOK, "uiButtonOK");
 			uiButtonOK.DialogResult = System.Windows.Forms.DialogResult.OK;
 			uiButtonOK.Name = "uiButtonOK";
 			uiButtonOK.Office2007ColorScheme = Janus.Windows.UI.Office2007ColorScheme.Blue;
-			uiButtonOK.VisualStyleManager = visualStyleManager_0;
+			uiButtonOK.VisualStyleManager = visualStyleManager;
 			uiButtonOK.Click += new System.EventHandler(uiButtonOK_Click);
 			componentResourceManager.ApplyResources(uiGroupBox2, "uiGroupBox2");
 			uiGroupBox2.BackColor = System.Drawing.Color.Transparent;
@@ -263,30 +263,30 @@ namespace DxfConversion
 			uiGroupBox2.Controls.Add(editBoxName);
 			uiGroupBox2.Name = "uiGroupBox2";
 			uiGroupBox2.Office2007ColorScheme = Janus.Windows.UI.Office2007ColorScheme.Blue;
-			uiGroupBox2.VisualStyleManager = visualStyleManager_0;
+			uiGroupBox2.VisualStyleManager = visualStyleManager;
 			componentResourceManager.ApplyResources(label11, "label11");
 			label11.Name = "label11";
 			componentResourceManager.ApplyResources(editBoxFax, "editBoxFax");
 			editBoxFax.Name = "editBoxFax";
-			editBoxFax.VisualStyleManager = visualStyleManager_0;
+			editBoxFax.VisualStyleManager = visualStyleManager;
 			componentResourceManager.ApplyResources(label10, "label10");
 			label10.Name = "label10";
 			componentResourceManager.ApplyResources(editBoxOrganisation, "editBoxOrganisation");
 			editBoxOrganisation.Name = "editBoxOrganisation";
 			editBoxOrganisation.ReadOnly = true;
-			editBoxOrganisation.VisualStyleManager = visualStyleManager_0;
+			editBoxOrganisation.VisualStyleManager = visualStyleManager;
 			componentResourceManager.ApplyResources(label9, "label9");
 			label9.Name = "label9";
 			componentResourceManager.ApplyResources(editBoxCity, "editBoxCity");
 			editBoxCity.Name = "editBoxCity";
-			editBoxCity.VisualStyleManager = visualStyleManager_0;
+			editBoxCity.VisualStyleManager = visualStyleManager;
 			componentResourceManager.ApplyResources(label8, "label8");
 			label8.Name = "label8";
 			componentResourceManager.ApplyResources(label7, "label7");
 			label7.Name = "label7";
 			componentResourceManager.ApplyResources(editBoxMobile, "editBoxMobile");
 			editBoxMobile.Name = "editBoxMobile";
-			editBoxMobile.VisualStyleManager = visualStyleManager_0;
+			editBoxMobile.VisualStyleManager = visualStyleManager;
 			componentResourceManager.ApplyResources(label6, "label6");
 			label6.Name = "label6";
 			componentResourceManager.ApplyResources(label5, "label5");
@@ -301,30 +301,30 @@ namespace DxfConversion
 			label1.Name = "label1";
 			componentResourceManager.ApplyResources(editBoxTelephone, "editBoxTelephone");
 			editBoxTelephone.Name = "editBoxTelephone";
-			editBoxTelephone.VisualStyleManager = visualStyleManager_0;
+			editBoxTelephone.VisualStyleManager = visualStyleManager;
 			componentResourceManager.ApplyResources(editBoxEmail, "editBoxEmail");
 			editBoxEmail.Name = "editBoxEmail";
-			editBoxEmail.VisualStyleManager = visualStyleManager_0;
+			editBoxEmail.VisualStyleManager = visualStyleManager;
 			componentResourceManager.ApplyResources(editBoxCountry, "editBoxCountry");
 			editBoxCountry.Name = "editBoxCountry";
-			editBoxCountry.VisualStyleManager = visualStyleManager_0;
+			editBoxCountry.VisualStyleManager = visualStyleManager;
 			componentResourceManager.ApplyResources(editBoxCounty, "editBoxCounty");
 			editBoxCounty.Name = "editBoxCounty";
-			editBoxCounty.VisualStyleManager = visualStyleManager_0;
+			editBoxCounty.VisualStyleManager = visualStyleManager;
 			componentResourceManager.ApplyResources(editBoxPostcode, "editBoxPostcode");
 			editBoxPostcode.Name = "editBoxPostcode";
-			editBoxPostcode.VisualStyleManager = visualStyleManager_0;
+			editBoxPostcode.VisualStyleManager = visualStyleManager;
 			componentResourceManager.ApplyResources(editBoxAddress, "editBoxAddress");
 			editBoxAddress.Multiline = true;
 			editBoxAddress.Name = "editBoxAddress";
-			editBoxAddress.VisualStyleManager = visualStyleManager_0;
+			editBoxAddress.VisualStyleManager = visualStyleManager;
 			componentResourceManager.ApplyResources(editBoxName, "editBoxName");
 			editBoxName.Name = "editBoxName";
 			editBoxName.ReadOnly = true;
-			editBoxName.VisualStyleManager = visualStyleManager_0;
-			componentResourceManager.ApplyResources(officeFormAdorner_0, "officeFormAdorner1");
-			officeFormAdorner_0.Form = this;
-			officeFormAdorner_0.Office2007CustomColor = System.Drawing.Color.Empty;
+			editBoxName.VisualStyleManager = visualStyleManager;
+			componentResourceManager.ApplyResources(officeFormAdorner, "officeFormAdorner1");
+			officeFormAdorner.Form = this;
+			officeFormAdorner.Office2007CustomColor = System.Drawing.Color.Empty;
 			componentResourceManager.ApplyResources(this, "$this");
 			AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
 			ControlBox = false;
@@ -338,7 +338,7 @@ namespace DxfConversion
 			uiGroupBox2.EndInit();
 			uiGroupBox2.ResumeLayout(false);
 			uiGroupBox2.PerformLayout();
-			officeFormAdorner_0.EndInit();
+			officeFormAdorner.EndInit();
 			ResumeLayout(false);
 		}
 	}

@@ -201,14 +201,14 @@ namespace ImportWPF
                 {
                     DxfLayout layout = editDxfModel.ActiveLayout;
                     cadViewModel.SetModelBounds(autoCadModel.GetBounds());
-                    cadViewModel.vmethod_1();
+                    cadViewModel.FitExtents();
                     canvasCadView.ShowLayout(editDxfModel, layout, null, WW.Math.Matrix4D.Identity);
                 }
                 else
                 {
                     cadViewModel.SetModelBounds(autoCadModel.GetBounds());
-                    cadViewModel.vmethod_1();
-                    canvasCadView.vmethod_0(editDxfModel, WW.Math.Matrix4D.Identity);
+                    cadViewModel.FitExtents();
+                    canvasCadView.ShowModel(editDxfModel, WW.Math.Matrix4D.Identity);
                     AdjustStrokeThickness();
                 }
             }
@@ -280,7 +280,7 @@ namespace ImportWPF
             // drawingContainer is assigned in InitializeComponent, so this must run after it.
             cadViewModel = new CadViewModel2D(drawingContainer);
             cadViewModel.SetBackColor(ArgbColor.FromRgb((int)ColourScheme.ColourScheme.GSCADBackground.R, (int)ColourScheme.ColourScheme.GSCADBackground.G, (int)ColourScheme.ColourScheme.GSCADBackground.B));
-            cadViewModel.vmethod_0();
+            cadViewModel.CreateInteractors();
             canvasCadView = new CanvasCadView2D();
             CurrentCadView = canvasCadView;
         }

@@ -12,11 +12,11 @@ namespace App.Editing
 {
 	internal sealed class LicenseAgreementViewer : Form
 	{
-		private IContainer icontainer_0;
+		private IContainer components;
 
 		private RichTextBox richTextBox1;
 
-		private OfficeFormAdorner officeFormAdorner_0;
+		private OfficeFormAdorner officeFormAdorner;
 
 		public string LicenseAgreementPath
 		{
@@ -49,25 +49,25 @@ namespace App.Editing
 						{
 							if (gSTheme == "Custom")
 							{
-								officeFormAdorner_0.Office2007ColorScheme = Office2007ColorScheme.Custom;
+								officeFormAdorner.Office2007ColorScheme = Office2007ColorScheme.Custom;
 								// Custom needs both the scheme and the colour; the designer sets
 								// the colour to Color.Empty.
-								officeFormAdorner_0.Office2007CustomColor = ThemeHelper.GetCustomColour();
+								officeFormAdorner.Office2007CustomColor = ThemeHelper.GetCustomColour();
 							}
 						}
 						else
 						{
-							officeFormAdorner_0.Office2007ColorScheme = Office2007ColorScheme.Black;
+							officeFormAdorner.Office2007ColorScheme = Office2007ColorScheme.Black;
 						}
 					}
 					else
 					{
-						officeFormAdorner_0.Office2007ColorScheme = Office2007ColorScheme.Silver;
+						officeFormAdorner.Office2007ColorScheme = Office2007ColorScheme.Silver;
 					}
 				}
 				else
 				{
-					officeFormAdorner_0.Office2007ColorScheme = Office2007ColorScheme.Blue;
+					officeFormAdorner.Office2007ColorScheme = Office2007ColorScheme.Blue;
 				}
 			}
 			try
@@ -84,32 +84,32 @@ namespace App.Editing
 
 		protected override void Dispose(bool disposing)
 		{
-			if (disposing && icontainer_0 != null)
+			if (disposing && components != null)
 			{
-				((IDisposable)icontainer_0).Dispose();
+				((IDisposable)components).Dispose();
 			}
 			base.Dispose(disposing);
 		}
 
 		private void InitializeComponent()
 		{
-			icontainer_0 = new global::System.ComponentModel.Container();
+			components = new global::System.ComponentModel.Container();
 			global::System.ComponentModel.ComponentResourceManager resources = new global::System.ComponentModel.ComponentResourceManager(typeof(App.Editing.LicenseAgreementViewer));
 			richTextBox1 = new global::System.Windows.Forms.RichTextBox();
-			officeFormAdorner_0 = new global::Janus.Windows.Ribbon.OfficeFormAdorner(icontainer_0);
-			((global::System.ComponentModel.ISupportInitialize)officeFormAdorner_0).BeginInit();
+			officeFormAdorner = new global::Janus.Windows.Ribbon.OfficeFormAdorner(components);
+			((global::System.ComponentModel.ISupportInitialize)officeFormAdorner).BeginInit();
 			base.SuspendLayout();
 			resources.ApplyResources(richTextBox1, "richTextBox1");
 			richTextBox1.Name = "richTextBox1";
 			richTextBox1.ReadOnly = true;
-			officeFormAdorner_0.Form = this;
-			officeFormAdorner_0.Office2007CustomColor = global::System.Drawing.Color.Empty;
+			officeFormAdorner.Form = this;
+			officeFormAdorner.Office2007CustomColor = global::System.Drawing.Color.Empty;
 			base.AutoScaleMode = global::System.Windows.Forms.AutoScaleMode.None;
 			resources.ApplyResources(this, "$this");
 			base.Controls.Add(richTextBox1);
 			base.Name = "LicenseAgreementViewer";
 			base.Load += new global::System.EventHandler(LicenseAgreementViewer_Load);
-			((global::System.ComponentModel.ISupportInitialize)officeFormAdorner_0).EndInit();
+			((global::System.ComponentModel.ISupportInitialize)officeFormAdorner).EndInit();
 			base.ResumeLayout(false);
 		}
 	}

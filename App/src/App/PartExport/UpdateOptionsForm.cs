@@ -8,11 +8,11 @@ namespace App.PartExport
 {
 	internal sealed class UpdateOptionsForm : Form
 	{
-		private System.ComponentModel.IContainer icontainer_0;
+		private System.ComponentModel.IContainer components;
 
-		private Janus.Windows.Common.VisualStyleManager visualStyleManager_0;
+		private Janus.Windows.Common.VisualStyleManager visualStyleManager;
 
-		private Janus.Windows.Ribbon.OfficeFormAdorner officeFormAdorner_0;
+		private Janus.Windows.Ribbon.OfficeFormAdorner officeFormAdorner;
 
 		private Janus.Windows.EditControls.UIGroupBox uiGroupBox1;
 
@@ -37,7 +37,7 @@ namespace App.PartExport
 			{
 				return;
 			}
-			ThemeHelper.ApplyColourScheme(visualStyleManager_0, officeFormAdorner_0, this);
+			ThemeHelper.ApplyColourScheme(visualStyleManager, officeFormAdorner, this);
 			uiCheckBoxAutoCheck.Checked = Settings.UpdateOptions.AutoCheck;
 			// CheckedChanged fires only on a change, so the disabled state is set here too.
 			if (!uiCheckBoxAutoCheck.Checked)
@@ -96,16 +96,16 @@ namespace App.PartExport
 
 		protected override void Dispose(bool disposing)
 		{
-			if (disposing && icontainer_0 != null)
+			if (disposing && components != null)
 			{
-				icontainer_0.Dispose();
+				components.Dispose();
 			}
 			base.Dispose(disposing);
 		}
 
 		private void InitializeComponent()
 		{
-			icontainer_0 = new System.ComponentModel.Container();
+			components = new System.ComponentModel.Container();
 			Janus.Windows.Common.JanusColorScheme janusColorScheme = new Janus.Windows.Common.JanusColorScheme();
 			Janus.Windows.Common.JanusColorScheme janusColorScheme2 = new Janus.Windows.Common.JanusColorScheme();
 			Janus.Windows.Common.JanusColorScheme janusColorScheme3 = new Janus.Windows.Common.JanusColorScheme();
@@ -116,15 +116,15 @@ namespace App.PartExport
 			Janus.Windows.EditControls.UIComboBoxItem uiComboBoxItem5 = new Janus.Windows.EditControls.UIComboBoxItem();
 			Janus.Windows.EditControls.UIComboBoxItem uiComboBoxItem6 = new Janus.Windows.EditControls.UIComboBoxItem();
 			System.ComponentModel.ComponentResourceManager componentResourceManager = new System.ComponentModel.ComponentResourceManager(typeof(UpdateOptionsForm));
-			visualStyleManager_0 = new Janus.Windows.Common.VisualStyleManager(icontainer_0);
-			officeFormAdorner_0 = new Janus.Windows.Ribbon.OfficeFormAdorner(icontainer_0);
+			visualStyleManager = new Janus.Windows.Common.VisualStyleManager(components);
+			officeFormAdorner = new Janus.Windows.Ribbon.OfficeFormAdorner(components);
 			uiGroupBox1 = new Janus.Windows.EditControls.UIGroupBox();
 			labelWhen = new System.Windows.Forms.Label();
 			uiComboBox1 = new Janus.Windows.EditControls.UIComboBox();
 			uiCheckBoxAutoCheck = new Janus.Windows.EditControls.UICheckBox();
 			uiButtonCancel = new Janus.Windows.EditControls.UIButton();
 			uiButtonOK = new Janus.Windows.EditControls.UIButton();
-			((ISupportInitialize)officeFormAdorner_0).BeginInit();
+			((ISupportInitialize)officeFormAdorner).BeginInit();
 			((ISupportInitialize)uiGroupBox1).BeginInit();
 			uiGroupBox1.SuspendLayout();
 			SuspendLayout();
@@ -143,12 +143,12 @@ namespace App.PartExport
 			janusColorScheme3.Office2007ColorScheme = Janus.Windows.Common.Office2007ColorScheme.Black;
 			janusColorScheme3.Office2007CustomColor = Color.Empty;
 			janusColorScheme3.VisualStyle = Janus.Windows.Common.VisualStyle.Office2007;
-			visualStyleManager_0.ColorSchemes.Add(janusColorScheme);
-			visualStyleManager_0.ColorSchemes.Add(janusColorScheme2);
-			visualStyleManager_0.ColorSchemes.Add(janusColorScheme3);
-			visualStyleManager_0.DefaultColorScheme = "Blue";
-			officeFormAdorner_0.Form = this;
-			officeFormAdorner_0.Office2007CustomColor = Color.Empty;
+			visualStyleManager.ColorSchemes.Add(janusColorScheme);
+			visualStyleManager.ColorSchemes.Add(janusColorScheme2);
+			visualStyleManager.ColorSchemes.Add(janusColorScheme3);
+			visualStyleManager.DefaultColorScheme = "Blue";
+			officeFormAdorner.Form = this;
+			officeFormAdorner.Office2007CustomColor = Color.Empty;
 			uiGroupBox1.BackgroundStyle = Janus.Windows.EditControls.BackgroundStyle.Panel;
 			uiGroupBox1.Controls.Add(labelWhen);
 			uiGroupBox1.Controls.Add(uiComboBox1);
@@ -159,7 +159,7 @@ namespace App.PartExport
 			uiGroupBox1.FrameStyle = Janus.Windows.EditControls.FrameStyle.None;
 			uiGroupBox1.Name = "uiGroupBox1";
 			uiGroupBox1.Office2007ColorScheme = Janus.Windows.UI.Office2007ColorScheme.Blue;
-			uiGroupBox1.VisualStyleManager = visualStyleManager_0;
+			uiGroupBox1.VisualStyleManager = visualStyleManager;
 			labelWhen.BackColor = Color.Transparent;
 			componentResourceManager.ApplyResources(labelWhen, "labelWhen");
 			labelWhen.Name = "labelWhen";
@@ -194,25 +194,25 @@ namespace App.PartExport
 			uiComboBox1.Name = "uiComboBox1";
 			uiComboBox1.Office2007ColorScheme = Janus.Windows.UI.Office2007ColorScheme.Blue;
 			uiComboBox1.SelectedIndex = 0;
-			uiComboBox1.VisualStyleManager = visualStyleManager_0;
+			uiComboBox1.VisualStyleManager = visualStyleManager;
 			uiCheckBoxAutoCheck.BackColor = Color.Transparent;
 			componentResourceManager.ApplyResources(uiCheckBoxAutoCheck, "uiCheckBoxAutoCheck");
 			uiCheckBoxAutoCheck.Name = "uiCheckBoxAutoCheck";
 			uiCheckBoxAutoCheck.Office2007ColorScheme = Janus.Windows.UI.Office2007ColorScheme.Blue;
 			uiCheckBoxAutoCheck.TextAlignment = Janus.Windows.EditControls.TextAlignment.Near;
-			uiCheckBoxAutoCheck.VisualStyleManager = visualStyleManager_0;
+			uiCheckBoxAutoCheck.VisualStyleManager = visualStyleManager;
 			uiCheckBoxAutoCheck.CheckedChanged += uiCheckBoxAutoCheck_CheckedChanged;
 			uiButtonCancel.DialogResult = DialogResult.Cancel;
 			uiButtonCancel.HighlightActiveButton = false;
 			componentResourceManager.ApplyResources(uiButtonCancel, "uiButtonCancel");
 			uiButtonCancel.Name = "uiButtonCancel";
 			uiButtonCancel.Office2007ColorScheme = Janus.Windows.UI.Office2007ColorScheme.Blue;
-			uiButtonCancel.VisualStyleManager = visualStyleManager_0;
+			uiButtonCancel.VisualStyleManager = visualStyleManager;
 			uiButtonOK.HighlightActiveButton = false;
 			componentResourceManager.ApplyResources(uiButtonOK, "uiButtonOK");
 			uiButtonOK.Name = "uiButtonOK";
 			uiButtonOK.Office2007ColorScheme = Janus.Windows.UI.Office2007ColorScheme.Blue;
-			uiButtonOK.VisualStyleManager = visualStyleManager_0;
+			uiButtonOK.VisualStyleManager = visualStyleManager;
 			uiButtonOK.Click += uiButtonOK_Click;
 			AutoScaleMode = AutoScaleMode.None;
 			componentResourceManager.ApplyResources(this, "$this");
@@ -222,7 +222,7 @@ namespace App.PartExport
 			Name = "UpdateOptionsForm";
 			ShowIcon = false;
 			Load += UpdateOptionsForm_Load;
-			((ISupportInitialize)officeFormAdorner_0).EndInit();
+			((ISupportInitialize)officeFormAdorner).EndInit();
 			((ISupportInitialize)uiGroupBox1).EndInit();
 			uiGroupBox1.ResumeLayout(false);
 			ResumeLayout(false);
