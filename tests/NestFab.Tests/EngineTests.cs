@@ -238,11 +238,12 @@ namespace NestFab.Tests
 		[Fact]
 		public void SingleIrregularPartRepeatsOneSheetLayoutOverTheSheetsInStock()
 		{
-			// One L on one sheet size: one engine nests one sheet, MercuryEnhanced repeats that
-			// layout and adds a trimmed copy for the rest.
+			// One L on one sheet size in stock (a larger size listed first has none): one engine
+			// nests one sheet, MercuryEnhanced repeats that layout and adds a trimmed copy for the rest.
 			NestProblem problem = new NestProblem();
 			ImportedGeometryInfo l = LShape(10, 90, true);
 			problem.Parts.Add(l);
+			Sheet(problem, 1000, 1000, 0);
 			Sheet(problem, 500, 500, 3);
 			Run run = new Run(problem, 5, 10, 10, 10, 10, false, true, 2);
 			Assert.True(run.Stopped.WaitOne(10000), "the run did not end at its time");
@@ -253,22 +254,6 @@ namespace NestFab.Tests
 			Assert.Equal(10, placed[l.LayeredGeometry.NestGeometry.GeomID]);
 			Assert.True(best.Layouts.Count >= 2);
 			Assert.Empty(best.UnplacedParts);
-		}
-
-		// A sheet size with none in stock, listed first, is not the one the layout is repeated on.
-		[Fact]
-		public void SingleIrregularPartIsRepeatedOnlyOnASheetInStock()
-		{
-			NestProblem problem = new NestProblem();
-			ImportedGeometryInfo l = LShape(10, 90, true);
-			problem.Parts.Add(l);
-			Sheet(problem, 1000, 1000, 0);
-			Sheet(problem, 500, 500, 3);
-			Run run = new Run(problem, 5, 10, 10, 10, 10, false, true, 2);
-			Assert.True(run.Stopped.WaitOne(10000), "the run did not end at its time");
-
-			Dictionary<int, int> placed = Check(run.Last, problem, 5, 10, 10, 10, 10);
-			Assert.Equal(10, placed[l.LayeredGeometry.NestGeometry.GeomID]);
 		}
 
 		// The managed single-part paths: one circle, one rectangle.
