@@ -126,7 +126,7 @@ namespace NestFab.Tests
 					int i = Array.IndexOf(titleThenButton, dialog.Text);
 					if (i >= 0 && i % 2 == 0)
 					{
-						seen.AddRange(AllControls(dialog).SelectMany(c => c is ListBox ? ((ListBox)c).Items.Cast<object>().Select(o => o.ToString()) : new[] { c.Text }));
+						seen.AddRange(AllControls(dialog).SelectMany(c => c is ListBox ? ((ListBox)c).Items.Cast<object>().Select(o => o.ToString()) : c is ListView ? ((ListView)c).Items.Cast<ListViewItem>().Select(item => item.Text) : new[] { c.Text }));
 						AllControls(dialog).OfType<Button>().First(b => b.Text.Replace("&", "") == titleThenButton[i + 1]).PerformClick();
 					}
 				}

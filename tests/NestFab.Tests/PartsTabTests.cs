@@ -46,6 +46,27 @@ namespace NestFab.Tests
 			}
 		}
 
+		// The positional CSV names its drawing by a path relative to the CSV's folder, whatever the working folder
+		// is: the file is found and listed in the import wizard. The wizard's exit question is answered by a timer
+		// of its own, as the first one waits in the Cancel button's click.
+		[Fact]
+		public void PositionalCsvFindsADrawingBesideTheCsv()
+		{
+			Settings.Import.LegacyImporter = true;
+			string path = Path.Combine(this.folder, "parts.csv");
+			File.WriteAllText(path, "Part Name,File Path,Quantity,Rotation,Allow Mirror,Priority\nPlate,plate.dxf,2,90,0,1\n");
+			File.WriteAllText(this.PathOf("plate.dxf"), "0\r\nSECTION\r\n2\r\nENTITIES\r\n0\r\nCIRCLE\r\n8\r\nCUT\r\n10\r\n0\r\n20\r\n0\r\n30\r\n0\r\n40\r\n10\r\n0\r\nENDSEC\r\n0\r\nEOF\r\n");
+			List<string> seen = new List<string>();
+			using (RibbonNestControl window = new RibbonNestControl(null, null, null, "NestFab", null, new Dictionary<string, Image>(), new DxfConversion.NestingSettings(), false))
+			using (FormsTests.Answer(seen, "Cannot find file", "No", "Import Wizard (Parts)", "Cancel"))
+			using (FormsTests.Answer(seen, "Exit Wizard", "Yes"))
+			{
+				typeof(RibbonNestControl).GetMethod("ImportPartsFromCsv", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(window, new object[] { path });
+			}
+
+			Assert.Contains(Path.Combine("..", Path.GetFileName(this.folder), "plate"), seen);
+		}
+
 		// Clone and remove, as the Parts tab's buttons call them on the selected row.
 		[Fact]
 		public void CloneCopiesTheSelectedPartAndRemoveTakesTheSelectionAway()

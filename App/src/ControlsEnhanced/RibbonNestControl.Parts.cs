@@ -445,10 +445,10 @@ namespace ControlsEnhanced
 							// treated as a header and skipped.
 							if (!(row[0] == "Part Name"))
 							{
-								// Missing files are checked before path resolution, so a relative
-								// path is tested against the current directory, not the CSV
-								// folder. Answering No stops the import before anything is added.
-								if (!File.Exists(row[1]))
+								// A relative path is tested against the CSV folder, as it is
+								// resolved below. Answering No stops the import before anything
+								// is added.
+								if (!File.Exists(Path.Combine(directoryName, row[1])))
 								{
 									if (MessageBox.Show(string.Format("Warning: Cannot find file '{0}' continue import?", row[1]), "Cannot find file", MessageBoxButtons.YesNo, MessageBoxIcon.Exclamation) == DialogResult.No)
 									{
