@@ -102,7 +102,8 @@ namespace NestFab.Tests
 		}
 
 		// A DXF given by a relative path, as a command line gives it, is listed in the import wizard under its folder,
-		// and on the layer page, selecting its layer lists the file that holds it.
+		// and on the layer page, selecting its layer lists the file that holds it; a file of another kind in the list,
+		// as the parts CSV may name, adds no layers.
 		[Fact]
 		public void ImportWizardListsADxfGivenByARelativePath()
 		{
@@ -111,7 +112,10 @@ namespace NestFab.Tests
 			Environment.CurrentDirectory = this.folder;
 			try
 			{
-				using (GarnonoImportWizard wizard = new GarnonoImportWizard(true, Job("-i", "plate.dxf").DXFImportFiles))
+				Dictionary<Guid, string> files = Job("-i", "plate.dxf").DXFImportFiles;
+				File.WriteAllText(this.PathOf("notes.txt"), "plate");
+				files.Add(Guid.NewGuid(), this.PathOf("notes.txt"));
+				using (GarnonoImportWizard wizard = new GarnonoImportWizard(true, files))
 				{
 					wizard.Show();
 

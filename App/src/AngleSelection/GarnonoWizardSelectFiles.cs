@@ -344,10 +344,15 @@ namespace AngleSelection
 					{
 						dxfModel = new DwgReader(text).Read();
 					}
+					else
+					{
+						continue;
+					}
 				}
 				catch (Exception ex) when (ex is NotSupportedException || ex is InvalidDataException)
 				{
-					// A file the reader cannot read adds no layers; the import reports it as failed.
+					// A file the reader cannot read, or of another kind, adds no layers; the import
+					// reports it as failed.
 					continue;
 				}
 				foreach (DxfLayer dxfLayer in dxfModel.Layers)
