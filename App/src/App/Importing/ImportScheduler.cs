@@ -67,10 +67,10 @@ namespace App.Importing
         {
             PartsModel partsModel = PartBuilder.ImportParts(importFile, cancellationToken);
             partsModel.SettingsUsedToImport = importFile.LayerSettings.Clone();
-            importFile.PartsModel = partsModel;
-            // This check comes after PartsModel is assigned, so IsValid is set only for a run that
-            // was not cancelled meanwhile.
+            // This check comes before PartsModel is assigned, so a run cancelled meanwhile leaves
+            // the newer run's parts and IsValid as they are.
             cancellationToken.ThrowIfCancellationRequested();
+            importFile.PartsModel = partsModel;
             importFile.IsValid = true;
         }
     }
