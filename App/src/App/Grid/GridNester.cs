@@ -175,6 +175,10 @@ namespace App.Grid
             } 
         }
 
+        /// <summary>
+        /// Stops every tile nester on a thread of its own, as the ribbon's StopNesting calls it;
+        /// RunAllTiles starts them.
+        /// </summary>
         public void Start()
         {
             Thread startProcessing = new Thread(RunTilesOnThread);
@@ -185,7 +189,7 @@ namespace App.Grid
         {
             foreach (TileNester tileCalc in ((GridNester)autoSquareTileFinderObject).tCalcList)
             {
-                tileCalc.StartTiling();
+                tileCalc.StopTiling();
             }
         }
     }
