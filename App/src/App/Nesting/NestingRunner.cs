@@ -309,6 +309,10 @@ namespace App.Nesting
 		private void OnStopped(string message)
 		{
 			this.stopped = true;
+			if (this.NestingStopped != null)
+			{
+				this.NestingStopped();
+			}
 		}
 
 		private void OnStatusChanged(string status)
