@@ -1301,21 +1301,18 @@ namespace App.Geometry.Proximity
 				{
 					managedShape.Members[0].Reverse();
 				}
-				// Holes are only changed when innerClockwise is true. When it is false they keep
-				// their current direction.
-				if (innerClockwise)
+				// Holes are reversed where their direction differs from innerClockwise, as the
+				// outer loop is.
+				for (int i = 1; i < managedShape.Members.Count; i++)
 				{
-					for (int i = 1; i < managedShape.Members.Count; i++)
+					isClockwise = false;
+					if (managedShape.Members[i].Area < 0.0)
 					{
-						isClockwise = false;
-						if (managedShape.Members[i].Area < 0.0)
-						{
-							isClockwise = true;
-						}
-						if (innerClockwise != isClockwise)
-						{
-							managedShape.Members[i].Reverse();
-						}
+						isClockwise = true;
+					}
+					if (innerClockwise != isClockwise)
+					{
+						managedShape.Members[i].Reverse();
 					}
 				}
 			}
