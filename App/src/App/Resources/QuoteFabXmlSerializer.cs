@@ -55,16 +55,18 @@ namespace App.Resources
 				xmlWriter.WriteStartElement("JobSettings");
 				xmlWriter.WriteAttributeString("Rotation", parameters.Rotation.ToString(CultureInfo.InvariantCulture));
 				xmlWriter.WriteAttributeString("Mirror", parameters.Mirror.ToString(CultureInfo.InvariantCulture));
-				xmlWriter.WriteAttributeString("PartSpacing", parameters.PartSpacing.ToString(CultureInfo.InvariantCulture));
-				xmlWriter.WriteAttributeString("MinRestockDim", parameters.MinRestockDim.ToString(CultureInfo.InvariantCulture));
+				// Spacing, restock and sheet sizes are held in the current unit and written in
+				// millimetres, which every reader converts back from.
+				xmlWriter.WriteAttributeString("PartSpacing", UnitSystem.UnitValToMMVal(parameters.PartSpacing).ToString(CultureInfo.InvariantCulture));
+				xmlWriter.WriteAttributeString("MinRestockDim", UnitSystem.UnitValToMMVal(parameters.MinRestockDim).ToString(CultureInfo.InvariantCulture));
 				xmlWriter.WriteAttributeString("OffcutPreference", parameters.OffcutPreference.ToString(CultureInfo.InvariantCulture));
 				xmlWriter.WriteEndElement();
 				xmlWriter.WriteStartElement("Sheets");
 				xmlWriter.WriteStartElement("Sheet");
 				// Width comes from SheetYDim and Length from SheetXDim. Every reader maps them
 				// back the same way, so both sides must be changed together.
-				xmlWriter.WriteAttributeString("Width", parameters.SheetYDim.ToString(CultureInfo.InvariantCulture));
-				xmlWriter.WriteAttributeString("Length", parameters.SheetXDim.ToString(CultureInfo.InvariantCulture));
+				xmlWriter.WriteAttributeString("Width", UnitSystem.UnitValToMMVal(parameters.SheetYDim).ToString(CultureInfo.InvariantCulture));
+				xmlWriter.WriteAttributeString("Length", UnitSystem.UnitValToMMVal(parameters.SheetXDim).ToString(CultureInfo.InvariantCulture));
 				xmlWriter.WriteEndElement();
 				xmlWriter.WriteEndElement();
 				xmlWriter.WriteStartElement("Parts");
@@ -175,7 +177,7 @@ namespace App.Resources
 					writer.WriteAttributeString("MinSpacing", nesting.PartSpacing.ToString(CultureInfo.InvariantCulture));
 					// MinRestockDimension comes from the best sheet if there is one, otherwise
 					// from the first candidate sheet. When neither exists the attribute is left
-					// out, and the loader's double.Parse of that attribute then throws.
+					// out, and the loader leaves the sheet sizes' values as they are.
 					if (nesting.BestSheetSize != null)
 					{
 						writer.WriteAttributeString("MinRestockDimension", nesting.BestSheetSize.MinRestockDimension.ToString(CultureInfo.InvariantCulture));
@@ -429,7 +431,7 @@ namespace App.Resources
 			reader.Read();
 			string rotationText = reader.GetAttribute("Rotation");
 			double rotation = 90.0;
-			if (double.TryParse(rotationText, out rotation))
+			if (double.TryParse(rotationText, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out rotation))
 			{
 				parameters.Rotation = rotation;
 			}
@@ -441,11 +443,11 @@ namespace App.Resources
 			}
 			string spacingText = reader.GetAttribute("PartSpacing");
 			double partSpacing = 3.0;
-			double.TryParse(spacingText, out partSpacing);
+			double.TryParse(spacingText, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out partSpacing);
 			parameters.PartSpacing = UnitSystem.MMValToUnitVal(partSpacing);
 			string restockText = reader.GetAttribute("MinRestockDim");
 			double minRestockDim = 2000.0;
-			double.TryParse(restockText, out minRestockDim);
+			double.TryParse(restockText, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out minRestockDim);
 			parameters.MinRestockDim = UnitSystem.MMValToUnitVal(minRestockDim);
 			reader.Read();
 			if (!reader.IsEmptyElement)
@@ -455,11 +457,11 @@ namespace App.Resources
 				{
 					string widthText = reader.GetAttribute("Width");
 					double width = 1000.0;
-					double.TryParse(widthText, out width);
+					double.TryParse(widthText, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out width);
 					parameters.SheetYDim = UnitSystem.MMValToUnitVal(width);
 					string lengthText = reader.GetAttribute("Length");
 					double length = 1000.0;
-					double.TryParse(lengthText, out length);
+					double.TryParse(lengthText, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out length);
 					parameters.SheetXDim = UnitSystem.MMValToUnitVal(length);
 					reader.Read();
 				}
@@ -527,7 +529,7 @@ namespace App.Resources
 			reader.Read();
 			string rotationText = reader.GetAttribute("Rotation");
 			double rotation = 90.0;
-			if (double.TryParse(rotationText, out rotation))
+			if (double.TryParse(rotationText, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out rotation))
 			{
 				parameters.Rotation = rotation;
 			}
@@ -539,11 +541,11 @@ namespace App.Resources
 			}
 			string spacingText = reader.GetAttribute("PartSpacing");
 			double partSpacing = 3.0;
-			double.TryParse(spacingText, out partSpacing);
+			double.TryParse(spacingText, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out partSpacing);
 			parameters.PartSpacing = UnitSystem.MMValToUnitVal(partSpacing);
 			string restockText = reader.GetAttribute("MinRestockDim");
 			double minRestockDim = 2000.0;
-			double.TryParse(restockText, out minRestockDim);
+			double.TryParse(restockText, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out minRestockDim);
 			parameters.MinRestockDim = UnitSystem.MMValToUnitVal(minRestockDim);
 			reader.Read();
 			if (!reader.IsEmptyElement)
@@ -553,11 +555,11 @@ namespace App.Resources
 				{
 					string widthText = reader.GetAttribute("Width");
 					double width = 1000.0;
-					double.TryParse(widthText, out width);
+					double.TryParse(widthText, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out width);
 					parameters.SheetYDim = UnitSystem.MMValToUnitVal(width);
 					string lengthText = reader.GetAttribute("Length");
 					double length = 1000.0;
-					double.TryParse(lengthText, out length);
+					double.TryParse(lengthText, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out length);
 					parameters.SheetXDim = UnitSystem.MMValToUnitVal(length);
 					reader.Read();
 				}
@@ -622,7 +624,7 @@ namespace App.Resources
 			reader.Read();
 			string rotationText = reader.GetAttribute("Rotation");
 			double rotation = 90.0;
-			if (double.TryParse(rotationText, out rotation))
+			if (double.TryParse(rotationText, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out rotation))
 			{
 				parameters.Rotation = rotation;
 			}
@@ -634,11 +636,11 @@ namespace App.Resources
 			}
 			string spacingText = reader.GetAttribute("PartSpacing");
 			double partSpacing = 3.0;
-			double.TryParse(spacingText, out partSpacing);
+			double.TryParse(spacingText, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out partSpacing);
 			parameters.PartSpacing = UnitSystem.MMValToUnitVal(partSpacing);
 			string restockText = reader.GetAttribute("MinRestockDim");
 			double minRestockDim = 2000.0;
-			double.TryParse(restockText, out minRestockDim);
+			double.TryParse(restockText, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out minRestockDim);
 			parameters.MinRestockDim = UnitSystem.MMValToUnitVal(minRestockDim);
 			// Only version 1.3 stores OffcutPreference. A missing or empty value falls back to
 			// StraightLine.
@@ -657,11 +659,11 @@ namespace App.Resources
 				{
 					string widthText = reader.GetAttribute("Width");
 					double width = 1000.0;
-					double.TryParse(widthText, out width);
+					double.TryParse(widthText, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out width);
 					parameters.SheetYDim = UnitSystem.MMValToUnitVal(width);
 					string lengthText = reader.GetAttribute("Length");
 					double length = 1000.0;
-					double.TryParse(lengthText, out length);
+					double.TryParse(lengthText, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out length);
 					parameters.SheetXDim = UnitSystem.MMValToUnitVal(length);
 					reader.Read();
 				}
@@ -818,9 +820,10 @@ namespace App.Resources
 			// The nestings are rebuilt from the loaded shapes and sheets. The saved entries below
 			// only update those rebuilt nestings, matched by Name.
 			List<Nesting> nestings = Nesting.BuildNestings(new List<Nesting>(), quote.Shapes, quote.Sheets, createJob, !options.NestAsSeperateParts);
-			reader.Read();
+			// A self-closing container holds no nestings; otherwise Read steps onto the first.
 			if (!reader.IsEmptyElement)
 			{
+				reader.Read();
 				while (reader.MoveToContent() == XmlNodeType.Element)
 				{
 					// First throws InvalidOperationException when no rebuilt nesting has the saved
@@ -859,10 +862,14 @@ namespace App.Resources
 						}
 					}
 					// Applies this nesting's MinRestockDimension to every sheet size in the model.
-					// With several nestings, the last one read decides the value.
-					foreach (SheetSize availableSheet in MaterialsStore.MaterialsModel.SheetSizes)
+					// With several nestings, the last one read decides the value. A nesting saved
+					// with no sheet has none, and the sheet sizes keep theirs.
+					if (reader.GetAttribute("MinRestockDimension") != null)
 					{
-						availableSheet.MinRestockDimension = double.Parse(reader.GetAttribute("MinRestockDimension"), CultureInfo.InvariantCulture);
+						foreach (SheetSize availableSheet in MaterialsStore.MaterialsModel.SheetSizes)
+						{
+							availableSheet.MinRestockDimension = double.Parse(reader.GetAttribute("MinRestockDimension"), CultureInfo.InvariantCulture);
+						}
 					}
 					nesting.NestComplete = bool.Parse(reader.GetAttribute("NestingComplete"));
 					nesting.NestEfficiency = reader.GetAttribute("NestEfficiency");
