@@ -101,6 +101,9 @@ namespace NestFab.Tests
 			Assert.False(Parser.Default.ParseArguments(new[] { "-x", "1" }, new CommandLineOptions()));
 		}
 
+		// A DXF drawing of a disc of radius 10 on the layer CUT.
+		internal const string Disc = "0\r\nSECTION\r\n2\r\nENTITIES\r\n0\r\nCIRCLE\r\n8\r\nCUT\r\n10\r\n0\r\n20\r\n0\r\n30\r\n0\r\n40\r\n10\r\n0\r\nENDSEC\r\n0\r\nEOF\r\n";
+
 		// A DXF given by a relative path, as a command line gives it, is listed in the import wizard under its folder,
 		// and on the layer page, selecting its layer lists the file that holds it; a file of another kind in the list,
 		// as the parts CSV may name, adds no layers.
@@ -108,7 +111,7 @@ namespace NestFab.Tests
 		public void ImportWizardListsADxfGivenByARelativePath()
 		{
 			string current = Environment.CurrentDirectory;
-			File.WriteAllText(this.PathOf("plate.dxf"), "0\r\nSECTION\r\n2\r\nENTITIES\r\n0\r\nCIRCLE\r\n8\r\nCUT\r\n10\r\n0\r\n20\r\n0\r\n30\r\n0\r\n40\r\n10\r\n0\r\nENDSEC\r\n0\r\nEOF\r\n");
+			File.WriteAllText(this.PathOf("plate.dxf"), Disc);
 			Environment.CurrentDirectory = this.folder;
 			try
 			{

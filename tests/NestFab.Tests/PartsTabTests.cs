@@ -55,7 +55,7 @@ namespace NestFab.Tests
 			Settings.Import.LegacyImporter = true;
 			string path = Path.Combine(this.folder, "parts.csv");
 			File.WriteAllText(path, "Part Name,File Path,Quantity,Rotation,Allow Mirror,Priority\nPlate,plate.dxf,2,90,0,1\n");
-			File.WriteAllText(this.PathOf("plate.dxf"), "0\r\nSECTION\r\n2\r\nENTITIES\r\n0\r\nCIRCLE\r\n8\r\nCUT\r\n10\r\n0\r\n20\r\n0\r\n30\r\n0\r\n40\r\n10\r\n0\r\nENDSEC\r\n0\r\nEOF\r\n");
+			File.WriteAllText(this.PathOf("plate.dxf"), CommandLineTests.Disc);
 			List<string> seen = new List<string>();
 			using (RibbonNestControl window = new RibbonNestControl(null, null, null, "NestFab", null, new Dictionary<string, Image>(), new DxfConversion.NestingSettings(), false))
 			using (FormsTests.Answer(seen, "Cannot find file", "No", "Import Wizard (Parts)", "Cancel"))

@@ -864,11 +864,12 @@ namespace App.Resources
 					// Applies this nesting's MinRestockDimension to every sheet size in the model.
 					// With several nestings, the last one read decides the value. A nesting saved
 					// with no sheet has none, and the sheet sizes keep theirs.
-					if (reader.GetAttribute("MinRestockDimension") != null)
+					string restockDimensionText = reader.GetAttribute("MinRestockDimension");
+					if (restockDimensionText != null)
 					{
 						foreach (SheetSize availableSheet in MaterialsStore.MaterialsModel.SheetSizes)
 						{
-							availableSheet.MinRestockDimension = double.Parse(reader.GetAttribute("MinRestockDimension"), CultureInfo.InvariantCulture);
+							availableSheet.MinRestockDimension = double.Parse(restockDimensionText, CultureInfo.InvariantCulture);
 						}
 					}
 					nesting.NestComplete = bool.Parse(reader.GetAttribute("NestingComplete"));
